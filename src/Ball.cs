@@ -76,7 +76,7 @@ public class Ball : MonoBehaviour
                     {
                         // The marker is turned 180 degrees when the table faces the other way so
                         // it reads the same way to the player.
-                        if (InitGame.instance.tableDir == TableDir.normal)
+                        if (InitGame.instance.tableDir == BallTableDirection.ZhengMian)
                         {
                             GameFactory.GetInstance().xuanDingObj.transform.eulerAngles = Vector3.zero;
                         }
@@ -581,7 +581,7 @@ public class Ball : MonoBehaviour
             Vector3 vec33 = new Vector3(Input.mousePosition.x, Input.mousePosition.y, vec3.z);
             Vector3 vec31 = Camera.main.ScreenToWorldPoint(vec33);
             Vector3 localvec3 = Vector3.zero;
-            if (InitGame.instance.tableDir == TableDir.normal)
+            if (InitGame.instance.tableDir == BallTableDirection.ZhengMian)
             {
                 // The pointer offset moves the ball away from under the finger. Its sign flips
                 // when the table is reversed so it points the same way on screen.
@@ -655,7 +655,7 @@ public class Ball : MonoBehaviour
             Vector3 vec33 = new Vector3(Input.mousePosition.x, Input.mousePosition.y, vec3.z);
             Vector3 vec31 = Camera.main.ScreenToWorldPoint(vec33);
             Vector3 localvec3 = Vector3.zero;
-            if (InitGame.instance.tableDir == TableDir.normal)
+            if (InitGame.instance.tableDir == BallTableDirection.ZhengMian)
             {
                 localvec3 = new Vector3(vec31.x + 0.15f, vec31.y + 0.1f, vec31.z);
             }

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using SimpleJSON;
-using DG.Tweening;
 
 /// <summary>
 /// Followed-players list. It fetches pages of pageSize entries from the server, builds one row per

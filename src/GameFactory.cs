@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.Net.Sockets;
-using PomeloClient;
 using Thread = System.Threading.Thread;
-using ZhiBo;
 
 /// <summary>
 /// Shared store for match, room, player and UI state. Its methods send game actions for the current

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 /// <summary>
 /// Picks and animates a hand hint along the aim line and hides it when the cue would hit another
 /// ball or a table edge.

@@ -12,7 +12,7 @@ public class GestureTrigger : MonoBehaviour
 	/// </summary>
 	void OnTriggerEnter(Collider other)
 	{
-		if(gestureController.stateGesture == GestureState.Normal)
+		if(gestureController.stateGesture == StateGesture.End)
 		{
 			return;
 		}

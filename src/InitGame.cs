@@ -163,7 +163,7 @@ public class InitGame : MonoBehaviour
     /// </summary>
     public void reStart()
     {
-        if (GameFactory.GetInstance().gamePlayModel.gameRule == GameRule.EightGame)
+        if (GameFactory.GetInstance().gamePlayModel.gameRule == GameRule.EightBallGame)
         {
             GameFactory.GetInstance().initGameObj.GetComponent<InitEightBall>().initPoolEightBall();
         }
@@ -273,7 +273,7 @@ public class InitGame : MonoBehaviour
                     // away, so anything that reads it in the meantime still sees the value from
                     // the shot.
                     StartCoroutine(waitPutBlackBall());
-                    if (GameFactory.GetInstance().gamePlayModel.gameRule == GameRule.EightGame)
+                    if (GameFactory.GetInstance().gamePlayModel.gameRule == GameRule.EightBallGame)
                     {
                         GameFactory.GetInstance().potStrike.EndStrike();
                     }
@@ -325,7 +325,7 @@ public class InitGame : MonoBehaviour
                     GameFactory.GetInstance().gamePlayModel.ballRollingBool = false;
                     GameFactory.GetInstance().playMode = PlayMode.Null;
                     StartCoroutine(waitPutBlackBall());
-                    if (GameFactory.GetInstance().gamePlayModel.gameRule == GameRule.EightGame)
+                    if (GameFactory.GetInstance().gamePlayModel.gameRule == GameRule.EightBallGame)
                     {
                         GameFactory.GetInstance().potAnother.EndStrike();
                     }

@@ -77,7 +77,7 @@ public class PlayerInfoUI : MonoBehaviour
 			}
 			// playerInfo_before decides where back returns; unlisted modes leave the panel open.
 			switch (GameFactory.GetInstance ().gamePlayModel.playerInfo_before) {
-			case PageMode.Home:
+			case PageMode.HomePage:
 				hide (showType);
 				GameFactory.GetInstance ().homePageUI.SetActive (true);
 				// Toggles are reset to statistics so they match showType when the panel reopens.

@@ -3,11 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;
 using LitJson;
-using UnityEngine.SceneManagement;
 using System.IO;
-using DG.Tweening;
-using Sfs2X;
-using UnityEngine.UI;
 /// <summary>
 /// Parses player-side server messages and writes the results into the GameFactory singleton; most
 /// handlers only set flags that other code acts on later.

@@ -3,10 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;
 using LitJson;
-using UnityEngine.SceneManagement;
-using DG.Tweening;
-using Sfs2X;
-using UnityEngine.UI;
 
 /// <summary>
 /// Spectator variant of the handlers. It writes to the spectatorPlayerModel pair and applies

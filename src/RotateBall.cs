@@ -1,11 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
-using Phy;
-using Sfs2X.ExtensionsTest;
-using SimpleJSON;
-using DG.Tweening;
 
 /// <summary>
 /// Spin picker for the cue ball: while the button is held, the drag offset moves a marker inside a

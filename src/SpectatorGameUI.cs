@@ -86,7 +86,7 @@ public class SpectatorGameUI : MonoBehaviour {
 			Transform MyData = match.transform.Find("MyData");
 			GameFactory.GetInstance ().initGameObj.GetComponent<InitGame> ().loadHead (GameFactory.GetInstance ().spectatorPlayerModel, MyData.Find ("Head"));
 			MyData.Find ("UserName").GetComponent<UILabel> ().text = GameFactory.GetInstance ().spectatorPlayerModel.playerName;
-			if (GameFactory.GetInstance ().spectatorPlayerModel.sort == Sort.SPECIAL_BALL){
+			if (GameFactory.GetInstance ().spectatorPlayerModel.sort == PoolEightBallSort.Null){
 				MyData.Find ("XuanQiu").Find ("Ball_Sort").GetComponent<UISprite> ().spriteName = "ball_8";
 			}
 			if(GameFactory.GetInstance().gamePlayModel.changeUserCode.Equals(GameFactory.GetInstance().spectatorPlayerModel.uid)){
@@ -104,7 +104,7 @@ public class SpectatorGameUI : MonoBehaviour {
 			Transform OtherData= match.transform.Find ("OtherData");
 			GameFactory.GetInstance ().initGameObj.GetComponent<InitGame> ().loadHead (GameFactory.GetInstance ().spectatorPlayerModelAnother, OtherData.Find ("Head"));
 			OtherData.Find ("UserName").GetComponent<UILabel> ().text = GameFactory.GetInstance ().spectatorPlayerModelAnother.playerName;
-			if (GameFactory.GetInstance ().spectatorPlayerModelAnother.sort == Sort.SPECIAL_BALL){
+			if (GameFactory.GetInstance ().spectatorPlayerModelAnother.sort == PoolEightBallSort.Null){
 				OtherData.Find ("XuanQiu").Find ("Ball_Sort").GetComponent<UISprite> ().spriteName = "ball_8";
 			}
 			if(GameFactory.GetInstance().gamePlayModel.changeUserCode.Equals(GameFactory.GetInstance().spectatorPlayerModelAnother.uid)){

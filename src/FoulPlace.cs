@@ -1,0 +1,6 @@
+/// <summary>
+/// 犯规位置
+/// </summary>
+public enum FoulPlace
+{
+}
