@@ -30,6 +30,7 @@ public class Host
         HostActivity.identity = user + "@" + token;
         HostActivity.tell = s => output.WriteLine(s);
         UnityEngine.Debug.log = s => output.WriteLine("[log] " + s);
+        Resources.preparePrefab = Scenes.Prefab;
         Engine.sceneBuilder = i => { Scenes.Build(i); HostActivity.SceneLoaded(i); };
         Engine.LoadScene(0);
     }
@@ -130,6 +131,7 @@ public class Host
             else if (c is UIProgressBar) sb.Append(" bar=" + ((UIProgressBar)c).value.ToString("0.00", CultureInfo.InvariantCulture));
             else if (c is MonoBehaviour && c.GetType().Assembly == typeof(Config).Assembly) sb.Append(" [" + c.GetType().Name + "]");
         }
+        if (t.tag == "Ball") sb.Append(" at x=" + t.position.x.ToString("0.000", CultureInfo.InvariantCulture) + " z=" + t.position.z.ToString("0.000", CultureInfo.InvariantCulture));
         if (sb.Length > 0) output.WriteLine(path + sb);
         foreach (Transform child in t)
             if (child.gameObject.activeSelf) Print(child, path + "/" + child.name);

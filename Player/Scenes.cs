@@ -33,6 +33,33 @@ public static class Scenes
 
     static T C<T>(string path) { return Go(path).GetComponent<T>(); }
 
+    /// <summary>
+    /// Gives a placeholder prefab the scripts and colliders the code expects of it (Resources.preparePrefab):
+    /// a ball is tagged and layered "Ball", has the ball's size and its Ball/BallTrigger scripts, the cue
+    /// ball also the guide Line; the cue (QiuGan) has its tip "Cue" on its local x axis, the line of aim (InitGame.initCue) and the hand hint.
+    /// </summary>
+    public static void Prefab(string path, GameObject go)
+    {
+        if (path.StartsWith("Prefabs/Ball/PoolEight/Ball") && path != "Prefabs/Ball/PoolEight/BallEmpty")
+        {
+            go.tag = "Ball";
+            go.layer = LayerMask.NameToLayer("Ball");
+            go.AddComponent<SphereCollider>().radius = Config.ballDiameter / 2;
+            go.AddComponent<Rigidbody>().isKinematic = true;
+            go.AddComponent<Ball>();
+            go.AddComponent<BallTrigger>();
+            if (path.EndsWith("/Ball0")) go.AddComponent<Line>();
+        }
+        else if (path == "Prefabs/QiuGan")
+        {
+            go.transform.Find("Cue").localPosition = new Vector3(0.05f, 0, 0);
+            go.transform.Find("DetectionPoint");
+            GameObject hand = go.transform.Find("Hand").gameObject;
+            hand.AddComponent<GestureController>();
+            for (int i = 0; i < 4; i++) hand.transform.Find("Gesture_" + i);
+        }
+    }
+
     public static void Build(int index)
     {
         roots.Clear();
@@ -64,6 +91,7 @@ public static class Scenes
         At("XuanDingObj", "XuanDingObj", true);
         At("SceneModel", null, true);
         At("SceneModel/obj", null, true);
+        for (int i = 0; i < 4; i++) At("SceneModel/BilliardEdge/Edge" + i, null, true); // the four edges GestureController reads
         At("PoolEightTable", "PoolEightTable", true);
 
         // Home page: Room (RoomList) is what shows at start; HomePageUI.OnEnable hides CreateRoom.

@@ -200,11 +200,28 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
         {
-            Component c = (Component)Activator.CreateInstance(type);
+            Component c = Create(type);
             c.owner = this;
             components.Add(c);
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb != null && activeInHierarchy) Engine.Awake(mb);
+            return c;
+        }
+
+        /// <summary>A new component as Unity's serializer gives it: public strings, lists, arrays and serializable classes are never null.</summary>
+        static Component Create(Type type)
+        {
+            Component c = (Component)Activator.CreateInstance(type);
+            for (Type t = type; t != typeof(Component) && t != null; t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+                {
+                    if (f.GetValue(c) != null || f.IsInitOnly) continue;
+                    Type ft = f.FieldType;
+                    if (ft == typeof(string)) f.SetValue(c, "");
+                    else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
+                    else if (ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null) f.SetValue(c, Activator.CreateInstance(ft));
+                }
             return c;
         }
 
@@ -245,10 +262,25 @@ namespace UnityEngine
             {
                 Component from = pair.Key as Component;
                 if (from == null || from is Transform) continue;
-                for (Type t = from.GetType(); t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                for (Type t = from.GetType(); t != typeof(Component) && t != null; t = t.BaseType)
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
                     {
+                        if (f.IsInitOnly || f.IsNotSerialized) continue;
                         object v = f.GetValue(from);
+                        Type ft = f.FieldType;
+                        if (v is System.Collections.IList && (ft.IsArray || ft.IsGenericType))
+                        {
+                            System.Collections.IList list = (System.Collections.IList)v, copyList;
+                            copyList = ft.IsArray ? Array.CreateInstance(ft.GetElementType(), list.Count) : (System.Collections.IList)Activator.CreateInstance(ft);
+                            for (int i = 0; i < list.Count; i++)
+                            {
+                                object e = list[i], m;
+                                if (e != null && map.TryGetValue(e, out m)) e = m;
+                                if (ft.IsArray) copyList[i] = e; else copyList.Add(e);
+                            }
+                            v = copyList;
+                        }
+                        else if (!(ft.IsValueType || ft == typeof(string) || typeof(Object).IsAssignableFrom(ft))) continue;
                         object mapped;
                         if (v != null && map.TryGetValue(v, out mapped)) v = mapped;
                         f.SetValue(pair.Value, v);
@@ -266,7 +298,7 @@ namespace UnityEngine
             if (parent != null) copy.transform.SetParent(parent, false);
             foreach (Component c in components.Skip(1))
             {
-                Component n = (Component)Activator.CreateInstance(c.GetType());
+                Component n = Create(c.GetType());
                 n.owner = copy;
                 copy.components.Add(n);
                 map[c] = n;
