@@ -92,10 +92,10 @@ public class Host
 
     bool Say(string s) { output.WriteLine(s); return false; }
 
-    /// <summary>Sends a message as NGUI's UIButtonMessage or the Android side does.</summary>
+    /// <summary>Sends a message as NGUI's UIButtonMessage or the Android side does, to the object of that name or carrying the script of that name.</summary>
     bool Send(string objectName, string method, string arg)
     {
-        GameObject go = GameObject.Find(objectName);
+        GameObject go = GameObject.Find(objectName) ?? Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && g.GetComponents<MonoBehaviour>().Any(m => m.GetType().Name == objectName));
         if (go == null) return Say("no active object " + objectName);
         if (arg == null) { go.SendMessage(method); return true; }
         MonoBehaviour mb = go.GetComponents<MonoBehaviour>().FirstOrDefault(m => m.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
@@ -129,7 +129,7 @@ public class Host
             else if (c is UIInput) sb.Append(" input=\"" + ((UIInput)c).value + "\"");
             else if (c is UIToggle) sb.Append(" toggle=" + ((UIToggle)c).value);
             else if (c is UIProgressBar) sb.Append(" bar=" + ((UIProgressBar)c).value.ToString("0.00", CultureInfo.InvariantCulture));
-            else if (c is MonoBehaviour && c.GetType().Assembly == typeof(Config).Assembly) sb.Append(" [" + c.GetType().Name + "]");
+            else if (c is MonoBehaviour && c.GetType().Assembly == typeof(Config).Assembly && !(c is GameSound)) sb.Append(" [" + c.GetType().Name + "]");
         }
         if (t.tag == "Ball") sb.Append(" at x=" + t.position.x.ToString("0.000", CultureInfo.InvariantCulture) + " z=" + t.position.z.ToString("0.000", CultureInfo.InvariantCulture));
         if (sb.Length > 0) output.WriteLine(path + sb);

@@ -1,10 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// 球的音效（每个球的 "Sound" 子物体）。There is no audio output here: a played sound is logged.
+/// 球的音效（每个球的 "Sound" 子物体）。There is no audio output here: the sound last played is kept.
 /// </summary>
 public class GameSound : MonoBehaviour
 {
+    public SoundType playing;
+
     /// <summary>
     /// 播放音效；设置中关闭声音时不播放
     /// </summary>
@@ -14,6 +16,6 @@ public class GameSound : MonoBehaviour
         {
             return;
         }
-        Debug.Log("sound " + soundType);
+        playing = soundType;
     }
 }

@@ -1273,8 +1273,8 @@ public class JsonParse
 		if (myJson.Keys.Contains ("integral")) {
 			GameFactory.GetInstance().playerModel.integral = float.Parse((string)myJson ["integral"]);
 		}
-		if (myJson.Keys.Contains (" free_integral_num")) {
-			GameFactory.GetInstance().playerModel.free_integral_num = int.Parse((string)myJson [" free_integral_num"]);
+		if (myJson.Keys.Contains ("free_integral_num")) {
+			GameFactory.GetInstance().playerModel.free_integral_num = int.Parse((string)myJson ["free_integral_num"]);
 		}
 		if (myJson.Keys.Contains ("if_vip")) {
 			GameFactory.GetInstance().playerModel.if_vip = ((string)myJson["if_vip"]);
