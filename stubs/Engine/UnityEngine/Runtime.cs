@@ -211,7 +211,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f;
         public Matrix4x4 projectionMatrix = Matrix4x4.identity;
         public static Camera main
         {
