@@ -113,7 +113,7 @@ public class Host
         return true;
     }
 
-    /// <summary>Prints the active objects that show something (labels, sprites, inputs, toggles, bars) or carry a game script.</summary>
+    /// <summary>Prints the active objects that show something (labels, sprites, inputs, toggles, bars), carry a game script or end a branch (a panel or button the code looked up).</summary>
     public void Screen()
     {
         foreach (GameObject go in Engine.Objects.Where(g => g.transform.parent == null && g.activeInHierarchy).ToList()) Print(go.transform, go.name);
@@ -132,7 +132,7 @@ public class Host
             else if (c is MonoBehaviour && c.GetType().Assembly == typeof(Config).Assembly && !(c is GameSound)) sb.Append(" [" + c.GetType().Name + "]");
         }
         if (t.tag == "Ball") sb.Append(" at x=" + t.position.x.ToString("0.000", CultureInfo.InvariantCulture) + " z=" + t.position.z.ToString("0.000", CultureInfo.InvariantCulture));
-        if (sb.Length > 0) output.WriteLine(path + sb);
+        if (sb.Length > 0 || (t.parent != null && !t.Cast<Transform>().Any())) output.WriteLine(path + sb);
         foreach (Transform child in t)
             if (child.gameObject.activeSelf) Print(child, path + "/" + child.name);
     }
