@@ -64,7 +64,7 @@ namespace UnityEngine
         }
 
         /// <summary>Sends the activation messages to a subtree whose activeInHierarchy changed.</summary>
-        internal static void Activation(GameObject go, bool on, bool all = false)
+        internal static void Activation(GameObject go, bool on)
         {
             if (deferAwake > 0) return;
             if (on && !go.activeInHierarchy) return;
@@ -78,7 +78,7 @@ namespace UnityEngine
                 }
             }
             foreach (Transform child in go.transform)
-                if (child.gameObject.active) Activation(child.gameObject, on, all);
+                if (child.gameObject.active) Activation(child.gameObject, on);
         }
 
         public static void Delay(float seconds, Action action) { delayed.Add(new KeyValuePair<float, Action>(Time.time + seconds, action)); }

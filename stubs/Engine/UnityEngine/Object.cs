@@ -37,9 +37,9 @@ namespace UnityEngine
         public static Object Instantiate(Object original)
         {
             GameObject go = original as GameObject;
-            if (go != null) return go.Clone(null);
+            if (go != null) return go.Clone();
             Component c = original as Component;
-            if (c != null) return c.gameObject.Clone(null).GetComponent(c.GetType());
+            if (c != null) return c.gameObject.Clone().GetComponent(c.GetType());
             return original;
         }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
@@ -254,10 +254,10 @@ namespace UnityEngine
         }
 
         /// <summary>Copies this object and its children with their components, as Instantiate does.</summary>
-        internal GameObject Clone(Transform parent)
+        internal GameObject Clone()
         {
             Dictionary<object, object> map = new Dictionary<object, object>();
-            GameObject copy = CopyTree(map, parent, isAsset ? name + "(Clone)" : name + "(Clone)");
+            GameObject copy = CopyTree(map, null, name + "(Clone)");
             foreach (KeyValuePair<object, object> pair in map.ToList())
             {
                 Component from = pair.Key as Component;
@@ -287,7 +287,7 @@ namespace UnityEngine
                     }
             }
             copy.dontDestroy = false;
-            Engine.Activation(copy, true, true);
+            Engine.Activation(copy, true);
             return copy;
         }
         GameObject CopyTree(Dictionary<object, object> map, Transform parent, string copyName)
