@@ -98,9 +98,9 @@ public class Host
         GameObject go = GameObject.Find(objectName) ?? Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && g.GetComponents<MonoBehaviour>().Any(m => m.GetType().Name == objectName));
         if (go == null) return Say("no active object " + objectName);
         if (arg == null) { go.SendMessage(method); return true; }
-        MonoBehaviour mb = go.GetComponents<MonoBehaviour>().FirstOrDefault(m => m.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
-        if (mb == null) return Say(objectName + " has no " + method);
-        ParameterInfo[] ps = mb.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetParameters();
+        MethodInfo found = go.GetComponents<MonoBehaviour>().Select(m => m.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)).FirstOrDefault(m => m != null);
+        if (found == null) return Say(objectName + " has no " + method);
+        ParameterInfo[] ps = found.GetParameters();
         if (ps.Length == 1 && ps[0].ParameterType == typeof(GameObject))
         {
             GameObject button = GameObject.Find(arg);

@@ -103,7 +103,7 @@ namespace UnityEngine
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
         static HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
 
-        static IEnumerable<Collider> All()
+        static List<Collider> All()
         {
             return Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.Live).ToList();
         }
@@ -165,7 +165,7 @@ namespace UnityEngine
                     if (rb.useGravity) rb.velocity += gravity * dt;
                     rb.transform.position += rb.velocity * dt;
                 }
-            List<Collider> all = All().ToList();
+            List<Collider> all = All();
             HashSet<Tuple<Collider, Collider>> now = new HashSet<Tuple<Collider, Collider>>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
