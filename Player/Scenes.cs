@@ -44,7 +44,9 @@ public static class Scenes
         {
             go.tag = "Ball";
             go.layer = LayerMask.NameToLayer("Ball");
-            go.AddComponent<SphereCollider>().radius = Config.ballDiameter / 2;
+            SphereCollider collider = go.AddComponent<SphereCollider>();
+            collider.radius = Config.ballDiameter / 2;
+            collider.isTrigger = true;   // balls meet through OnTrigger* (BallTrigger)
             go.AddComponent<Rigidbody>().isKinematic = true;
             go.AddComponent<Ball>();
             go.AddComponent<BallTrigger>();
@@ -204,6 +206,7 @@ public static class Scenes
         oc.backHomePage_Button = Go(g + "BackHomePage_Button"); oc.zhaGan_Button = Go(g + "ZhaGan_Button");
         oc.readHit_Button = Go(g + "ReadHit_Button"); oc.rotate_Button = Go(g + "Rotate_Button");
         oc.Expression_Button = Go(g + "Expression_Button"); oc.menu_Button = Go(g + "Menu_Button"); oc.free_Button = Go(g + "Free_Button");
+        C<GameUI>("GamePlayUI").hitSprite = Go(g + "Hit_Sprite");
         foreach (string ui in new[] { "GamePlayUI", "NoviceCourseUI/GameUI" })  // as ARKitController.ARSwitch sets them
         {
             string p = ui == "GamePlayUI" ? g : ui + "/";

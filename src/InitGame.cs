@@ -949,7 +949,7 @@ public class InitGame : MonoBehaviour
                 NoviceCourse.instance.line.enabled = true;
                 GameFactory.GetInstance().cueBallHole = false;
             }
-            else if (NoviceCourse.instance.noviceType == NoviceCourseType.Fourth)
+            else if (NoviceCourse.instance.noviceType == NoviceCourseType.Fourth && GameFactory.GetInstance().cueBallHole)
             {
                 NoviceCourse.instance.OperationCourse();
                 GameFactory.GetInstance().ballDic[0].GetComponent<Ball>().ballModel.initData();

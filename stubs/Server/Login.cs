@@ -40,7 +40,10 @@ namespace Server
 			calls["smartLogin"] = Login;
 			calls["smartJoinReconnectRoom"] = JoinRoom;
 			calls["smartUserRoomName"] = (s, a) => s.Send("smartCallbackHasRoomName", FindUser(a[0])?.GameRoom ?? "NoName");
-			calls["smartGuidanceStatistic"] = (s, a) => { };   // statistics: the log line is the record
+			calls["smartGuidanceStatistic"] = (s, a) => {
+				s.User.GuidanceStatistics.TryGetValue(a[0], out int n);
+				s.User.GuidanceStatistics[a[0]] = n + 1;
+			};
 			variables["token"] = (s, v) => s.Send("smartCallbackValidation_token", Json(new Dictionary<string, string> { { "result", v == s.User.Token ? "1" : "0" } }));
 			extensions["get_configuration_value"] = (s, k, j) => s.Send("smartCallbackConfigValue", Json(new Dictionary<string, string> { { "configuration_value", Json(Modes) } }));
 			extensions["get_gold_and_yb_Info"] = (s, k, j) => s.Send("smartCallbackCoinValue", Json(s.User.Coins()));

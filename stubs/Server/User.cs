@@ -14,6 +14,7 @@ namespace Server
 		public int Gold = StartGold, Yb = StartYb, Integral = StartIntegral, FreeIntegralNum = StartFreeIntegral;
 		public decimal Balance;          // red-packet money
 		public bool GuidanceDone;        // tutorial finished and rewarded
+		public readonly Dictionary<string, int> GuidanceStatistics = new Dictionary<string, int>();  // tutorial step → times reported
 		public string Sex = "1", IconUrl = "";
 		public string GameRoom;          // game room the user plays in, null when none
 		public Session Session;          // current connection, null when offline

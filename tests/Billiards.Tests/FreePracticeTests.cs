@@ -12,6 +12,8 @@ public class FreePracticeTests
     [Fact]
     public void StrikeOnTheRackMovesBallsUntilTheyStop()
     {
+        int errors = 0;
+        Engine.onError = (e, where) => errors++;
         Host host = new Host { pace = 0, output = new StringWriter() };
         host.Start("carol", "t", Path.Combine(Path.GetTempPath(), "billiards-" + Guid.NewGuid()));
         host.Wait(4);
@@ -19,6 +21,7 @@ public class FreePracticeTests
         host.Wait(1);
         GameFactory f = GameFactory.GetInstance();
         Assert.Equal(16, f.ballDic.Count);
+        Assert.Equal(0, errors);   // the first free game after launch runs InitGame.reStart to its end
 
         // Ball in hand: touch the cue ball and let go, then the cue is shown behind it.
         Vector3 ball = Camera.main.WorldToScreenPoint(f.ballDic[0].transform.position);

@@ -1,32 +1,9 @@
-using System;
-using System.IO;
-using com.example.smart_android;
 using Server;
 using UnityEngine;
 using Xunit;
 
-public class StartAndLoginTests : IDisposable
+public class StartAndLoginTests : ServerTest
 {
-    readonly GameServer server = new GameServer { Log = TextWriter.Null };
-    readonly Host host = new Host { pace = 1, output = new StringWriter() };
-
-    public StartAndLoginTests() { GameSmartFoxAndroid.serverPort = server.Start(0).ToString(); }
-    public void Dispose() { server.Stop(); }
-
-    void Start(string user, string token)
-    {
-        host.Start(user, token, Path.Combine(Path.GetTempPath(), "billiards-" + Guid.NewGuid()));
-    }
-
-    /// <summary>Runs frames until the condition holds, at most ten seconds.</summary>
-    bool Until(Func<bool> done)
-    {
-        for (int i = 0; i < 100 && !done(); i++) host.Wait(0.1f);
-        return done();
-    }
-
-    static string Label(string path) { return GameFactory.GetInstance().homePageUI.transform.Find(path).GetComponent<UILabel>().text; }
-
     [Fact]
     public void StartsOfflineOnTheHomePageWithTheDisconnectNotice()
     {
@@ -70,7 +47,7 @@ public class StartAndLoginTests : IDisposable
         Start("carol", "t");
         host.Wait(4);
         Assert.True(GameFactory.GetInstance().homePageUI.activeInHierarchy);
-        Assert.Equal("1234", Label("Room/Title_Bg/Gold/Label"));
+        Assert.Equal("1234", HomeLabel("Room/Title_Bg/Gold/Label"));
         server.Notice("hello");
         Assert.True(Until(() => GameFactory.GetInstance().otherUI.transform.Find("WorldNotice/Label").GetComponent<UILabel>().text == "hello"));
     }

@@ -154,7 +154,7 @@ namespace UnityEngine
                 if (mb.enabled) mb.Invoke(message, other);
         }
 
-        /// <summary>One fixed step: gravity, then trigger Enter/Stay/Exit between overlapping pairs.</summary>
+        /// <summary>One fixed step: gravity, then trigger Enter, Stay and Exit between overlapping pairs.</summary>
         internal static void Step()
         {
             float dt = Time.fixedDeltaTime;
@@ -174,11 +174,16 @@ namespace UnityEngine
                     if (a.owner == b.owner || (!a.isTrigger && !b.isTrigger) || (a.body == null && b.body == null)) continue;
                     if (Overlap(a, b)) now.Add(Tuple.Create(a, b));
                 }
+            // As in Unity, a pair that starts touching gets OnTriggerEnter and then, in the same step, OnTriggerStay.
+            foreach (var p in now.Where(p => !touching.Contains(p)).ToList())
+            {
+                Tell(p.Item1, "OnTriggerEnter", p.Item2);
+                Tell(p.Item2, "OnTriggerEnter", p.Item1);
+            }
             foreach (var p in now)
             {
-                string m = touching.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter";
-                Tell(p.Item1, m, p.Item2);
-                Tell(p.Item2, m, p.Item1);
+                Tell(p.Item1, "OnTriggerStay", p.Item2);
+                Tell(p.Item2, "OnTriggerStay", p.Item1);
             }
             foreach (var p in touching.Where(p => !now.Contains(p)))
             {

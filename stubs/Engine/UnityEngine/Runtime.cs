@@ -196,7 +196,7 @@ namespace UnityEngine
     public class MeshRenderer : Renderer { }
     public class LineRenderer : Renderer
     {
-        public Vector3[] points = new Vector3[0];
+        public Vector3[] points = new Vector3[2];   // a new LineRenderer has two positions, as in Unity
         public void SetVertexCount(int count) { Array.Resize(ref points, count); }
         public void SetPosition(int index, Vector3 position) { points[index] = position; }
     }
