@@ -113,7 +113,7 @@ public class Host
         return true;
     }
 
-    /// <summary>Prints the active objects that show something (labels, sprites, inputs, toggles, bars), carry a game script or end a branch (a panel or button the code looked up).</summary>
+    /// <summary>Prints the active objects that show something (labels, sprites, inputs, toggles, bars, lines), carry a game script or end a branch (a panel or button the code looked up).</summary>
     public void Screen()
     {
         foreach (GameObject go in Engine.Objects.Where(g => g.transform.parent == null && g.activeInHierarchy).ToList()) Print(go.transform, go.name);
@@ -129,9 +129,16 @@ public class Host
             else if (c is UIInput) sb.Append(" input=\"" + ((UIInput)c).value + "\"");
             else if (c is UIToggle) sb.Append(" toggle=" + ((UIToggle)c).value);
             else if (c is UIProgressBar) sb.Append(" bar=" + ((UIProgressBar)c).value.ToString("0.00", CultureInfo.InvariantCulture));
+            else if (c is LineRenderer && ((LineRenderer)c).enabled) sb.Append(" line=" + string.Join(" ", ((LineRenderer)c).points.Select(p => p.x.ToString("0.000", CultureInfo.InvariantCulture) + "," + p.z.ToString("0.000", CultureInfo.InvariantCulture))));
             else if (c is MonoBehaviour && c.GetType().Assembly == typeof(Config).Assembly && !(c is GameSound)) sb.Append(" [" + c.GetType().Name + "]");
+            if (c is Line && GameFactory.GetInstance().cueObj != null && GameFactory.GetInstance().cueObj.activeSelf)
+                sb.Append(string.Format(CultureInfo.InvariantCulture, " aiming {0:0.0}°", Math.Atan2(-((Line)c).direction.z, ((Line)c).direction.x) * 180 / Math.PI));
         }
-        if (t.tag == "Ball") sb.Append(" at x=" + t.position.x.ToString("0.000", CultureInfo.InvariantCulture) + " z=" + t.position.z.ToString("0.000", CultureInfo.InvariantCulture));
+        if (t.tag == "Ball")
+        {
+            Vector3 p = Camera.main.WorldToScreenPoint(t.position);
+            sb.Append(string.Format(CultureInfo.InvariantCulture, " at x={0:0.000} z={1:0.000}, on screen {2:0} {3:0}", t.position.x, t.position.z, p.x, p.y));
+        }
         if (sb.Length > 0 || (t.parent != null && !t.Cast<Transform>().Any())) output.WriteLine(path + sb);
         foreach (Transform child in t)
             if (child.gameObject.activeSelf) Print(child, path + "/" + child.name);

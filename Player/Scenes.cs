@@ -103,6 +103,7 @@ public static class Scenes
         At("HomePageUI/CreateRoom", null, false, typeof(NewCreateRoomUI));
         At("HomePageUI/CreateRoom/Rule", null, false, typeof(RuleUI));         // NewCreateRoomUI Rule_Button
         At("HomePageUI/Message", null, false, typeof(MessageUI));              // FriendPK/SeachRoom back
+        At("HomePageUI/Matching", null, false, typeof(MatchingUI));            // HomePageOnClick.matchHongBao
         At("HomePageUI/FriendPK", null, false, typeof(FriendPKUI));            // MyRoom_Button
         At("HomePageUI/SeachRoom", null, false, typeof(SearchRoomUI));         // FriendPKUI JoinRoom_Button
         At("HomePageUI/Silver_Explain", null, false, typeof(SilverExplainUI));

@@ -5,7 +5,8 @@ public class HomePageOnClick : MonoBehaviour {
     GameObject message, matching;
 
     void Start() {
-
+        message = GameFactory.GetInstance().homePageUI.transform.Find("Message").gameObject;
+        matching = GameFactory.GetInstance().homePageUI.transform.Find("Matching").gameObject;
     }
 
     public void UIActive(GameObject obj) {
@@ -127,8 +128,6 @@ public class HomePageOnClick : MonoBehaviour {
                     Application.Quit();
                 }
                 else {
-                    // message and matching are never assigned in the code shown; they must be set
-                    // elsewhere before this button or the match methods are used.
                     message.SetActive(true);
                     matching.SetActive(false);
                     SmartFox.smartJoinReconnectRoom("lobby"); 

@@ -28,6 +28,8 @@ namespace Server
 		readonly Dictionary<string, Action<Session, string[]>> calls = new Dictionary<string, Action<Session, string[]>>();
 		readonly Dictionary<string, Action<Session, string, string>> extensions = new Dictionary<string, Action<Session, string, string>>();
 		readonly Dictionary<string, Action<Session, string>> variables = new Dictionary<string, Action<Session, string>>();
+		// smartServer cmd → (session, args)
+		readonly Dictionary<string, Action<Session, string[]>> serverCommands = new Dictionary<string, Action<Session, string[]>>();
 		TcpListener listener;
 		int lastSession, lastUserCode = 100000;
 
@@ -36,6 +38,7 @@ namespace Server
 			calls["smartExtension"] = (s, a) => Dispatch(extensions, a[0], h => h(s, a[1], a[2]));
 			calls["addUserVariable"] = (s, a) => { s.Variables[a[0]] = a[1]; Dispatch(variables, a[0], h => h(s, a[1])); };
 			AddLogin();
+			AddPlay();
 		}
 
 		// Listens on 127.0.0.1:port (0 = a free port) and returns the port.
@@ -52,6 +55,7 @@ namespace Server
 		public void Stop()
 		{
 			listener?.Stop();
+			clock?.Dispose();
 			lock (sync) foreach (Session s in sessions.ToArray()) s.Close();
 		}
 

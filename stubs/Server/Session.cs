@@ -28,14 +28,14 @@ namespace Server
 			writer = new StreamWriter(client.GetStream(), new UTF8Encoding(false)) { AutoFlush = true };
 		}
 
-		// Sends a callback to the client's GameObject `to` (SmartFoxCallBack unless named).
-		public void Send(string method, string text, string to = "SmartFoxCallBack")
+		// Sends a callback to the client's GameObject `to` (SmartFoxCallBack unless named), told in the log unless log is false.
+		public void Send(string method, string text, string to = "SmartFoxCallBack", bool log = true)
 		{
 			string line = GameServer.Json(new Dictionary<string, string> { { "to", to }, { "method", method }, { "text", text } });
 			lock (writer) {
 				try { writer.WriteLine(line); } catch (Exception) { return; }
 			}
-			server.Write("#" + Id + " <- " + (to == "SmartFoxCallBack" ? "" : to + ".") + method + " " + GameServer.Short(text));
+			if (log) server.Write("#" + Id + " <- " + (to == "SmartFoxCallBack" ? "" : to + ".") + method + " " + GameServer.Short(text));
 		}
 
 		public void Close() { client.Close(); }

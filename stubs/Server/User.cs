@@ -17,6 +17,7 @@ namespace Server
 		public readonly Dictionary<string, int> GuidanceStatistics = new Dictionary<string, int>();  // tutorial step → times reported
 		public string Sex = "1", IconUrl = "";
 		public string GameRoom;          // game room the user plays in, null when none
+		public Match Match;              // the latest match the user played in
 		public Session Session;          // current connection, null when offline
 
 		public User(string name, string userCode) { Name = name; UserCode = userCode; }

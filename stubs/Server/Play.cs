@@ -1,0 +1,183 @@
+// Game server stand-in: matching and play (PROTOCOL §5): the quick match pairs two waiting players;
+// strikes and ball in hand are relayed to the other player, ball groups to both; a turn change is
+// passed on with the next striker the client's change names; round and game over follow the
+// judges' smartRoundOver; the turn clock ticks and a turn that runs out passes with ball in hand.
+// Both clients judge every shot (PotStrike, PotAnother): the first report of a shot is taken, and
+// each player gets the turn change once his own judge has reported it (or 3 s after the first).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text.Json.Nodes;
+using System.Threading;
+
+namespace Server
+{
+	public partial class GameServer
+	{
+		readonly Dictionary<string, User> waiting = new Dictionary<string, User>();   // quick-match room → waiting player
+		public readonly List<Match> Played = new List<Match>();                      // finished matches, for history
+		readonly Random random = new Random();
+		Timer clock;
+		int lastMatch;
+
+		void AddPlay()
+		{
+			calls["smartJoinRoom"] = (s, a) => { s.Room = a[0]; s.Send("smartCallbackRoomJoin", a[0]); };
+			extensions["match"] = (s, k, room) => Pair(s.User, room);
+			variables["match_state"] = (s, v) => { if (waiting.TryGetValue(s.Room ?? "", out User u) && u == s.User) waiting.Remove(s.Room); };
+			calls["smartServer"] = (s, a) => Dispatch(serverCommands, a[0], h => h(s, a));
+			serverCommands["STRIKE"] = (s, a) => Relay(s, a[3], false, m => { m.Shot = true; m.TurnStart = DateTime.UtcNow; });
+			serverCommands["CHOOSECOLOR"] = (s, a) => Relay(s, a[3], true, m => m.LastColor = a[3]);
+			serverCommands["MOVECUEBALL"] = (s, a) => Relay(s, a[3], false, m => m.LastMove = a[3]);
+			calls["smartChange"] = Change;
+			calls["smartRoundOver"] = RoundOver;
+			variables["again_status"] = Again;
+			clock = new Timer(_ => { lock (sync) Tick(); }, null, 1000, 1000);
+		}
+
+		// match(gameType, room): the first player of a room waits, the second is paired with him.
+		void Pair(User u, string room)
+		{
+			if (waiting.TryGetValue(room, out User first) && first != u && first.Session != null) {
+				waiting.Remove(room);
+				Begin(new Match(room + "_" + (++lastMatch), room == "hb_room" ? "hb_room" : "gold_room", first, u), true);
+			} else {
+				waiting[room] = u;
+			}
+		}
+
+		// Starts a match: each player pays, then is told the mode, the opponent and who breaks
+		// (the priority attribute), unless the clients start it themselves (a rematch).
+		void Begin(Match m, bool announce)
+		{
+			if (m.Type == "hb_room") {
+				m.Cost = int.Parse(Mode1("competition_hb_expend_integral"));
+				if (m.RandomHb == 0) m.RandomHb = random.Next(int.Parse(Mode1("competition_hb_award_min")), int.Parse(Mode1("competition_hb_award_max")) + 1);
+			}
+			foreach (User p in m.Players) {
+				p.Integral -= m.Cost;
+				p.Match = m;
+				p.GameRoom = m.Room;
+			}
+			Write("   match " + m.Room + ": " + m.Players[0].Name + " breaks, " + m.Players[1].Name);
+			if (!announce) return;
+			foreach (User p in m.Players) {
+				p.Session?.Send("smartCallbackMode", Json(new Dictionary<string, string> { { "mode_value", m.Rounds.ToString() } }));
+				p.Session?.Send("smartCallbackOtherUserAttribute", Json(m.Other(p).Attributes()));
+				p.Session?.Send("smartCallbackRoomAttribute", Json(new Dictionary<string, object> {
+					{ "type", "priority" }, { "priority", m.Turn }, { "game_mode", m.Rounds }, { "random_hb", m.RandomHb } }));
+			}
+		}
+
+		// A message of the match to the other player, or to both (smartCallbackServer), after noting it.
+		void Relay(Session s, string message, bool both, Action<Match> note)
+		{
+			Match m = s.User.Match;
+			if (m == null || m.Over) return;
+			note(m);
+			foreach (User p in m.Players)
+				if (both || p != s.User) p.Session?.Send("smartCallbackServer", Json(new Dictionary<string, string> { { "message", message } }));
+		}
+
+		void SendChange(Match m, User to) { to.Session?.Send("smartCallbackServer", Json(new Dictionary<string, string> { { "message", m.LastChange } })); }
+
+		// smartChange(cmd, room, key, envelope, change_user, frame, change). change_user is the shooter
+		// for Common and the other player otherwise; the next striker is the other of change_user for
+		// Common and GoOn. The envelope goes on with that striker as userCode.
+		void Change(Session s, string[] a)
+		{
+			Match m = s.User.Match;
+			if (m == null || m.Over) return;
+			if (!m.Shot) {
+				if (m.Waiting == s.User) { m.Waiting = null; SendChange(m, s.User); }
+				return;
+			}
+			m.Shot = false;
+			JsonNode envelope = JsonNode.Parse(a[3]);
+			User told = m.Player(a[4]) ?? s.User;
+			string next = a[6] == "Common" || a[6] == "GoOn" ? m.Other(told).Name : told.Name;
+			JsonNode change = JsonNode.Parse((string)envelope["json_object"]);
+			change["userCode"] = next;
+			envelope["json_object"] = change.ToJsonString(options);
+			m.Frame = (int)envelope["frame"];
+			m.Turn = next;
+			m.TurnStart = m.Judged = DateTime.UtcNow;
+			m.LastChange = envelope.ToJsonString(options);
+			m.Waiting = m.Other(s.User);
+			SendChange(m, s.User);
+		}
+
+		// smartRoundOver(room, winner uid, if_black8_over): the round's winner breaks the next round;
+		// once he has won more than half of the rounds the match is over.
+		void RoundOver(Session s, string[] a)
+		{
+			Match m = s.User.Match;
+			if (m == null || m.Over || !m.Shot) return;
+			m.Shot = false;
+			User winner = m.Player(a[1]);
+			int w = Array.IndexOf(m.Players, winner);
+			if (++m.Wins[w] * 2 > m.Rounds) { End(m, winner); return; }
+			m.Turn = winner.Name;
+			m.TurnStart = DateTime.UtcNow;
+			m.Send("smartCallbackRoundOver", Json(new Dictionary<string, string> { { "kaiqiu_user_ID", winner.Name } }));
+		}
+
+		// Game over: the winner gets the award, the match is kept for history and both are told.
+		void End(Match m, User winner)
+		{
+			m.Winner = winner;
+			if (m.Type == "hb_room") winner.Balance += m.RandomHb;
+			foreach (User p in m.Players) p.GameRoom = null;
+			Played.Add(m);
+			Write("   match " + m.Room + " won by " + winner.Name);
+			m.Send("smartCallbackGameOver", Json(new Dictionary<string, string> {
+				{ "winner_user_ID", winner.Name }, { "zhaqing", "0" }, { "jieqing", "0" }, { "three_win_streak", "0" },
+				{ "user_champion", "" }, { "champion_jc_value", "0" }, { "whether_online_status", "0" }, { "if_user_integral", "0" },
+				{ "game_type", m.Type } }));
+		}
+
+		// again_status 1 after a game over: when both ask, the same two play again, the winner
+		// breaking (the clients start it); "0" when the other has gone.
+		void Again(Session s, string value)
+		{
+			Match m = s.User.Match;
+			if (m == null || !m.Over || value != "1") return;
+			User other = m.Other(s.User);
+			m.Again.Add(s.User);
+			if (other.Session == null || other.Match != m) {
+				s.Send("smartCallbackAgainGame", Json(new Dictionary<string, string> { { "again_status", "0" } }));
+			} else if (m.Again.Contains(other)) {
+				m.Send("smartCallbackAgainGame", Json(new Dictionary<string, string> { { "again_status", "1" } }));
+				Begin(new Match(m.Room, m.Type, m.Winner, m.Other(m.Winner)) { Rounds = m.Rounds, RandomHb = m.RandomHb }, false);
+			}
+		}
+
+		// Each second: a turn change held for a player whose judge has not reported goes to him 3 s
+		// after the first report; the time left of the turn goes to both players, and a turn that
+		// runs out passes to the other player with ball in hand (behind the line before any CHANGE).
+		void Tick()
+		{
+			foreach (Match m in ActiveMatches()) {
+				if (m.Waiting != null && (DateTime.UtcNow - m.Judged).TotalSeconds >= 3) { SendChange(m, m.Waiting); m.Waiting = null; }
+				int left = Match.TurnSeconds - (int)(DateTime.UtcNow - m.TurnStart).TotalSeconds;
+				if (left > 0) {
+					m.Send("smartCallbackCountTimeResponse", Json(new Dictionary<string, string> {
+						{ "return_time", left.ToString(CultureInfo.InvariantCulture) }, { "countDown_time", Match.TurnSeconds.ToString() } }), false);
+					continue;
+				}
+				m.Turn = m.Other(m.Player(m.Turn)).Name;
+				m.TurnStart = DateTime.UtcNow;
+				Dictionary<string, object> change = new Dictionary<string, object> { { "change_user", m.Turn }, { "if_kaiqiu", m.LastChange == null ? "0" : "1" } };
+				if (m.Frame >= 0) change["frame"] = m.Frame;
+				m.Send("smartCallbackChangeStrikeUser", Json(change));
+			}
+		}
+
+		IEnumerable<Match> ActiveMatches()
+		{
+			HashSet<Match> seen = new HashSet<Match>();
+			foreach (User u in users.Values)
+				if (u.Match != null && !u.Match.Over && seen.Add(u.Match)) yield return u.Match;
+		}
+	}
+}
