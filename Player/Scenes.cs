@@ -102,10 +102,10 @@ public static class Scenes
         At("HomePageUI/Room", null, true, typeof(RoomList));
         At("HomePageUI/CreateRoom", null, false, typeof(NewCreateRoomUI));
         At("HomePageUI/CreateRoom/Rule", null, false, typeof(RuleUI));         // NewCreateRoomUI Rule_Button
-        At("HomePageUI/Message", null, false, typeof(MessageUI));              // FriendPK/SeachRoom back
+        At("HomePageUI/Message", null, false, typeof(MessageUI));              // FriendPK/SearchRoom back
         At("HomePageUI/Matching", null, false, typeof(MatchingUI));            // HomePageOnClick.matchHongBao
         At("HomePageUI/FriendPK", null, false, typeof(FriendPKUI));            // MyRoom_Button
-        At("HomePageUI/SeachRoom", null, false, typeof(SearchRoomUI));         // FriendPKUI JoinRoom_Button
+        At("HomePageUI/SearchRoom", null, false, typeof(SearchRoomUI));        // FriendPKUI JoinRoom_Button
         At("HomePageUI/Silver_Explain", null, false, typeof(SilverExplainUI));
         At("HomePageUI/Integral_Explain", null, false, typeof(IntegralExplainUI));
         At("HomePageUI/FreeRoom_Explain", null, false, typeof(FreeRoomExplainUI));
@@ -208,6 +208,7 @@ public static class Scenes
         oc.readHit_Button = Go(g + "ReadHit_Button"); oc.rotate_Button = Go(g + "Rotate_Button");
         oc.Expression_Button = Go(g + "Expression_Button"); oc.menu_Button = Go(g + "Menu_Button"); oc.free_Button = Go(g + "Free_Button");
         C<GameUI>("GamePlayUI").hitSprite = Go(g + "Hit_Sprite");
+        C<UIButton>("HomePageUI/Room/CreateRoom_Button").tweenTarget = Go("HomePageUI/Room/CreateRoom_Button/Background");  // RoomList reads its state there
         foreach (string ui in new[] { "GamePlayUI", "NoviceCourseUI/GameUI" })  // as ARKitController.ARSwitch sets them
         {
             string p = ui == "GamePlayUI" ? g : ui + "/";

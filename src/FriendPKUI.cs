@@ -25,7 +25,7 @@ public class FriendPKUI : MonoBehaviour {
 			break;
 		case "JoinRoom_Button":
 			if(GameStatus.NetWorkStatus()&&GameFactory.GetInstance().gamePlayModel.loginNetWork){
-				GameFactory.GetInstance().homePageUI.transform.Find("SeachRoom").gameObject.SetActive(true);
+				GameFactory.GetInstance().homePageUI.transform.Find("SearchRoom").gameObject.SetActive(true);
 				this.gameObject.SetActive(false);
 			}else{
 				GameFactory.GetInstance ().initGameObj.GetComponent<InitGame>().cannotConnect();

@@ -754,12 +754,12 @@ public class GameUI : MonoBehaviour
 				//对手
 		
 				if (GameFactory.GetInstance().playerModelAnother.twentyThreeFractionBefore == 0) {
-						gameObject.transform.Find ("GameUI").Find ("TwentyThree").Find ("OtherFraction_Pro").GetComponent<UIProgressBar> ().value = GameFactory.GetInstance().playerModelAnother.twentyThreeFraction / 23;
+						gameObject.transform.Find ("GameUI").Find ("TwentyThree").Find ("OtherFraction_Pro").GetComponent<UIProgressBar> ().value = GameFactory.GetInstance().playerModelAnother.twentyThreeFraction / 23f;
 				}
 				if (GameFactory.GetInstance().playerModelAnother.twentyThreeFractionBefore < GameFactory.GetInstance().playerModelAnother.twentyThreeFraction) {
 						GameFactory.GetInstance().gamePlayModel.twentyThreeAnim = false;
 						GameFactory.GetInstance().playerModelAnother.twentyThreeFractionBefore += 0.2f;
-						gameObject.transform.Find ("GameUI").Find ("TwentyThree").Find ("OtherFraction_Pro").GetComponent<UIProgressBar> ().value = GameFactory.GetInstance().playerModelAnother.twentyThreeFraction / 23;
+						gameObject.transform.Find ("GameUI").Find ("TwentyThree").Find ("OtherFraction_Pro").GetComponent<UIProgressBar> ().value = GameFactory.GetInstance().playerModelAnother.twentyThreeFraction / 23f;
 				}
 				if (GameFactory.GetInstance().playerModelAnother.twentyThreeFraction < 23) {//小于23
 						gameObject.transform.Find ("GameUI").Find ("TwentyThree").Find ("OtherFraction_Num").GetComponent<UILabel> ().text = (int)GameFactory.GetInstance().playerModelAnother.twentyThreeFractionBefore + string.Empty;

@@ -281,8 +281,8 @@ public class RoomList : MonoBehaviour
                 // Opens the native keyboard.
                 SmartFox.IosOpenKey(6, 4);
                 break;
-            case "Popup List":
-                print(gameObject.transform.Find("Popup List").Find("Label").GetComponent<UILabel>().text);
+            case "PopupList":
+                print(gameObject.transform.Find("PopupList").Find("Label").GetComponent<UILabel>().text);
                 break;
         }
     }

@@ -502,13 +502,15 @@ public class SmartFoxCallBack : MonoBehaviour
 
 	//接收ios端传来的goKey
 	public void ReceiveIosKey(string _message) {
-		// An empty key puts the default placeholder text back in both room input labels.
+		// An empty key puts the default placeholder texts back in the room number and room name labels.
 		if(_message.Equals(string.Empty)) {
-			GameFactory.GetInstance().homePageUI.transform.Find("Room").Find("SearchRoom").Find("InputRoomNum").Find("Label").GetComponent<UILabel>().text = "请输入好友房间号";
-			GameFactory.GetInstance().homePageUI.transform.Find("CreateRoom").Find("RoomName").Find("RoomName_Input").Find("Label").GetComponent<UILabel>().text = "公平竞技，实力对决";
+			GameFactory.GetInstance().homePageUI.transform.Find("SearchRoom").Find("InputRoomNum").Find("Label").GetComponent<UILabel>().text = "请输入好友房间号";
+			GameFactory.GetInstance().homePageUI.transform.Find("CreateRoom").Find("Search").Find("SearchRoom").Find("InputRoomNum").Find("Label").GetComponent<UILabel>().text = "请输入好友房间号";
+			GameFactory.GetInstance().homePageUI.transform.Find("CreateRoom").Find("Create").Find("RoomName").Find("RoomName_Label").GetComponent<UILabel>().text = "公平竞技，实力对决";
 		} else {
-			GameFactory.GetInstance().homePageUI.transform.Find("Room").Find("SearchRoom").Find("InputRoomNum").Find("Label").GetComponent<UILabel>().text = _message;
-			GameFactory.GetInstance().homePageUI.transform.Find("CreateRoom").Find("RoomName").Find("RoomName_Input").Find("Label").GetComponent<UILabel>().text = _message;
+			GameFactory.GetInstance().homePageUI.transform.Find("SearchRoom").Find("InputRoomNum").Find("Label").GetComponent<UILabel>().text = _message;
+			GameFactory.GetInstance().homePageUI.transform.Find("CreateRoom").Find("Search").Find("SearchRoom").Find("InputRoomNum").Find("Label").GetComponent<UILabel>().text = _message;
+			GameFactory.GetInstance().homePageUI.transform.Find("CreateRoom").Find("Create").Find("RoomName").Find("RoomName_Label").GetComponent<UILabel>().text = _message;
 		}
 	}
 

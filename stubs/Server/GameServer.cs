@@ -39,6 +39,7 @@ namespace Server
 			calls["addUserVariable"] = (s, a) => { s.Variables[a[0]] = a[1]; Dispatch(variables, a[0], h => h(s, a[1])); };
 			AddLogin();
 			AddPlay();
+			AddRooms();
 		}
 
 		// Listens on 127.0.0.1:port (0 = a free port) and returns the port.

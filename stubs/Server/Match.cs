@@ -15,8 +15,11 @@ namespace Server
 		public readonly User[] Players;      // Players[0] breaks first
 		public int Rounds = 1;               // mode_value: the winner needs more than half of them
 		public readonly int[] Wins = new int[2];
+		public int Expend = 3;               // what it costs: 1 gold, 2 nothing, 3 integral (the red packet's)
 		public int RandomHb;                 // red packet of an hb_room match
-		public int Cost;                     // what each player paid at the start
+		public int Round;                    // 23-point: rounds begun since the break, from 0
+		public string Order;                 // 23-point: the rack order, a JSON list
+		public Room Memory;                  // the memory room it was started from, if any
 		public string Turn;                  // uid of the player to strike
 		public string LastChange, LastMove, LastColor;   // envelopes as relayed
 		public int Frame = -1;               // envelope frame of the last CHANGE relayed
@@ -24,6 +27,7 @@ namespace Server
 		public User Waiting;                 // the player who gets the last CHANGE once his own judge has reported it
 		public DateTime TurnStart = DateTime.UtcNow, Judged, Started = DateTime.UtcNow;
 		public User Winner;                  // set at game over
+		public bool Black;                   // won with the black
 		public readonly HashSet<User> Again = new HashSet<User>();
 
 		public Match(string room, string type, User first, User second)

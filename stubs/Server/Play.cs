@@ -32,6 +32,9 @@ namespace Server
 			calls["smartChange"] = Change;
 			calls["smartRoundOver"] = RoundOver;
 			variables["again_status"] = Again;
+			variables["mode_value"] = (s, v) => s.Send("smartCallbackMode", Json(new Dictionary<string, string> { { "mode_value", v } }));
+			calls["smartRoomAttribute"] = (s, a) => { if (a[1] == "priority" && s.User.Match != null) s.Send("smartCallbackRoomAttribute", Priority(s.User.Match)); };
+			calls["smartUserAttribute"] = (s, a) => { if (s.User.Match != null) s.Send("smartCallbackOtherUserAttribute", Json(s.User.Match.Other(s.User).Attributes())); };
 			clock = new Timer(_ => { lock (sync) Tick(); }, null, 1000, 1000);
 		}
 
@@ -46,16 +49,19 @@ namespace Server
 			}
 		}
 
+		// What each player of a match pays at its start: gold, nothing, or integral.
+		static int Cost(Match m)
+		{
+			return m.Expend == 1 ? int.Parse(Mode1("competition_integral_expend_gold")) : m.Expend == 3 ? int.Parse(Mode1("competition_hb_expend_integral")) : 0;
+		}
+
 		// Starts a match: each player pays, then is told the mode, the opponent and who breaks
-		// (the priority attribute), unless the clients start it themselves (a rematch).
+		// (the priority attribute), unless the clients ask for them or start it themselves.
 		void Begin(Match m, bool announce)
 		{
-			if (m.Type == "hb_room") {
-				m.Cost = int.Parse(Mode1("competition_hb_expend_integral"));
-				if (m.RandomHb == 0) m.RandomHb = random.Next(int.Parse(Mode1("competition_hb_award_min")), int.Parse(Mode1("competition_hb_award_max")) + 1);
-			}
+			if (m.Type == "hb_room" && m.RandomHb == 0) m.RandomHb = random.Next(int.Parse(Mode1("competition_hb_award_min")), int.Parse(Mode1("competition_hb_award_max")) + 1);
 			foreach (User p in m.Players) {
-				p.Integral -= m.Cost;
+				if (m.Expend == 1) p.Gold -= Cost(m); else p.Integral -= Cost(m);
 				p.Match = m;
 				p.GameRoom = m.Room;
 			}
@@ -64,9 +70,24 @@ namespace Server
 			foreach (User p in m.Players) {
 				p.Session?.Send("smartCallbackMode", Json(new Dictionary<string, string> { { "mode_value", m.Rounds.ToString() } }));
 				p.Session?.Send("smartCallbackOtherUserAttribute", Json(m.Other(p).Attributes()));
-				p.Session?.Send("smartCallbackRoomAttribute", Json(new Dictionary<string, object> {
-					{ "type", "priority" }, { "priority", m.Turn }, { "game_mode", m.Rounds }, { "random_hb", m.RandomHb } }));
+				p.Session?.Send("smartCallbackRoomAttribute", Priority(m));
 			}
+		}
+
+		// The priority room attribute (PROTOCOL §5.1): who breaks, the rounds, the costs, the red packet.
+		static string Priority(Match m)
+		{
+			return Json(new Dictionary<string, object> {
+				{ "type", "priority" }, { "priority", m.Turn }, { "game_mode", m.Rounds }, { "create_expend_type", m.Expend.ToString() },
+				{ "join_expend_type", m.Expend.ToString() }, { "random_hb", m.RandomHb } });
+		}
+
+		// A message of the match as smartCallbackServer carries it; 23-point games also tell the round.
+		static string ServerMessage(Match m, string message)
+		{
+			Dictionary<string, object> text = new Dictionary<string, object> { { "message", message } };
+			if (m.Type == "score_23_room") text["round_number"] = m.Round;
+			return Json(text);
 		}
 
 		// A message of the match to the other player, or to both (smartCallbackServer), after noting it.
@@ -76,10 +97,10 @@ namespace Server
 			if (m == null || m.Over) return;
 			note(m);
 			foreach (User p in m.Players)
-				if (both || p != s.User) p.Session?.Send("smartCallbackServer", Json(new Dictionary<string, string> { { "message", message } }));
+				if (both || p != s.User) p.Session?.Send("smartCallbackServer", ServerMessage(m, message));
 		}
 
-		void SendChange(Match m, User to) { to.Session?.Send("smartCallbackServer", Json(new Dictionary<string, string> { { "message", m.LastChange } })); }
+		void SendChange(Match m, User to) { to.Session?.Send("smartCallbackServer", ServerMessage(m, m.LastChange)); }
 
 		// smartChange(cmd, room, key, envelope, change_user, frame, change). change_user is the shooter
 		// for Common and the other player otherwise; the next striker is the other of change_user for
@@ -100,8 +121,8 @@ namespace Server
 			change["userCode"] = next;
 			envelope["json_object"] = change.ToJsonString(options);
 			m.Frame = (int)envelope["frame"];
-			m.Turn = next;
-			m.TurnStart = m.Judged = DateTime.UtcNow;
+			Pass(m, next);
+			m.Judged = DateTime.UtcNow;
 			m.LastChange = envelope.ToJsonString(options);
 			m.Waiting = m.Other(s.User);
 			SendChange(m, s.User);
@@ -116,18 +137,26 @@ namespace Server
 			m.Shot = false;
 			User winner = m.Player(a[1]);
 			int w = Array.IndexOf(m.Players, winner);
+			m.Black = a[2] == "1";
 			if (++m.Wins[w] * 2 > m.Rounds) { End(m, winner); return; }
 			m.Turn = winner.Name;
 			m.TurnStart = DateTime.UtcNow;
 			m.Send("smartCallbackRoundOver", Json(new Dictionary<string, string> { { "kaiqiu_user_ID", winner.Name } }));
 		}
 
-		// Game over: the winner gets the award, the match is kept for history and both are told.
+		// Game over: the winner gets the award (the red packet; the gold stakes back with the award
+		// and integral; in a free room the award for a game won with the black), the match is kept
+		// for history, a memory room is left to its owner, and both are told.
 		void End(Match m, User winner)
 		{
 			m.Winner = winner;
 			if (m.Type == "hb_room") winner.Balance += m.RandomHb;
+			else if (m.Expend == 1) {
+				winner.Gold += Cost(m) + int.Parse(Mode1("tournament_gold_integral_award_gold_value"));
+				winner.Integral += int.Parse(Mode1("competition_integral_award_gold"));
+			} else if (m.Expend == 2 && m.Black) winner.Gold += int.Parse(Mode1("tournament_free_integral_award_value"));
 			foreach (User p in m.Players) p.GameRoom = null;
+			m.Memory?.Players.RemoveAll(p => p != m.Memory.Creator);
 			Played.Add(m);
 			Write("   match " + m.Room + " won by " + winner.Name);
 			m.Send("smartCallbackGameOver", Json(new Dictionary<string, string> {
@@ -148,7 +177,7 @@ namespace Server
 				s.Send("smartCallbackAgainGame", Json(new Dictionary<string, string> { { "again_status", "0" } }));
 			} else if (m.Again.Contains(other)) {
 				m.Send("smartCallbackAgainGame", Json(new Dictionary<string, string> { { "again_status", "1" } }));
-				Begin(new Match(m.Room, m.Type, m.Winner, m.Other(m.Winner)) { Rounds = m.Rounds, RandomHb = m.RandomHb }, false);
+				Begin(new Match(m.Room, m.Type, m.Winner, m.Other(m.Winner)) { Rounds = m.Rounds, Expend = m.Expend, RandomHb = m.RandomHb }, false);
 			}
 		}
 
@@ -165,12 +194,20 @@ namespace Server
 						{ "return_time", left.ToString(CultureInfo.InvariantCulture) }, { "countDown_time", Match.TurnSeconds.ToString() } }), false);
 					continue;
 				}
-				m.Turn = m.Other(m.Player(m.Turn)).Name;
-				m.TurnStart = DateTime.UtcNow;
+				Pass(m, m.Other(m.Player(m.Turn)).Name);
 				Dictionary<string, object> change = new Dictionary<string, object> { { "change_user", m.Turn }, { "if_kaiqiu", m.LastChange == null ? "0" : "1" } };
 				if (m.Frame >= 0) change["frame"] = m.Frame;
+				if (m.Type == "score_23_room") change["round_number"] = m.Round;
 				m.Send("smartCallbackChangeStrikeUser", Json(change));
 			}
+		}
+
+		// The turn goes to `next`; back to the breaker a new round begins.
+		static void Pass(Match m, string next)
+		{
+			if (m.Turn == m.Players[1].Name && next == m.Players[0].Name) m.Round++;
+			m.Turn = next;
+			m.TurnStart = DateTime.UtcNow;
 		}
 
 		IEnumerable<Match> ActiveMatches()

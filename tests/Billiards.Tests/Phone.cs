@@ -137,20 +137,21 @@ public class Phone
     /// <summary>
     /// One turn as a player plays it: the cue ball put (with ball in hand) or the cue brought up
     /// where the 8 (else another ball) can be sent off the table, else aimed at the nearest ball;
-    /// then the slide strike.
+    /// then the slide strike (from y 200 down to `to`).
     /// </summary>
-    public void PlayTurn()
+    public void PlayTurn(int to = -100)
     {
+        string strike = "drag 640 200 640 " + to;
         string change = Game.change.ToString();
         if (change == "FreeBall" || change == "LineFreeBall")
         {
             Run("OnClick.UIActive Free_Button");
-            if (SetUpShot(8) || SetUpShot(-1)) { Run("drag 640 200 640 -100"); return; }
+            if (SetUpShot(8) || SetUpShot(-1)) { Run(strike); return; }
             Run("wait 1");
         }
         TouchCueBall();
         Dictionary<int, Vector3> table = Table();
         Aim(Shots(false, 8).Concat(Shots(false, -1)).Select(s => (Vector3?)s.aim).FirstOrDefault() ?? table.Where(b => b.Key != 0).OrderBy(b => (b.Value - table[0]).magnitude).First().Value);
-        Run("drag 640 200 640 -100");
+        Run(strike);
     }
 }

@@ -1,43 +1,11 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 /// <summary>The judge of one's own 8-ball shot (PotStrike), on the racked table of the game offline.</summary>
-public class PotStrikeTests
+public class PotStrikeTests : OfflineJudge
 {
-    readonly GameFactory game;
-    readonly GamePlayModel model;
-
-    public PotStrikeTests()
-    {
-        Host host = new Host { pace = 0, output = new StringWriter() };
-        host.Start("carol", "t", Path.Combine(Path.GetTempPath(), "billiards-" + Guid.NewGuid()));
-        host.Wait(4);
-        game = GameFactory.GetInstance();
-        model = game.gamePlayModel;
-        game.playerModel.uid = "me";
-        game.playerModelAnother.uid = "other";
-        model.serveCueBall = true;   // past the break
-    }
-
-    /// <summary>Judges a shot: the ball the cue ball met first and the balls that left the table (moved to ballDicRemove, as Ball.FixedUpdate does). True when a CHANGE was sent.</summary>
-    bool Judge(int? first, params int[] gone)
-    {
-        model.collisionBall = first.HasValue ? game.ballDic[first.Value] : null;
-        foreach (int n in gone)
-        {
-            model.potBall.Add(game.ballDic[n]);
-            if (n == 0) continue;
-            game.ballDicRemove.Add(n, game.ballDic[n]);
-            game.ballDic.Remove(n);
-        }
-        int frame = model.gameFrame;
-        game.potStrike.EndStrike();
-        Assert.Empty(model.potBall);   // reset for the next shot
-        return model.gameFrame > frame;
-    }
+    bool Judge(int? first, params int[] gone) { return Judge(game.potStrike.EndStrike, first, gone); }
 
     void Clear(PoolEightBallSort group)
     {

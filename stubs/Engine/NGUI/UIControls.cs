@@ -80,12 +80,14 @@ public class UIButton : MonoBehaviour
 {
     string mNormalSprite;
     public List<EventDelegate> onClick = new List<EventDelegate>();
+    /// <summary>The object whose UISprite shows the button's state (the button itself unless the scene names another).</summary>
+    public GameObject tweenTarget;
 
-    /// <summary>The sprite of the button's own UISprite in its normal state.</summary>
+    /// <summary>The sprite of the target's UISprite in its normal state.</summary>
     public string normalSprite
     {
         get { return mNormalSprite; }
-        set { mNormalSprite = value; GetComponent<UISprite>().spriteName = value; }
+        set { mNormalSprite = value; (tweenTarget ? tweenTarget : gameObject).GetComponent<UISprite>().spriteName = value; }
     }
 
     void OnClick() { if (enabled) EventDelegate.Execute(onClick); }
