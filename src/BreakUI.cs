@@ -39,9 +39,8 @@ public class BreakUI : MonoBehaviour
 		//认输并退出
 		case "GiveUp_Button":
 			if (GameStatus.NetWorkStatus () && GameFactory.GetInstance ().gamePlayModel.loginNetWork) {
-				// The forfeit names this player's uid as the loser of the room in
-				// playerModel.roomName.
-				SmartFox.smartServer ("give_up", GameFactory.GetInstance ().playerModel.roomName, "loser_user_id",
+				// The forfeit names this player's uid as the loser of the room he plays in.
+				SmartFox.smartServer ("give_up", GameFactory.GetInstance ().roomModel.roomNumber, "loser_user_id",
 				                      GameFactory.GetInstance ().playerModel.uid.ToString ());
 			} else {
 				//有异常时的提示

@@ -26,6 +26,7 @@ public class ChooseMode : MonoBehaviour {
 	void OnEnable(){
 	}
 	void Start () {
+		countDown = transform.Find("CountDown").gameObject;
 	}
 	
 	void Update () {

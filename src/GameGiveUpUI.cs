@@ -53,8 +53,6 @@ public class GameGiveUpUI : MonoBehaviour
 					GameFactory.GetInstance().gameUI.transform.Find("GameUI").gameObject.SetActive(true);
 				}
 				GameFactory.GetInstance ().gameUI.SetActive (false);
-				// Here the room is taken from roomModel.roomNumber, not playerModel.roomName as in
-				// BreakUI.
 				SmartFox.smartServer ("give_up", GameFactory.GetInstance ().roomModel.roomNumber, "loser_user_id",
 				                      GameFactory.GetInstance ().playerModel.uid.ToString ());
 			} else {

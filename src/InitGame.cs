@@ -189,6 +189,7 @@ public class InitGame : MonoBehaviour
 
         GameFactory.GetInstance().gamePlayModel.endStrike = true;
         GameFactory.GetInstance().potStrike.reInit();
+        GameFactory.GetInstance().playMode = PlayMode.ChooseBall;
 
         GameFactory.GetInstance().cueObj.SetActive(false);
         tableDir = BallTableDirection.ZhengMian;

@@ -6,8 +6,14 @@ using UnityEngine;
 
 public class JsonParse
 {
+	/// <summary>
+	/// The choose-mode count-down has begun (the answer to smartMatchCountDown): the mode choice
+	/// opens over the home page.
+	/// </summary>
 	public static void matchRequest(string message)
 	{
+		GameFactory.GetInstance ().homePageUI.SetActive (true);
+		GameFactory.GetInstance ().homePageUI.transform.Find ("ChooseMode").gameObject.SetActive (true);
 	}
 
 	/// <summary>

@@ -40,6 +40,8 @@ namespace Server
 			AddLogin();
 			AddPlay();
 			AddRooms();
+			AddFriendRooms();
+			AddReconnect();
 		}
 
 		// Listens on 127.0.0.1:port (0 = a free port) and returns the port.

@@ -75,11 +75,12 @@ namespace Server
 			s.Send("smartCallbackUserAttribute", Json(u.Attributes()));
 		}
 
-		// smartJoinReconnectRoom(name): the lobby here; game rooms come with the match.
+		// smartJoinReconnectRoom(name): the lobby, or the game room of the player's match (back after a drop).
 		void JoinRoom(Session s, string[] a)
 		{
-			if (a[0] == "lobby") s.Room = "lobby";
-			s.Send("smartCallbackRoomJoin", a[0] == "lobby" ? "lobby" : "");
+			bool known = a[0] == "lobby" || a[0] == s.User.GameRoom;
+			if (known) s.Room = a[0];
+			s.Send("smartCallbackRoomJoin", known ? a[0] : "");
 		}
 
 		// getting_started_guidance type select|update; update rewards the first finish only.

@@ -21,11 +21,14 @@ namespace Server
 		public string Order;                 // 23-point: the rack order, a JSON list
 		public Room Memory;                  // the memory room it was started from, if any
 		public string Turn;                  // uid of the player to strike
+		public string Status;                // the Change name of the turn (user_status)
 		public string LastChange, LastMove, LastColor;   // envelopes as relayed
 		public int Frame = -1;               // envelope frame of the last CHANGE relayed
 		public bool Shot;                    // a strike waits for its judging: the first CHANGE or round over
-		public User Waiting;                 // the player who gets the last CHANGE once his own judge has reported it
+		public User Waiting;                 // the player who gets what a shot's judging gave once his own judge has reported it
+		public readonly List<KeyValuePair<string, string>> Held = new List<KeyValuePair<string, string>>();
 		public DateTime TurnStart = DateTime.UtcNow, Judged, Started = DateTime.UtcNow;
+		public DateTime? Choosing, Announce;  // friend PK: the mode count-down's end; when the start is told
 		public User Winner;                  // set at game over
 		public bool Black;                   // won with the black
 		public readonly HashSet<User> Again = new HashSet<User>();

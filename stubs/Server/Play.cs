@@ -32,8 +32,13 @@ namespace Server
 			calls["smartChange"] = Change;
 			calls["smartRoundOver"] = RoundOver;
 			variables["again_status"] = Again;
-			variables["mode_value"] = (s, v) => s.Send("smartCallbackMode", Json(new Dictionary<string, string> { { "mode_value", v } }));
-			calls["smartRoomAttribute"] = (s, a) => { if (a[1] == "priority" && s.User.Match != null) s.Send("smartCallbackRoomAttribute", Priority(s.User.Match)); };
+			variables["mode_value"] = (s, v) => { if (s.User.Match?.Choosing != null) Decide(s.User.Match, v); else s.Send("smartCallbackMode", Json(new Dictionary<string, string> { { "mode_value", v } })); };
+			calls["smartRoomAttribute"] = (s, a) => {
+				Match m = s.User.Match;
+				if (m == null || m.Choosing != null) return;   // a friend PK's start is told once the mode is chosen
+				if (a[1] == "priority") s.Send("smartCallbackRoomAttribute", Priority(m));
+				else if (a[1] == "reconnectInfo") s.Send("smartCallbackRoomAttribute", ReconnectInfo(m, s.User));
+			};
 			calls["smartUserAttribute"] = (s, a) => { if (s.User.Match != null) s.Send("smartCallbackOtherUserAttribute", Json(s.User.Match.Other(s.User).Attributes())); };
 			clock = new Timer(_ => { lock (sync) Tick(); }, null, 1000, 1000);
 		}
@@ -100,7 +105,24 @@ namespace Server
 				if (both || p != s.User) p.Session?.Send("smartCallbackServer", ServerMessage(m, message));
 		}
 
-		void SendChange(Match m, User to) { to.Session?.Send("smartCallbackServer", ServerMessage(m, m.LastChange)); }
+		// What the judging of a shot gives (a turn change, a new round) goes to the player whose judge
+		// reported it, and is held for the other until his own judge has reported too (he may still be
+		// replaying the shot).
+		void Tell(Match m, User reporter, params KeyValuePair<string, string>[] messages)
+		{
+			foreach (var message in messages) reporter.Session?.Send(message.Key, message.Value);
+			m.Waiting = m.Other(reporter);
+			m.Held.Clear();
+			m.Held.AddRange(messages);
+			m.Judged = DateTime.UtcNow;
+		}
+
+		void Release(Match m)
+		{
+			foreach (var message in m.Held) m.Waiting.Session?.Send(message.Key, message.Value);
+			m.Held.Clear();
+			m.Waiting = null;
+		}
 
 		// smartChange(cmd, room, key, envelope, change_user, frame, change). change_user is the shooter
 		// for Common and the other player otherwise; the next striker is the other of change_user for
@@ -110,7 +132,7 @@ namespace Server
 			Match m = s.User.Match;
 			if (m == null || m.Over) return;
 			if (!m.Shot) {
-				if (m.Waiting == s.User) { m.Waiting = null; SendChange(m, s.User); }
+				if (m.Waiting == s.User) Release(m);
 				return;
 			}
 			m.Shot = false;
@@ -121,11 +143,10 @@ namespace Server
 			change["userCode"] = next;
 			envelope["json_object"] = change.ToJsonString(options);
 			m.Frame = (int)envelope["frame"];
+			m.Status = a[6];
 			Pass(m, next);
-			m.Judged = DateTime.UtcNow;
 			m.LastChange = envelope.ToJsonString(options);
-			m.Waiting = m.Other(s.User);
-			SendChange(m, s.User);
+			Tell(m, s.User, new KeyValuePair<string, string>("smartCallbackServer", ServerMessage(m, m.LastChange)));
 		}
 
 		// smartRoundOver(room, winner uid, if_black8_over): the round's winner breaks the next round;
@@ -133,7 +154,11 @@ namespace Server
 		void RoundOver(Session s, string[] a)
 		{
 			Match m = s.User.Match;
-			if (m == null || m.Over || !m.Shot) return;
+			if (m == null || m.Over) return;
+			if (!m.Shot) {
+				if (m.Waiting == s.User) Release(m);
+				return;
+			}
 			m.Shot = false;
 			User winner = m.Player(a[1]);
 			int w = Array.IndexOf(m.Players, winner);
@@ -141,7 +166,9 @@ namespace Server
 			if (++m.Wins[w] * 2 > m.Rounds) { End(m, winner); return; }
 			m.Turn = winner.Name;
 			m.TurnStart = DateTime.UtcNow;
-			m.Send("smartCallbackRoundOver", Json(new Dictionary<string, string> { { "kaiqiu_user_ID", winner.Name } }));
+			m.LastChange = m.LastMove = m.LastColor = null;
+			Tell(m, s.User, new KeyValuePair<string, string>("smartCallbackRoundOver", Json(new Dictionary<string, string> { { "kaiqiu_user_ID", winner.Name } })),
+				new KeyValuePair<string, string>("smartCallbackRoomAttribute", Priority(m)));   // a new rack, the winner breaking
 		}
 
 		// Game over: the winner gets the award (the red packet; the gold stakes back with the award
@@ -187,7 +214,14 @@ namespace Server
 		void Tick()
 		{
 			foreach (Match m in ActiveMatches()) {
-				if (m.Waiting != null && (DateTime.UtcNow - m.Judged).TotalSeconds >= 3) { SendChange(m, m.Waiting); m.Waiting = null; }
+				if (m.Choosing < DateTime.UtcNow) Decide(m, "1");
+				if (m.Announce < DateTime.UtcNow) {
+					m.Announce = null;
+					foreach (User p in m.Players) p.Session?.Send("smartCallbackOtherUserAttribute", Json(m.Other(p).Attributes()));
+					m.Send("smartCallbackRoomAttribute", Priority(m));
+				}
+				if (m.Choosing != null || m.Announce != null) continue;
+				if (m.Waiting != null && (DateTime.UtcNow - m.Judged).TotalSeconds >= 3) Release(m);
 				int left = Match.TurnSeconds - (int)(DateTime.UtcNow - m.TurnStart).TotalSeconds;
 				if (left > 0) {
 					m.Send("smartCallbackCountTimeResponse", Json(new Dictionary<string, string> {
@@ -195,6 +229,7 @@ namespace Server
 					continue;
 				}
 				Pass(m, m.Other(m.Player(m.Turn)).Name);
+				m.Status = m.LastChange == null ? "LineFreeBall" : "FreeBall";
 				Dictionary<string, object> change = new Dictionary<string, object> { { "change_user", m.Turn }, { "if_kaiqiu", m.LastChange == null ? "0" : "1" } };
 				if (m.Frame >= 0) change["frame"] = m.Frame;
 				if (m.Type == "score_23_room") change["round_number"] = m.Round;

@@ -125,8 +125,9 @@ public class Phone
     {
         foreach (var shot in Shots(true, only).Take(8).ToList())
         {
-            Run("wait 1");
+            Run("wait 1.5");
             PlaceCueBall(shot.stand);
+            if (!(bool)Game.cueObj.activeSelf) TouchCueBall();   // the spot was refused: play from where it lies
             var here = Shots(false, only).Select(s => s.aim).Cast<Vector3?>().FirstOrDefault();
             if (here.HasValue) { Aim(here.Value); return true; }
             Run("OnClick.UIActive Free_Button");
@@ -147,7 +148,7 @@ public class Phone
         {
             Run("OnClick.UIActive Free_Button");
             if (SetUpShot(8) || SetUpShot(-1)) { Run(strike); return; }
-            Run("wait 1");
+            Run("wait 1.5");
         }
         TouchCueBall();
         Dictionary<int, Vector3> table = Table();

@@ -7,11 +7,7 @@ public class QuickMatchTests : TwoPhones
     [Fact]
     public void TwoPlayersMeetAndPlayTurnsToGameOver()
     {
-        alice.Run("HomePageOnClick.matchHongBao");
-        Until(() => false, 0.5f);
-        bob.Run("HomePageOnClick.matchHongBao");
-        Assert.True(Until(() => (bool)alice.Game.gameUI.activeSelf && (bool)bob.Game.gameUI.activeSelf));
-        Until(() => false, 1);
+        QuickMatch();
         Assert.Equal("bob", alice.Label(alice.Game.gameUI, "GameUI/Match_Title/OtherData/UserName"));
         Assert.Equal("alice", bob.Label(bob.Game.gameUI, "GameUI/Match_Title/OtherData/UserName"));
         Assert.True(Batter(alice) && !Batter(bob));   // alice waited first: priority names her

@@ -33,6 +33,16 @@ public abstract class TwoPhones : IDisposable
         return done();
     }
 
+    /// <summary>Both start the red-packet quick match, alice first, and are paired.</summary>
+    protected void QuickMatch()
+    {
+        alice.Run("HomePageOnClick.matchHongBao");
+        Until(() => false, 0.5f);
+        bob.Run("HomePageOnClick.matchHongBao");
+        Assert.True(Until(() => (bool)alice.Game.gameUI.activeSelf && (bool)bob.Game.gameUI.activeSelf));
+        Until(() => false, 1);
+    }
+
     protected static bool Batter(Phone p) { return p.Game.playerType.ToString() == "Batter"; }
     protected static bool Over(Phone p) { return (bool)p.Game.gameoverUI.activeSelf; }
     static bool Settled(Phone p) { return !(bool)p.Game.gamePlayModel.change && p.Game.playMode.ToString() == "ChooseBall"; }
@@ -40,7 +50,7 @@ public abstract class TwoPhones : IDisposable
     /// <summary>Plays turns (Phone.PlayTurn) until the game is over; after each the other phone has replayed the shot, so both tables are alike.</summary>
     protected void PlayToTheEnd(Action<Phone> afterTurn, int firstStrike = -100)
     {
-        for (int turn = 0; turn < 30 && !Over(alice); turn++)
+        for (int turn = 0; turn < 60 && !Over(alice); turn++)
         {
             Phone shooter = Batter(alice) ? alice : bob;
             shooter.PlayTurn(turn == 0 ? firstStrike : -100);
