@@ -4,7 +4,7 @@ using System;
 using System.IO;
 using Xunit;
 
-public abstract class OfflineJudge
+public abstract class OfflineJudge : IDisposable
 {
     protected readonly GameFactory game;
     protected readonly GamePlayModel model;
@@ -20,6 +20,8 @@ public abstract class OfflineJudge
         game.playerModelAnother.uid = "other";
         model.serveCueBall = true;   // past the break
     }
+
+    public void Dispose() { game.toastString.Clear(); }   // the judges' toasts are not left for the next start
 
     /// <summary>Judges a shot: the balls that left the table are moved to ballDicRemove, as Ball.FixedUpdate does. True when a CHANGE was sent.</summary>
     protected bool Judge(Action endStrike, int? first, params int[] gone)

@@ -32,7 +32,7 @@ public class StartAndLoginTests : ServerTest
     public void EmptyTokenIsRefusedAndThePlayerIsTold()
     {
         Start("bob", "");
-        Assert.True(Until(() => GameFactory.GetInstance().toastUI.GetComponent<UILabel>().text == StringConfig.loginFail));
+        Assert.True(Until(() => GameFactory.GetInstance().toastString.Contains(StringConfig.loginFail)));
         Assert.False(GameFactory.GetInstance().gamePlayModel.loginNetWork);
     }
 

@@ -55,7 +55,7 @@ public abstract class TwoPhones : IDisposable
             Phone shooter = Batter(alice) ? alice : bob;
             shooter.PlayTurn(turn == 0 ? firstStrike : -100);
             Until(() => Over(alice) && Over(bob) || Settled(alice) && Settled(bob) && Batter(alice) != Batter(bob) && (string)alice.Game.gamePlayModel.changeObjectString != "", 40);
-            Until(() => false, 3.5f);   // the turn change has reached both
+            for (int i = 0; i < 140; i++) { alice.Frame(); bob.Frame(); System.Threading.Thread.Sleep(2); }   // the turn change has reached both
             if (Over(alice)) break;
             Assert.Equal(alice.Table().Keys, bob.Table().Keys);
             Assert.All(alice.Table(), b => Assert.True((b.Value - bob.Table()[b.Key]).magnitude < 1e-3f));
