@@ -263,16 +263,10 @@ public class PotStrike
     }
 
     /// <summary>
-    /// 新的一杆前重置
+    /// 新的一杆前重置(与对手击球后的重置相同)
     /// </summary>
     public void reInit()
     {
-        GameFactory.GetInstance().gamePlayModel.collisionBall = null;
-        GameFactory.GetInstance().gamePlayModel.edgeBallNum.Clear();
-        GameFactory.GetInstance().gamePlayModel.potBall.Clear();
-        GameFactory.GetInstance().rotateBallPos = Vector3.zero;
-        GameFactory.GetInstance().gameUI.GetComponent<RotateBall>().rotateBall = Vector3.zero;
-        GameFactory.GetInstance().gamePlayModel.cueBallExceed = false;
-        GameFactory.GetInstance().gamePlayModel.lineFreeRuleBool = false;
+        GameFactory.GetInstance().potAnother.reInit();
     }
 }

@@ -72,11 +72,15 @@ namespace Server
 			}
 			Write("   match " + m.Room + ": " + m.Players[0].Name + " breaks, " + m.Players[1].Name);
 			if (!announce) return;
-			foreach (User p in m.Players) {
-				p.Session?.Send("smartCallbackMode", Json(new Dictionary<string, string> { { "mode_value", m.Rounds.ToString() } }));
-				p.Session?.Send("smartCallbackOtherUserAttribute", Json(m.Other(p).Attributes()));
-				p.Session?.Send("smartCallbackRoomAttribute", Priority(m));
-			}
+			m.Send("smartCallbackMode", Json(new Dictionary<string, string> { { "mode_value", m.Rounds.ToString() } }));
+			Introduce(m);
+		}
+
+		// Each player is told his opponent, then who breaks.
+		static void Introduce(Match m)
+		{
+			foreach (User p in m.Players) p.Session?.Send("smartCallbackOtherUserAttribute", Json(m.Other(p).Attributes()));
+			m.Send("smartCallbackRoomAttribute", Priority(m));
 		}
 
 		// The priority room attribute (PROTOCOL §5.1): who breaks, the rounds, the costs, the red packet.
@@ -124,18 +128,27 @@ namespace Server
 			m.Waiting = null;
 		}
 
+		// Both judges report a shot; the first report is the one judged on. A later one only
+		// releases what was held for its player until his own judge had reported.
+		Match FirstReport(Session s)
+		{
+			Match m = s.User.Match;
+			if (m == null || m.Over) return null;
+			if (!m.Shot) {
+				if (m.Waiting == s.User) Release(m);
+				return null;
+			}
+			m.Shot = false;
+			return m;
+		}
+
 		// smartChange(cmd, room, key, envelope, change_user, frame, change). change_user is the shooter
 		// for Common and the other player otherwise; the next striker is the other of change_user for
 		// Common and GoOn. The envelope goes on with that striker as userCode.
 		void Change(Session s, string[] a)
 		{
-			Match m = s.User.Match;
-			if (m == null || m.Over) return;
-			if (!m.Shot) {
-				if (m.Waiting == s.User) Release(m);
-				return;
-			}
-			m.Shot = false;
+			Match m = FirstReport(s);
+			if (m == null) return;
 			JsonNode envelope = JsonNode.Parse(a[3]);
 			User told = m.Player(a[4]) ?? s.User;
 			string next = a[6] == "Common" || a[6] == "GoOn" ? m.Other(told).Name : told.Name;
@@ -153,13 +166,8 @@ namespace Server
 		// once he has won more than half of the rounds the match is over.
 		void RoundOver(Session s, string[] a)
 		{
-			Match m = s.User.Match;
-			if (m == null || m.Over) return;
-			if (!m.Shot) {
-				if (m.Waiting == s.User) Release(m);
-				return;
-			}
-			m.Shot = false;
+			Match m = FirstReport(s);
+			if (m == null) return;
 			User winner = m.Player(a[1]);
 			int w = Array.IndexOf(m.Players, winner);
 			m.Black = a[2] == "1";
@@ -217,8 +225,7 @@ namespace Server
 				if (m.Choosing < DateTime.UtcNow) Decide(m, "1");
 				if (m.Announce < DateTime.UtcNow) {
 					m.Announce = null;
-					foreach (User p in m.Players) p.Session?.Send("smartCallbackOtherUserAttribute", Json(m.Other(p).Attributes()));
-					m.Send("smartCallbackRoomAttribute", Priority(m));
+					Introduce(m);
 				}
 				if (m.Choosing != null || m.Announce != null) continue;
 				if (m.Waiting != null && (DateTime.UtcNow - m.Judged).TotalSeconds >= 3) Release(m);
