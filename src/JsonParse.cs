@@ -1717,8 +1717,14 @@ public class JsonParse
 
 	}
 
+	/// <summary>
+	/// Expects a JSON array of SpectatorsModel entries, all values strings. The list is replaced and
+	/// shown in the spectator panel.
+	/// </summary>
 	public static void getSpectatorsList(string message)
 	{
+		GameFactory.GetInstance ().spectatorsList = JsonMapper.ToObject<List<SpectatorsModel>> (message);
+		GameFactory.GetInstance ().otherUI.transform.Find ("Spectator").GetComponent<SpectatorUI> ().showSpectatorList ();
 	}
 
 	public static void getStartedGuidance(string message)

@@ -103,9 +103,8 @@ public class ReceiveSpectatorSocket  {
 
                 GameFactory.GetInstance().ballDic.Remove(ballType[q]);
 
-                // Unlike the player path, there is no fallback point: a removed ball must come
-                // with its "<n>Pos", or the string cast fails.
-                GameFactory.GetInstance().ballDicRemove[ballType[q]].transform.position = stringToVect3((string)ValueD[ballType[q] + "Pos"]);
+                // As on the player path, a removed ball without its "<n>Pos" is parked at the fixed point.
+                GameFactory.GetInstance().ballDicRemove[ballType[q]].transform.position = ValueD.Keys.Contains(ballType[q] + "Pos") ? stringToVect3((string)ValueD[ballType[q] + "Pos"]) : new Vector3(-1.2f, 0.6f, 0.65f);
 
                 GameFactory.GetInstance().ballDicRemove[ballType[q]].GetComponent<Rigidbody>().isKinematic = false;
                 GameFactory.GetInstance().ballDicRemove[ballType[q]].GetComponent<SphereCollider>().isTrigger = false;

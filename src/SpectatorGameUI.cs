@@ -29,15 +29,13 @@ public class SpectatorGameUI : MonoBehaviour {
 	/// </summary>
 	void OnEnable()
     {
+		match = gameObject.transform.Find ("GameUI").Find ("Match_Title").gameObject;
 		if(firstStart){
 			GameFactory.GetInstance ().initGameObj.GetComponent<InitGame> ().reStart ();
 			downLoad = false;
 			roomAttribute = false;
 			initMyDataBool = false;
 			initOtherDataBool = false;
-			// match is only assigned on re-enable, so initMyData and initOtherData rely on an
-			// earlier enable having set it before downLoad turns true.
-			match = gameObject.transform.Find ("GameUI").Find ("Match_Title").gameObject;
 		}else{
 			firstStart = true;
 		}

@@ -32,6 +32,8 @@ namespace Server
 		public User Winner;                  // set at game over
 		public bool Black;                   // won with the black
 		public readonly HashSet<User> Again = new HashSet<User>();
+		public readonly List<User> Spectators = new List<User>();
+		public string Spectated;             // the CHANGE for the spectators, sent with what is held
 
 		public Match(string room, string type, User first, User second)
 		{

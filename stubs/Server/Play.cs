@@ -35,6 +35,8 @@ namespace Server
 			variables["mode_value"] = (s, v) => { if (s.User.Match?.Choosing != null) Decide(s.User.Match, v); else s.Send("smartCallbackMode", Json(new Dictionary<string, string> { { "mode_value", v } })); };
 			calls["smartRoomAttribute"] = (s, a) => {
 				Match m = s.User.Match;
+				Match w = Watched(a[0]);
+				if (a[1] == "spectator_reconnectInfo" && w != null) s.Send("smartCallbackRoomAttribute", ReconnectInfo(w, w.Players[0], a[1]));
 				if (m == null || m.Choosing != null) return;   // a friend PK's start is told once the mode is chosen
 				if (a[1] == "priority") s.Send("smartCallbackRoomAttribute", Priority(m));
 				else if (a[1] == "reconnectInfo") s.Send("smartCallbackRoomAttribute", ReconnectInfo(m, s.User));
@@ -107,6 +109,7 @@ namespace Server
 			note(m);
 			foreach (User p in m.Players)
 				if (both || p != s.User) p.Session?.Send("smartCallbackServer", ServerMessage(m, message));
+			Spectate(m, message);
 		}
 
 		// What the judging of a shot gives (a turn change, a new round) goes to the player whose judge
@@ -126,6 +129,8 @@ namespace Server
 			foreach (var message in m.Held) m.Waiting.Session?.Send(message.Key, message.Value);
 			m.Held.Clear();
 			m.Waiting = null;
+			if (m.Spectated != null) Spectate(m, m.Spectated);
+			m.Spectated = null;
 		}
 
 		// Both judges report a shot; the first report is the one judged on. A later one only
@@ -160,6 +165,7 @@ namespace Server
 			Pass(m, next);
 			m.LastChange = envelope.ToJsonString(options);
 			Tell(m, s.User, new KeyValuePair<string, string>("smartCallbackServer", ServerMessage(m, m.LastChange)));
+			m.Spectated = m.LastChange;
 		}
 
 		// smartRoundOver(room, winner uid, if_black8_over): the round's winner breaks the next round;
@@ -198,6 +204,7 @@ namespace Server
 				{ "winner_user_ID", winner.Name }, { "zhaqing", "0" }, { "jieqing", "0" }, { "three_win_streak", "0" },
 				{ "user_champion", "" }, { "champion_jc_value", "0" }, { "whether_online_status", "0" }, { "if_user_integral", "0" },
 				{ "game_type", m.Type } }));
+			foreach (User w in m.Spectators) w.Session?.Send("smartCallbackSpectatorGameOver", Json(new Dictionary<string, string> { { "winner_user_ID", winner.Name } }));
 		}
 
 		// again_status 1 after a game over: when both ask, the same two play again, the winner

@@ -19,11 +19,11 @@ namespace Server
 			};
 		}
 
-		string ReconnectInfo(Match m, User u)
+		string ReconnectInfo(Match m, User u, string type = "reconnectInfo")
 		{
 			User other = m.Other(u);
 			Dictionary<string, object> info = new Dictionary<string, object> {
-				{ "type", "reconnectInfo" }, { "game_type", m.Type }, { "user_name", u.Name }, { "user_win", m.Wins[System.Array.IndexOf(m.Players, u)] },
+				{ "type", type }, { "game_type", m.Type }, { "user_name", u.Name }, { "user_win", m.Wins[System.Array.IndexOf(m.Players, u)] },
 				{ "by_user_name", other.Name }, { "by_user_win", m.Wins[System.Array.IndexOf(m.Players, other)] }, { "mode_value", m.Rounds.ToString() },
 				{ "change_user", m.Turn }, { "if_kaiqiu", m.LastChange == null ? 0 : 1 }, { "user_status", m.Status ?? "LineFreeBall" },
 				{ "create_room_uname", m.Players[0].Name }, { "create_expend_type", m.Expend.ToString() }, { "join_expend_type", m.Expend.ToString() },

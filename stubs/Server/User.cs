@@ -18,6 +18,7 @@ namespace Server
 		public string Sex = "1", IconUrl = "";
 		public string GameRoom;          // game room the user plays in, null when none
 		public Match Match;              // the latest match the user played in
+		public Match Watching;           // the match the user watches as a spectator
 		public Session Session;          // current connection, null when offline
 
 		public User(string name, string userCode) { Name = name; UserCode = userCode; }

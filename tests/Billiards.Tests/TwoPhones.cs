@@ -9,6 +9,7 @@ public abstract class TwoPhones : IDisposable
 {
     protected readonly GameServer server = new GameServer { Log = TextWriter.Null };
     protected readonly Phone alice, bob;
+    protected Phone carol;   // a third player, where a test starts one
 
     protected TwoPhones()
     {
@@ -29,7 +30,7 @@ public abstract class TwoPhones : IDisposable
     /// <summary>Runs both phones' frames until the condition holds, at most `seconds` of game time.</summary>
     protected bool Until(Func<bool> done, float seconds = 20)
     {
-        for (float t = 0; t < seconds && !done(); t += 0.025f) { alice.Frame(); bob.Frame(); }
+        for (float t = 0; t < seconds && !done(); t += 0.025f) { alice.Frame(); bob.Frame(); carol?.Frame(); }
         return done();
     }
 
@@ -55,7 +56,7 @@ public abstract class TwoPhones : IDisposable
             Phone shooter = Batter(alice) ? alice : bob;
             shooter.PlayTurn(turn == 0 ? firstStrike : -100);
             Until(() => Over(alice) && Over(bob) || Settled(alice) && Settled(bob) && Batter(alice) != Batter(bob) && (string)alice.Game.gamePlayModel.changeObjectString != "", 40);
-            for (int i = 0; i < 140; i++) { alice.Frame(); bob.Frame(); System.Threading.Thread.Sleep(2); }   // the turn change has reached both
+            for (int i = 0; i < 140; i++) { alice.Frame(); bob.Frame(); carol?.Frame(); System.Threading.Thread.Sleep(2); }   // the turn change has reached both
             if (Over(alice)) break;
             Assert.Equal(alice.Table().Keys, bob.Table().Keys);
             Assert.All(alice.Table(), b => Assert.True((b.Value - bob.Table()[b.Key]).magnitude < 1e-3f));
