@@ -127,6 +127,7 @@ public static class Scenes
         At("GamePlayUI/GameUI/Setting", null, false, typeof(Setting));        // OnClick.setting (Back_Button)
         At("GamePlayUI/GameUI/Expression", null, false, typeof(MoveExpression));
         At("GamePlayUI/GameUI/Expression/List", null, true, typeof(ExpressionUI));
+        At("GamePlayUI/GameUI/Expression/Send_Button/Input", null, true, typeof(UIInput));   // the chat text (OnClick Send_Button)
 
         // Tutorial: NoviceCourse.planList is the children in order (GameUI, then steps 1..7).
         At("NoviceCourseUI", "NoviceCourseUI", true, typeof(NoviceCourse));

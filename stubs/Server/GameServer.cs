@@ -42,6 +42,7 @@ namespace Server
 			AddRooms();
 			AddFriendRooms();
 			AddReconnect();
+			AddExpressions();
 		}
 
 		// Listens on 127.0.0.1:port (0 = a free port) and returns the port.

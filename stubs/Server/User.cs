@@ -1,4 +1,5 @@
 // Game server stand-in: a player as the server keeps him in memory, made at his first login.
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 
@@ -15,6 +16,7 @@ namespace Server
 		public decimal Balance;          // red-packet money
 		public bool GuidanceDone;        // tutorial finished and rewarded
 		public readonly Dictionary<string, int> GuidanceStatistics = new Dictionary<string, int>();  // tutorial step → times reported
+		public DateTime EmoticonsUntil;  // the emoticon pack is his until then
 		public string Sex = "1", IconUrl = "";
 		public string GameRoom;          // game room the user plays in, null when none
 		public Match Match;              // the latest match the user played in
