@@ -43,6 +43,7 @@ namespace Server
 			AddFriendRooms();
 			AddReconnect();
 			AddSpectators();
+			AddExpressions();
 		}
 
 		// Listens on 127.0.0.1:port (0 = a free port) and returns the port.
