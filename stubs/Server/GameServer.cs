@@ -44,6 +44,7 @@ namespace Server
 			AddReconnect();
 			AddSpectators();
 			AddExpressions();
+			AddHistory();
 		}
 
 		// Listens on 127.0.0.1:port (0 = a free port) and returns the port.

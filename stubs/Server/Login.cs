@@ -49,11 +49,13 @@ namespace Server
 			extensions["get_gold_and_yb_Info"] = (s, k, j) => s.Send("smartCallbackCoinValue", Json(s.User.Coins()));
 			extensions["getting_started_guidance"] = Guidance;
 			extensions["lobby_events"] = (s, k, j) => s.Send("smartCallbackRoomList", Lobby(s.User, j));
-			// after a drop outside any game room: the own memory room, "" when there is none
+			// after a drop outside any game room: the own memory room ("" when there is none), and the
+			// last match's result if the user has not seen it
 			extensions["reconnect_on_loss"] = (s, k, j) => {
 				Room own = OwnRoom(s.User);
 				s.Send("smartCallbackHasMemoryRoom", own == null ? "" : Json(new Dictionary<string, object> {
 					{ "room_number", own.Number }, { "room_name", own.Name }, { "room_type", own.Type }, { "total_number", own.Players.Count }, { "join_status", 0 } }));
+				LastMatch(s);
 			};
 		}
 

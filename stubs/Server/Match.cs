@@ -31,6 +31,9 @@ namespace Server
 		public DateTime? Choosing, Announce;  // friend PK: the mode count-down's end; when the start is told
 		public User Winner;                  // set at game over
 		public bool Black;                   // won with the black
+		public int Award;                    // what the winner got besides his stake
+		public User Quitter;                 // the player who gave up, if one did
+		public readonly HashSet<User> Seen = new HashSet<User>();   // players who have seen the result
 		public readonly HashSet<User> Again = new HashSet<User>();
 		public readonly List<User> Spectators = new List<User>();
 		public string Spectated;             // the CHANGE for the spectators, sent with what is held

@@ -191,11 +191,11 @@ namespace Server
 		void End(Match m, User winner)
 		{
 			m.Winner = winner;
-			if (m.Type == "hb_room") winner.Balance += m.RandomHb;
+			if (m.Type == "hb_room") winner.Balance += m.Award = m.RandomHb;
 			else if (m.Expend == 1) {
-				winner.Gold += Cost(m) + int.Parse(Mode1("tournament_gold_integral_award_gold_value"));
+				winner.Gold += Cost(m) + (m.Award = int.Parse(Mode1("tournament_gold_integral_award_gold_value")));
 				winner.Integral += int.Parse(Mode1("competition_integral_award_gold"));
-			} else if (m.Expend == 2 && m.Black) winner.Gold += int.Parse(Mode1("tournament_free_integral_award_value"));
+			} else if (m.Expend == 2 && m.Black) winner.Gold += m.Award = int.Parse(Mode1("tournament_free_integral_award_value"));
 			foreach (User p in m.Players) p.GameRoom = null;
 			m.Memory?.Players.RemoveAll(p => p != m.Memory.Creator);
 			Played.Add(m);

@@ -15,7 +15,9 @@ namespace Server
 			};
 			serverCommands["give_up"] = (s, a) => {
 				Match m = s.User.Match;
-				if (m != null && !m.Over) End(m, m.Other(s.User));
+				if (m == null || m.Over) return;
+				m.Quitter = s.User;
+				End(m, m.Other(s.User));
 			};
 		}
 

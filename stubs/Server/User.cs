@@ -21,6 +21,7 @@ namespace Server
 		public string GameRoom;          // game room the user plays in, null when none
 		public Match Match;              // the latest match the user played in
 		public Match Watching;           // the match the user watches as a spectator
+		public readonly List<User> Follows = new List<User>();   // the users he follows, in the order he followed them
 		public Session Session;          // current connection, null when offline
 
 		public User(string name, string userCode) { Name = name; UserCode = userCode; }

@@ -5,7 +5,6 @@ using Xunit;
 /// <summary>Memory rooms in the lobby, and the 23-point game they start.</summary>
 public class MemoryRoomTests : TwoPhones
 {
-    static bool Toasting(Phone p, string text) { return ((System.Collections.IEnumerable)p.Game.toastString).Cast<string>().Contains(text); }
 
     /// <summary>The lobby list on p's screen shows a room of that creator (RoomList.Update has built its row).</summary>
     static bool Listed(Phone p, string creator)

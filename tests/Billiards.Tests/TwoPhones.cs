@@ -2,6 +2,7 @@
 // each player a Phone), both past the tutorial and on the home page.
 using System;
 using System.IO;
+using System.Linq;
 using Server;
 using Xunit;
 
@@ -44,6 +45,7 @@ public abstract class TwoPhones : IDisposable
         Until(() => false, 1);
     }
 
+    protected static bool Toasting(Phone p, string text) { return ((System.Collections.IEnumerable)p.Game.toastString).Cast<string>().Contains(text); }
     protected static bool Batter(Phone p) { return p.Game.playerType.ToString() == "Batter"; }
     protected static bool Over(Phone p) { return (bool)p.Game.gameoverUI.activeSelf; }
     static bool Settled(Phone p) { return !(bool)p.Game.gamePlayModel.change && p.Game.playMode.ToString() == "ChooseBall"; }

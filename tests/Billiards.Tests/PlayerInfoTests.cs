@@ -1,0 +1,63 @@
+using System.Linq;
+using Server;
+using Xunit;
+
+public class PlayerInfoTests : TwoPhones
+{
+    static void GiveUp(Phone p) { p.Run("OnClick.UIActive Quit_Button"); p.Run("GameGiveUpUI.OnActive GiveUp_Button"); }
+    static dynamic[] Rows(Phone p, string list) { return ((System.Collections.IEnumerable)p.Game.scrollView.transform.Find(list + "/Grid")).Cast<dynamic>().ToArray(); }
+
+    [Fact]
+    public void PlayedMatchesAreTheHistoryAndAnUnseenResultComesAtTheNextLogin()
+    {
+        QuickMatch();
+        GiveUp(bob);
+        Assert.True(Until(() => Over(alice) && Over(bob)));
+        alice.Run("SuccessUI.OnActive Back_Button");
+        bob.Run("FailUI.OnActive Back_Button");
+        QuickMatch();
+        GiveUp(alice);
+        for (int i = 0; i < 200 && !Over(alice); i++) alice.Frame();   // bob's phone is off: he has not seen that he won
+        bob.Start();
+        Assert.True(Until(() => (bool)bob.Game.gameoverUI.transform.Find("HBSuccess").gameObject.activeSelf));
+
+        alice.Run("FailUI.OnActive Back_Button");
+        alice.Run("HomePageOnClick.UIActive Head_Button");
+        alice.Run("PlayerInfoUI.OnActive History_Toggle");
+        Assert.True(Until(() => Rows(alice, "History").Length == 2));
+        dynamic[] rows = Rows(alice, "History");   // the latest first
+        Assert.All(rows, r => Assert.Equal("bob", alice.Label(r, "Player_Name")));
+        Assert.Equal("积分-50", alice.Label(rows[0], "Result_Data/Result_Label"));
+        Assert.Equal("红包+" + server.Played[0].RandomHb + ".00", alice.Label(rows[1], "Result_Data/Result_Label"));
+    }
+
+    [Fact]
+    public void AliceSeesBobsStatisticsFollowsHimAndUnfollows()
+    {
+        QuickMatch();
+        GiveUp(bob);
+        Assert.True(Until(() => Over(alice) && Over(bob)));
+        alice.Run("SuccessUI.OnActive Back_Button");
+        bob.Run("FailUI.OnActive Back_Button");
+        QuickMatch();
+        alice.Run("GamePlayUI.UIActive OtherHead_Button");
+        Assert.True(Until(() => alice.Label(alice.Game.otherUI, "PlayerInfo/Battleinfo/EscapePro/Num_Label") == "100%"));
+        Assert.Equal("bob", alice.Label(alice.Game.otherUI, "PlayerInfo/Title/PlayerData/UserName"));
+        Assert.Equal("0%", alice.Label(alice.Game.otherUI, "PlayerInfo/Battleinfo/WinPro/Num_Label"));
+        Assert.Equal("1", alice.Label(alice.Game.otherUI, "PlayerInfo/Battleinfo/ScenePro/Num_Label"));
+        alice.Run("PlayerInfoUI.OnActive InfoBack_Button");
+
+        GiveUp(bob);
+        Assert.True(Until(() => Over(alice) && Over(bob)));
+        alice.Run("SuccessUI.OnActive Follow_Button");
+        Assert.True(Until(() => Toasting(alice, StringConfig.followSuccess)));
+        alice.Run("SuccessUI.OnActive Back_Button");
+        alice.Run("HomePageOnClick.UIActive Head_Button");
+        alice.Run("PlayerInfoUI.OnActive Follow_Toggle");
+        Assert.True(Until(() => Rows(alice, "Follow").Length == 1));
+        Assert.Equal("bob", alice.Label(Rows(alice, "Follow")[0], "Name_Label"));
+        alice.Run("click bob/Cancel_Button");
+        Assert.True(Until(() => Rows(alice, "Follow").Length == 0 && Toasting(alice, StringConfig.dontFollowSuccess)));
+        Assert.Empty(server.FindUser("alice").Follows);
+    }
+}
