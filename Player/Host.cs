@@ -74,6 +74,18 @@ public class Host
                     go.GetComponent<UIInput>().value = a.Length > 1 ? a[1] : "";
                     return true;
                 }
+            case "pull":
+                {
+                    // a finger drags the list of a scroll view up by dy pixels and lets go: NGUI springs it back within its panel
+                    string[] a = rest.Split(' ');
+                    GameObject go = GameObject.Find(a[0]);
+                    if (go == null) return Say("no active object " + a[0]);
+                    UIScrollView view = go.GetComponent<UIScrollView>();
+                    view.MoveRelative(new Vector3(0, float.Parse(a[1], CultureInfo.InvariantCulture), 0));
+                    Frame();
+                    view.RestrictWithinBounds(true);
+                    return true;
+                }
             case "drag":
                 {
                     float[] n = rest.Split(' ').Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();

@@ -228,6 +228,14 @@ public static class Scenes
         C<Follow_ScrollView>("ScrollView/Follow/Grid").follow_view = C<UIScrollView>("ScrollView/Follow");
         Ranking_ScrollView rk = C<Ranking_ScrollView>("ScrollView/Ranking/Grid");
         rk.ranking_view = C<UIScrollView>("ScrollView/Ranking"); rk.rankRule = Go("OtherUI/Ranking/RankingRule");
+        // Nothing in src opens the ranking panel (Rank_Button hands off to the host): a home-page button's On
+        // Click shows it and hides the home page, as Ranking_ScrollView's Exit_Button undoes.
+        GameObject[] rankOn = { Go("OtherUI/Ranking"), Go("ScrollView/Ranking") }, rankOff = { Go("ScrollView/Room"), Go("HomePageUI") };
+        C<UIButton>("HomePageUI/Ranking_Button").onClick.Add(new EventDelegate(() =>
+        {
+            foreach (GameObject o in rankOn) o.SetActive(true);
+            foreach (GameObject o in rankOff) o.SetActive(false);
+        }));
         ARKitController ar = C<ARKitController>("ARKitController");
         ar.old_camera = C<Camera>("Main Camera"); ar.ar_camera = C<Camera>("CameraParent/ARCamera");
         ar.cameraParent = Go("CameraParent"); ar.planMat = C<MeshRenderer>("ARKitController/TablePlane");

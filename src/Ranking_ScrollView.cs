@@ -79,8 +79,8 @@ public class Ranking_ScrollView : MonoBehaviour
         {
             GameFactory.GetInstance().gamePlayModel.rankBool = false;
             // On page 0, rankingList[0] is taken as the player's own entry and removed, so it does
-            // not also appear as a grid row. An empty list would throw here.
-            if (pageNow.Equals(0))
+            // not also appear as a grid row.
+            if (pageNow.Equals(0) && GameFactory.GetInstance().rankingList.Count > 0)
             {
                 RankModel rank = GameFactory.GetInstance().rankingList[0];
                 Transform mylist = GameFactory.GetInstance().otherUI.transform.Find("Ranking").Find("My_Rank");
@@ -231,7 +231,8 @@ public class Ranking_ScrollView : MonoBehaviour
                 item.transform.localPosition = new Vector3(0f, high_y, 0f);
                 high_y += high_interval;
             }
-            updateRanking_bool = false;
+            // An empty page ends the list: no more pulls ask, else each frame of a pull asked for the next.
+            updateRanking_bool = GameFactory.GetInstance().rankingList.Count == 0;
             constraint += ranking_view.panel.CalculateConstrainOffset(ranking_view.bounds.min, ranking_view.bounds.min);
         }
 

@@ -58,6 +58,7 @@ namespace Server
 		public void Stop()
 		{
 			listener?.Stop();
+			qyListener?.Stop();
 			clock?.Dispose();
 			lock (sync) foreach (Session s in sessions.ToArray()) s.Close();
 		}

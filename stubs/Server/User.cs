@@ -16,6 +16,7 @@ namespace Server
 		public bool GuidanceDone;        // tutorial finished and rewarded
 		public readonly Dictionary<string, int> GuidanceStatistics = new Dictionary<string, int>();  // tutorial step → times reported
 		public string Sex = "1", IconUrl = "";
+		public string CueAddress;        // address of the cue bound to the user, null when none
 		public string GameRoom;          // game room the user plays in, null when none
 		public Match Match;              // the latest match the user played in
 		public Session Session;          // current connection, null when offline

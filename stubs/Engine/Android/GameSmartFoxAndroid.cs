@@ -3,7 +3,8 @@
 // {"call":"<method>","args":[...]} (Java ints as JSON numbers); every line back
 // {"to":"<GameObject>","method":"<method>","text":"<payload>"} is handed to UnityPlayer.UnitySendMessage.
 // The server itself sends smartCallbackConnection "true" on accept; a failed connect delivers "false",
-// a connection dropped by the other end smartCallbackReconnection "CONNECTION_LOST".
+// a connection dropped by the other end smartCallbackReconnection "CONNECTION_LOST". Once the login's
+// user attribute is delivered, the app's activity is told (it then fetches the bound cue's address).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -59,7 +60,9 @@ namespace com.example.smart_android
 					using (JsonDocument d = JsonDocument.Parse(line)) {
 						JsonElement r = d.RootElement;
 						string to = r.TryGetProperty("to", out JsonElement t) ? t.GetString() : CallBack;
-						UnityPlayer.UnitySendMessage(to ?? CallBack, r.GetProperty("method").GetString(), r.GetProperty("text").GetString() ?? "");
+						string method = r.GetProperty("method").GetString();
+						UnityPlayer.UnitySendMessage(to ?? CallBack, method, r.GetProperty("text").GetString() ?? "");
+						if (method == "smartCallbackUserAttribute") UnityPlayer.currentActivity.loggedIn();   // its answer comes after this one, when the userCode is known
 					}
 				}
 			} catch (IOException) {

@@ -43,5 +43,11 @@ namespace com.unity3d.player
             string param = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(json));
             UnityPlayer.UnitySendMessage("Encryption", "encryptionCallBack", command + "@" + param);
         }
+
+        /// <summary>The app's SmartFox client has logged the player in: the app asks for the address of his bound cue.</summary>
+        public void loggedIn()
+        {
+            encryption("DownloadMac", System.Text.Json.JsonSerializer.Serialize(new { uname = identity.Split('@')[0] }));
+        }
     }
 }

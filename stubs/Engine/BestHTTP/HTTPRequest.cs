@@ -1,12 +1,11 @@
 // Stand-in for the BestHTTP plug-in (HTTPRequest, HTTPResponse): Send() runs a GET with
 // System.Net.Http in the background; the request is an IEnumerator that keeps a coroutine waiting
 // (MoveNext true) until the answer is in, then Response holds it (null when the request failed, as
-// in BestHTTP). Server certificates are checked, except that any certificate is taken from
-// 127.0.0.1/localhost, where the server stand-in uses a self-signed one.
+// in BestHTTP). Server certificates are checked, except with UseAlternateSSL: BestHTTP's alternate
+// (BouncyCastle) TLS takes any certificate unless given a verifier.
 using System;
 using System.Collections;
 using System.Net.Http;
-using System.Net.Security;
 using System.Text;
 using System.Threading.Tasks;
 using UnityEngine;
@@ -22,10 +21,9 @@ namespace BestHTTP
 
     public class HTTPRequest : IEnumerator
     {
-        static readonly HttpClient client = new HttpClient(new HttpClientHandler
+        static readonly HttpClient client = new HttpClient(), alternate = new HttpClient(new HttpClientHandler
         {
-            ServerCertificateCustomValidationCallback = (message, cert, chain, errors) =>
-                errors == SslPolicyErrors.None || message.RequestUri.Host == "127.0.0.1" || message.RequestUri.Host == "localhost"
+            ServerCertificateCustomValidationCallback = (message, cert, chain, errors) => true
         });
 
         readonly Uri uri;
@@ -44,7 +42,7 @@ namespace BestHTTP
 
         async Task<HTTPResponse> Get()
         {
-            using (HttpResponseMessage m = await client.GetAsync(uri).ConfigureAwait(false))
+            using (HttpResponseMessage m = await (UseAlternateSSL ? alternate : client).GetAsync(uri).ConfigureAwait(false))
                 return new HTTPResponse { StatusCode = (int)m.StatusCode, Data = await m.Content.ReadAsByteArrayAsync().ConfigureAwait(false) };
         }
 

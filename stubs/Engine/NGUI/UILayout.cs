@@ -73,6 +73,16 @@ public class UIScrollView : MonoBehaviour
         panel.clipOffset -= (Vector2)relative;
     }
 
+    /// <summary>Moves the content back within the clip region (a drag's end; NGUI springs, this is instant).</summary>
+    public bool RestrictWithinBounds(bool instant)
+    {
+        Bounds b = bounds;
+        Vector3 offset = panel.CalculateConstrainOffset(b.min, b.max);
+        if (offset.sqrMagnitude < 0.1f) return false;
+        MoveRelative(offset);
+        return true;
+    }
+
     /// <summary>Scrolls so that the top of the content meets the top of the clip region.</summary>
     public void ResetPosition()
     {
