@@ -18,6 +18,7 @@ namespace Server
 		public readonly Dictionary<string, int> GuidanceStatistics = new Dictionary<string, int>();  // tutorial step → times reported
 		public DateTime EmoticonsUntil;  // the emoticon pack is his until then
 		public string Sex = "1", IconUrl = "";
+		public string CueAddress;        // address of the cue bound to the user, null when none
 		public string GameRoom;          // game room the user plays in, null when none
 		public Match Match;              // the latest match the user played in
 		public Match Watching;           // the match the user watches as a spectator
