@@ -86,6 +86,12 @@ public class Host
                     view.RestrictWithinBounds(true);
                     return true;
                 }
+            case "swing":
+                {
+                    // the e-cue's motion sensor reads x y z (in g): the connected cue notifies it
+                    float[] g = rest.Split(' ').Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
+                    return BluetoothLEHardwareInterface.Swing(g[0], g[1], g[2]) || Say("no cue connected");
+                }
             case "drag":
                 {
                     float[] n = rest.Split(' ').Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();

@@ -208,6 +208,16 @@ public static class Scenes
         oc.readHit_Button = Go(g + "ReadHit_Button"); oc.rotate_Button = Go(g + "Rotate_Button");
         oc.Expression_Button = Go(g + "Expression_Button"); oc.menu_Button = Go(g + "Menu_Button"); oc.free_Button = Go(g + "Free_Button");
         C<GameUI>("GamePlayUI").hitSprite = Go(g + "Hit_Sprite");
+        // The menu's toggles: one choice a row (an NGUI toggle group each); a click on Toggle_Amateur,
+        // Toggle_Major or Toggle_AR also reaches OnClick.UIActive, as a button message does.
+        string[][] rows = { new[] { "Left", "Right" }, new[] { "Nine", "Snooker" }, new[] { "Amateur", "Major", "Slide" }, new[] { "AR", "3D" } };
+        for (int i = 0; i < rows.Length; i++)
+            foreach (string t in rows[i])
+            {
+                GameObject toggle = Go("GamePlayUI/Menu/Menu/SetUp_Sprite/Toggle_" + (i + 1) + "/Toggle_" + t);
+                toggle.GetComponent<UIToggle>().group = i + 1;
+                if (t == "Amateur" || t == "Major" || t == "AR") toggle.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => oc.UIActive(toggle)));
+            }
         C<UIButton>("HomePageUI/Room/CreateRoom_Button").tweenTarget = Go("HomePageUI/Room/CreateRoom_Button/Background");  // RoomList reads its state there
         foreach (string ui in new[] { "GamePlayUI", "NoviceCourseUI/GameUI" })  // as ARKitController.ARSwitch sets them
         {

@@ -187,11 +187,7 @@ public class BluetoothLE : MonoBehaviour
             {
                 serviceUUIDList.Add(serviceUUID, characteristicUUID);
             }
-        }, (address) =>
-        {
-        });
-
-        BluetoothLEHardwareInterface.DisconnectPeripheral(Address, (disconnectAddress) =>
+        }, (disconnectAddress) =>
         {
             GameFactory.GetInstance().tipsModel.blueLE = false;
             onScan = false;
@@ -293,7 +289,7 @@ public class BluetoothLE : MonoBehaviour
 
     public void bleControl(float x, float y, float z, int o)
     {
-        if (GameFactory.GetInstance().useCue != 0)
+        if (GameFactory.GetInstance().useCue != 1)
         {
             return;
         }

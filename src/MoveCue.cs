@@ -72,10 +72,10 @@ public class MoveCue : MonoBehaviour {
                 if (time >= 0.05f)
                 {
                     time = 0;
-                    // Half the offset goes into y, so an offset of 120 asks for 60.
-                    iTween.RotateUpdate(GameFactory.GetInstance().cueObj, new Vector3(GameFactory.GetInstance().cueObj.transform.rotation.x
-                        , GameFactory.GetInstance().cueObj.transform.rotation.y + direction / 2
-                        , GameFactory.GetInstance().cueObj.transform.rotation.z), 0.5f);
+                    // Half the offset is added to the cue's yaw, so an offset of 120 turns it 60 further.
+                    iTween.RotateUpdate(GameFactory.GetInstance().cueObj, new Vector3(GameFactory.GetInstance().cueObj.transform.eulerAngles.x
+                        , GameFactory.GetInstance().cueObj.transform.eulerAngles.y + direction / 2
+                        , GameFactory.GetInstance().cueObj.transform.eulerAngles.z), 0.5f);
 
                     // Needs the cue ball under key 0 and a child named "Cue".
                     GameFactory.GetInstance().ballDic[0].GetComponent<Line>().direction = GameFactory.GetInstance().cueObj.transform.Find("Cue").position

@@ -7,13 +7,6 @@ using Xunit;
 // The HTTPS service's port is fixed (5025): these tests start it, one at a time.
 public class RankingTests : ServerTest
 {
-    void LogIn(string user)
-    {
-        Start(user);
-        host.Wait(0.5f);   // scene 0 made a new player model
-        Assert.True(Until(() => server.FindUser(user) != null && Game.playerModel.userCode == server.FindUser(user).UserCode));
-    }
-
     [Fact]
     public void AliceSeesHerRankOnTopAndTheOthersInRowsByCapacityAndAPullAsksTheNextPage()
     {

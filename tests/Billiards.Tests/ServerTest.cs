@@ -4,6 +4,7 @@ using System.IO;
 using com.example.smart_android;
 using Server;
 using UnityEngine;
+using Xunit;
 
 public abstract class ServerTest : IDisposable
 {
@@ -16,6 +17,14 @@ public abstract class ServerTest : IDisposable
     protected void Start(string user, string token = "t")
     {
         host.Start(user, token, Path.Combine(Path.GetTempPath(), "billiards-" + Guid.NewGuid()));
+    }
+
+    /// <summary>Launches the game for the user and waits for his login (the server's user attributes taken).</summary>
+    protected void LogIn(string user)
+    {
+        Start(user);
+        host.Wait(0.5f);   // scene 0 made a new player model
+        Assert.True(Until(() => server.FindUser(user) != null && Game.playerModel.userCode == server.FindUser(user).UserCode));
     }
 
     /// <summary>Runs frames until the condition holds, at most ten seconds.</summary>

@@ -1,6 +1,7 @@
 // Stand-in for the Unity-ARKit-Plugin (UnityEngine.XR.iOS) with no AR device: the session records
-// whether it runs and with which configuration; the camera pose and projection stay identity (no
-// tracking) and hit tests find nothing. Anchors get a fresh identifier; no planes are ever detected.
+// whether it runs (run, pause, run again with reset tracking) and with which configuration; the camera
+// pose and projection stay identity (no tracking). Hit tests find the planes the session was given
+// (none unless the host gives some) while it runs and detects planes. Anchors get a fresh identifier.
 using System;
 using System.Collections.Generic;
 
@@ -37,6 +38,8 @@ namespace UnityEngine.XR.iOS
 
         public bool isRunning { get; private set; }
         public ARKitWorldTrackingSessionConfiguration configuration { get; private set; }
+        /// <summary>Planes in view: none unless given.</summary>
+        public readonly List<ARHitTestResult> planes = new List<ARHitTestResult>();
 
         public static UnityARSessionNativeInterface GetARSessionNativeInterface()
         {
@@ -54,7 +57,11 @@ namespace UnityEngine.XR.iOS
 
         public Matrix4x4 GetCameraPose() { return Matrix4x4.identity; }
         public Matrix4x4 GetCameraProjection() { return Matrix4x4.identity; }
-        public List<ARHitTestResult> HitTest(ARPoint point, ARHitTestResultType types) { return new List<ARHitTestResult>(); }
+        public List<ARHitTestResult> HitTest(ARPoint point, ARHitTestResultType types)
+        {
+            bool found = isRunning && configuration.planeDetection != UnityARPlaneDetection.None && types != ARHitTestResultType.ARHitTestResultTypeFeaturePoint;
+            return found ? new List<ARHitTestResult>(planes) : new List<ARHitTestResult>();
+        }
     }
 
     public static class UnityARMatrixOps

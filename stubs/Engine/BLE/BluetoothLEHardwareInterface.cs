@@ -1,11 +1,10 @@
-// Stand-in for the BLE plug-in's BluetoothLEHardwareInterface, with no radio: the peripherals are
-// simulated from outside (the host): SimulateDevice makes one visible (or gone), SimulateNotify sends
-// a notification packet from the connected one. Each simulated peripheral offers the Nordic UART
-// service (RX write, TX notify). Callbacks run on the main thread as the plug-in's do; a connection
-// comes up on the next frame, like the real one, so a disconnect asked for before that finds no link.
-// The disconnect callback given last is the one told when the link drops, as in the plug-in.
+// Stand-in for the BLE plug-in's BluetoothLEHardwareInterface, with no radio: one cue device (Cue,
+// the Nordic UART service: RX write, TX notify) is in reach and found by every scan. Callbacks run on
+// the main thread as the plug-in's do; a connection comes up on the next frame, like the real one, and
+// a disconnect asked for before that cancels it. The disconnect callback given last is the one told
+// when the link drops, as in the plug-in. The host types the cue's motion samples (Swing): each goes
+// out as a notification packet as the cue's firmware sends it.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 public static class BluetoothLEHardwareInterface
@@ -13,10 +12,12 @@ public static class BluetoothLEHardwareInterface
     const string Service = "6e400001-b5a3-f393-e0a9-e50e24dcca9e";
     static readonly string[] Characteristics = { "6e400002-b5a3-f393-e0a9-e50e24dcca9e", "6e400003-b5a3-f393-e0a9-e50e24dcca9e" };
 
-    static readonly Dictionary<string, string> visible = new Dictionary<string, string>();
+    /// <summary>The cue device: its address and advertised name.</summary>
+    public const string Cue = "AA:BB:CC:DD:EE:FF", CueName = "Nordic_BPS";
+
     static bool initialized, paused;
     static Action<string, string> found;
-    static string linked;
+    static string linked, pending;
     static Action<string> onDisconnect;
     static Action<string, byte[]> onNotify;
 
@@ -30,17 +31,16 @@ public static class BluetoothLEHardwareInterface
     {
         initialized = false;
         found = null;
-        linked = null;
+        linked = pending = null;
         onNotify = null;
     }
 
-    /// <summary>Reports every visible peripheral, then each one that shows up until StopScan.</summary>
+    /// <summary>Reports the cue.</summary>
     public static void ScanForPeripheralsWithServices(string[] serviceUUIDs, Action<string, string> action, Action<string, string, int, byte[]> actionAdvertisingInfo, bool rssiOnly)
     {
         if (!initialized) return;
         found = action;
-        foreach (KeyValuePair<string, string> d in new List<KeyValuePair<string, string>>(visible))
-            if (found != null) found(d.Key, d.Value);
+        if (found != null) found(Cue, CueName);
     }
 
     public static void StopScan() { found = null; }
@@ -49,9 +49,11 @@ public static class BluetoothLEHardwareInterface
     {
         if (!initialized) return;
         onDisconnect = disconnectAction;
+        pending = name;
         Engine.Post(() =>
         {
-            if (!initialized || !visible.ContainsKey(name)) return;
+            if (!initialized || pending != name || name != Cue) return;
+            pending = null;
             linked = name;
             if (connectAction != null) connectAction(name);
             if (serviceAction != null) serviceAction(name, Service);
@@ -62,7 +64,11 @@ public static class BluetoothLEHardwareInterface
     public static void DisconnectPeripheral(string name, Action<string> action)
     {
         onDisconnect = action;
-        if (linked == name) Drop();
+        if (pending == name) pending = null;
+        else if (linked != name) return;
+        linked = null;
+        onNotify = null;
+        if (onDisconnect != null) onDisconnect(name);
     }
 
     public static void SubscribeCharacteristic(string name, string service, string characteristic, Action<string> notificationAction, Action<string, byte[]> action)
@@ -75,32 +81,19 @@ public static class BluetoothLEHardwareInterface
 
     public static void PauseMessages(bool isPaused) { paused = isPaused; }
 
-    /// <summary>Host: makes a peripheral visible (a scan in progress reports it), or gone when name is null.</summary>
-    public static void SimulateDevice(string address, string name)
-    {
-        if (name == null)
-        {
-            visible.Remove(address);
-            if (linked == address) Drop();
-            return;
-        }
-        visible[address] = name;
-        if (initialized && found != null) found(address, name);
-    }
-
-    /// <summary>Host: the connected peripheral notifies data on its TX characteristic; false when nobody is subscribed.</summary>
-    public static bool SimulateNotify(byte[] data)
+    /// <summary>Host: the cue's motion sensor reads x, y, z (in g, ±8): the cue notifies the packet on its TX characteristic (byte 0 left 0, then each axis a little-endian short of 4096 a g); false when nobody is subscribed.</summary>
+    public static bool Swing(float x, float y, float z)
     {
         if (linked == null || onNotify == null || paused) return false;
+        byte[] data = new byte[7];
+        float[] g = { x, y, z };
+        for (int i = 0; i < 3; i++)
+        {
+            short v = (short)Math.Clamp(Math.Round(g[i] * 4096), short.MinValue, short.MaxValue);
+            data[1 + 2 * i] = (byte)v;
+            data[2 + 2 * i] = (byte)(v >> 8);
+        }
         onNotify(linked, data);
         return true;
-    }
-
-    static void Drop()
-    {
-        string address = linked;
-        linked = null;
-        onNotify = null;
-        if (onDisconnect != null) onDisconnect(address);
     }
 }
