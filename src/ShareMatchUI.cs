@@ -31,8 +31,9 @@ public class ShareMatchUI : MonoBehaviour
 
 
             case "Back_Button":
-                // Back restores GameoverBg before hiding this panel.
+                // Back restores GameoverBg and the result panel the share came from before hiding this panel.
                 GameFactory.GetInstance().gameoverUI.transform.Find("GameoverBg").gameObject.SetActive(true);
+                GameFactory.GetInstance().gameoverUI.transform.Find("Success").gameObject.SetActive(true);
                 this.gameObject.SetActive(false);
 
                 break;

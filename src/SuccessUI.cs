@@ -119,9 +119,9 @@ public class SuccessUI : MonoBehaviour {
 		screenShot.Apply();
 		
 		byte[] bytes = screenShot.EncodeToJPG();
-		// Each capture overwrites the same file; path and texture are kept on GameFactory for the
-		// share panel.
-		GameFactory.GetInstance().filename =  Application.dataPath+"/Screenshot.jpg";
+		// Each capture overwrites the same file, in the app's writable folder (dataPath is the
+		// read-only package on Android); path and texture are kept on GameFactory for the share panel.
+		GameFactory.GetInstance().filename =  Application.persistentDataPath+"/Screenshot.jpg";
 		System.IO.File.WriteAllBytes(GameFactory.GetInstance().filename, bytes);
 		GameFactory.GetInstance().screenshotTexture = screenShot;
 		

@@ -36,11 +36,12 @@ public class Tips : MonoBehaviour
                 else
                 {
                     // Only a notice this script opened as BLE is turned into "connected". Setting
-                    // the type to Null in waitClose stops a second coroutine from starting.
+                    // the type to Null here stops a second coroutine from starting.
                     if (tips.activeSelf && GameFactory.GetInstance().tipsModel.tipsType == TipsType.BLE)
                     {
                         tips.transform.Find("Label").GetComponent<UILabel>().text 
                             = StringConfig.connectBLE;
+                        GameFactory.GetInstance().tipsModel.tipsType = TipsType.Null;
                         StartCoroutine(waitClose());
                     }
                 }
@@ -68,7 +69,6 @@ public class Tips : MonoBehaviour
     IEnumerator waitClose()
     {
         yield return new WaitForSeconds(Config.tipsTime);
-        GameFactory.GetInstance().tipsModel.tipsType = TipsType.Null;
         tips.SetActive(false);
     }
 }

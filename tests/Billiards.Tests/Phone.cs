@@ -43,6 +43,10 @@ public class Phone
     public void Run(string command) { host.Run(command); }
     public void Frame() { host.Frame(); }
 
+    /// <summary>Whether the phone's Player still runs, and what its host activity stand-in was called for.</summary>
+    public bool Running { get { return host.running; } }
+    public List<string> HostCalls { get { return (List<string>)engine.GetType("com.unity3d.player.HostActivity").GetField("calls").GetValue(null); } }
+
     /// <summary>The phone's GameFactory.</summary>
     public dynamic Game { get { return game.GetType("GameFactory").GetMethod("GetInstance").Invoke(null, null); } }
     public string Label(dynamic root, string path = null) { return (path == null ? root : root.transform.Find(path)).GetComponent(engine.GetType("UILabel")).text; }
