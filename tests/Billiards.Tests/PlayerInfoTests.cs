@@ -7,14 +7,20 @@ public class PlayerInfoTests : TwoPhones
     static void GiveUp(Phone p) { p.Run("OnClick.UIActive Quit_Button"); p.Run("GameGiveUpUI.OnActive GiveUp_Button"); }
     static dynamic[] Rows(Phone p, string list) { return ((System.Collections.IEnumerable)p.Game.scrollView.transform.Find(list + "/Grid")).Cast<dynamic>().ToArray(); }
 
-    [Fact]
-    public void PlayedMatchesAreTheHistoryAndAnUnseenResultComesAtTheNextLogin()
+    /// <summary>A quick match that bob gives up; both go home.</summary>
+    void BobGivesUpAMatch()
     {
         QuickMatch();
         GiveUp(bob);
         Assert.True(Until(() => Over(alice) && Over(bob)));
         alice.Run("SuccessUI.OnActive Back_Button");
         bob.Run("FailUI.OnActive Back_Button");
+    }
+
+    [Fact]
+    public void PlayedMatchesAreTheHistoryAndAnUnseenResultComesAtTheNextLogin()
+    {
+        BobGivesUpAMatch();
         QuickMatch();
         GiveUp(alice);
         for (int i = 0; i < 200 && !Over(alice); i++) alice.Frame();   // bob's phone is off: he has not seen that he won
@@ -34,11 +40,7 @@ public class PlayerInfoTests : TwoPhones
     [Fact]
     public void AliceSeesBobsStatisticsFollowsHimAndUnfollows()
     {
-        QuickMatch();
-        GiveUp(bob);
-        Assert.True(Until(() => Over(alice) && Over(bob)));
-        alice.Run("SuccessUI.OnActive Back_Button");
-        bob.Run("FailUI.OnActive Back_Button");
+        BobGivesUpAMatch();
         QuickMatch();
         alice.Run("GamePlayUI.UIActive OtherHead_Button");
         Assert.True(Until(() => alice.Label(alice.Game.otherUI, "PlayerInfo/Battleinfo/EscapePro/Num_Label") == "100%"));
