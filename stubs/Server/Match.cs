@@ -36,7 +36,6 @@ namespace Server
 		public readonly HashSet<User> Seen = new HashSet<User>();   // players who have seen the result
 		public readonly HashSet<User> Again = new HashSet<User>();
 		public readonly List<User> Spectators = new List<User>();
-		public string Spectated;             // the CHANGE for the spectators, sent with what is held
 
 		public Match(string room, string type, User first, User second)
 		{

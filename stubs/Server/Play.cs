@@ -34,9 +34,8 @@ namespace Server
 			variables["again_status"] = Again;
 			variables["mode_value"] = (s, v) => { if (s.User.Match?.Choosing != null) Decide(s.User.Match, v); else s.Send("smartCallbackMode", Json(new Dictionary<string, string> { { "mode_value", v } })); };
 			calls["smartRoomAttribute"] = (s, a) => {
-				Match m = s.User.Match;
-				Match w = Watched(a[0]);
-				if (a[1] == "spectator_reconnectInfo" && w != null) s.Send("smartCallbackRoomAttribute", ReconnectInfo(w, w.Players[0], a[1]));
+				Match m = s.User.Match, w = a[1] == "spectator_reconnectInfo" ? Watched(a[0]) : null;
+				if (w != null) s.Send("smartCallbackRoomAttribute", ReconnectInfo(w, w.Players[0], a[1]));
 				if (m == null || m.Choosing != null) return;   // a friend PK's start is told once the mode is chosen
 				if (a[1] == "priority") s.Send("smartCallbackRoomAttribute", Priority(m));
 				else if (a[1] == "reconnectInfo") s.Send("smartCallbackRoomAttribute", ReconnectInfo(m, s.User));
@@ -107,9 +106,10 @@ namespace Server
 			Match m = s.User.Match;
 			if (m == null || m.Over) return;
 			note(m);
+			string text = ServerMessage(m, message);
 			foreach (User p in m.Players)
-				if (both || p != s.User) p.Session?.Send("smartCallbackServer", ServerMessage(m, message));
-			Spectate(m, message);
+				if (both || p != s.User) p.Session?.Send("smartCallbackServer", text);
+			Spectate(m, text);
 		}
 
 		// What the judging of a shot gives (a turn change, a new round) goes to the player whose judge
@@ -126,11 +126,12 @@ namespace Server
 
 		void Release(Match m)
 		{
-			foreach (var message in m.Held) m.Waiting.Session?.Send(message.Key, message.Value);
+			foreach (var message in m.Held) {
+				m.Waiting.Session?.Send(message.Key, message.Value);
+				if (message.Key == "smartCallbackServer") Spectate(m, message.Value);   // the spectators replay the shot too
+			}
 			m.Held.Clear();
 			m.Waiting = null;
-			if (m.Spectated != null) Spectate(m, m.Spectated);
-			m.Spectated = null;
 		}
 
 		// Both judges report a shot; the first report is the one judged on. A later one only
@@ -165,7 +166,6 @@ namespace Server
 			Pass(m, next);
 			m.LastChange = envelope.ToJsonString(options);
 			Tell(m, s.User, new KeyValuePair<string, string>("smartCallbackServer", ServerMessage(m, m.LastChange)));
-			m.Spectated = m.LastChange;
 		}
 
 		// smartRoundOver(room, winner uid, if_black8_over): the round's winner breaks the next round;

@@ -33,10 +33,10 @@ namespace Server
 
 		Match Watched(string room) { return ActiveMatches().FirstOrDefault(m => m.Room == room); }
 
-		// A message of the match to its spectators.
-		static void Spectate(Match m, string message)
+		// A message of the match to its spectators, as its players get it (ServerMessage).
+		static void Spectate(Match m, string text)
 		{
-			foreach (User w in m.Spectators) w.Session?.Send("smartCallbackSpectatorServer", ServerMessage(m, message));
+			foreach (User w in m.Spectators) w.Session?.Send("smartCallbackSpectatorServer", text);
 		}
 	}
 }
