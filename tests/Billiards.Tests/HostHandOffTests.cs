@@ -9,8 +9,7 @@ public class HostHandOffTests : TwoPhones
     public void WinnerSharesAScreenshotAndHandOffsReachTheHostWithNothingBought()
     {
         QuickMatch();
-        bob.Run("OnClick.UIActive Quit_Button");
-        bob.Run("GameGiveUpUI.OnActive GiveUp_Button");
+        GiveUp(bob);
         Assert.True(Until(() => (bool)alice.Game.gameoverUI.transform.Find("Success").gameObject.activeSelf));
         alice.Run("SuccessUI.OnActive Flaunt_Button");
         Assert.True(Until(() => (bool)alice.Game.gameoverUI.transform.Find("ShareMatch").gameObject.activeSelf));

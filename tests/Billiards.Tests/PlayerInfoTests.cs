@@ -4,7 +4,6 @@ using Xunit;
 
 public class PlayerInfoTests : TwoPhones
 {
-    static void GiveUp(Phone p) { p.Run("OnClick.UIActive Quit_Button"); p.Run("GameGiveUpUI.OnActive GiveUp_Button"); }
     static dynamic[] Rows(Phone p, string list) { return ((System.Collections.IEnumerable)p.Game.scrollView.transform.Find(list + "/Grid")).Cast<dynamic>().ToArray(); }
 
     /// <summary>A quick match that bob gives up; both go home.</summary>

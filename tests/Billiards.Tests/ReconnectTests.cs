@@ -21,8 +21,7 @@ public class ReconnectTests : TwoPhones
         Assert.Equal(table.Keys, bob.Table().Keys);
         Assert.All(table, b => Assert.True((b.Value - bob.Table()[b.Key]).magnitude < 1e-3f));
 
-        bob.Run("OnClick.UIActive Quit_Button");
-        bob.Run("GameGiveUpUI.OnActive GiveUp_Button");
+        GiveUp(bob);
         Assert.True(Until(() => Over(alice) && Over(bob)));
         Assert.True((bool)alice.Game.gameoverUI.transform.Find("Success").gameObject.activeSelf);
         Assert.True((bool)bob.Game.gameoverUI.transform.Find("Fail").gameObject.activeSelf);

@@ -45,6 +45,7 @@ public abstract class TwoPhones : IDisposable
         Until(() => false, 1);
     }
 
+    protected static void GiveUp(Phone p) { p.Run("OnClick.UIActive Quit_Button"); p.Run("GameGiveUpUI.OnActive GiveUp_Button"); }
     protected static bool Toasting(Phone p, string text) { return ((System.Collections.IEnumerable)p.Game.toastString).Cast<string>().Contains(text); }
     protected static bool Batter(Phone p) { return p.Game.playerType.ToString() == "Batter"; }
     protected static bool Over(Phone p) { return (bool)p.Game.gameoverUI.activeSelf; }
