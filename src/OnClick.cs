@@ -322,6 +322,8 @@ public class OnClick : MonoBehaviour {
             case "FreeGame_Button":
                 GameFactory.GetInstance().homePageUI.SetActive(false);
                 GameFactory.GetInstance().scrollView.transform.Find("Room").gameObject.SetActive(false);
+                GameFactory.GetInstance().playerType = PlayerType.Free;
+                GameFactory.GetInstance().gamePlayModel.gameMode = "0";
                 GameFactory.GetInstance().initGameObj.GetComponent<InitGame>().intoGameUI();
                 GameFactory.GetInstance().initGameObj.GetComponent<InitGame>().reStart();
                 break;

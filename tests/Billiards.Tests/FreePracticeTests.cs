@@ -1,22 +1,23 @@
-using System;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class FreePracticeTests
+public class FreePracticeTests : ServerTest
 {
     [Fact]
-    public void StrikeOnTheRackMovesBallsUntilTheyStop()
+    public void StrikeOnTheRackMovesBallsUntilTheyStopAndQuitGoesHome()
     {
+        Start("carol");
+        host.Wait(4);
+        server.FindUser("carol").GuidanceDone = true;
         int errors = 0;
         Engine.onError = (e, where) => errors++;
-        Host host = new Host { pace = 0, output = new StringWriter() };
-        host.Start("carol", "t", Path.Combine(Path.GetTempPath(), "billiards-" + Guid.NewGuid()));
-        host.Wait(4);
+        LogIn("carol");   // logged in, the login's match settings left in the game model
+        Assert.True(Until(() => Game.homePageUI.activeInHierarchy && HomeLabel("Room/Title_Bg/Gold/Label") == "1000"));
+        host.pace = 0;
         host.Run("OnClick.UIActive FreeGame_Button");
         host.Wait(1);
         GameFactory f = GameFactory.GetInstance();
@@ -39,5 +40,8 @@ public class FreePracticeTests
         Assert.All(f.ballDic.Values, b => Assert.Equal(0, Formula.lineSpeed(b.GetComponent<Ball>().ballModel.lineDirection)));
         Assert.Equal(PlayMode.ChooseBall, f.playMode);
         Assert.True(f.cueObj.activeSelf);
+
+        host.Run("OnClick.UIActive Quit_Button");
+        Assert.True(Until(() => f.homePageUI.activeInHierarchy));
     }
 }
