@@ -1,6 +1,6 @@
 // Game server stand-in: what the played matches tell (PROTOCOL §7): a user's history, page by page,
-// his statistics (win rate, run-away rate, three-win streaks), the last match's result for a player
-// who has not seen it, and who follows whom.
+// his statistics (win rate, run-away rate, three-win streaks, zhaqing, jieqing), the last match's
+// result for a player who has not seen it, and who follows whom.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -56,18 +56,25 @@ namespace Server
 			List<Match> played = Matches(u).ToList();
 			string Rate(int n) { return (played.Count == 0 ? 0 : (double)n / played.Count).ToString("0.0###", CultureInfo.InvariantCulture); }
 			return "{\"win_rate\":" + Rate(played.Count(m => m.Winner == u)) + ",\"run_away_rate\":" + Rate(played.Count(m => m.Quitter == u)) +
-				",\"total_number\":" + played.Count + ".0,\"circleName\":\"\",\"zhaqing\":\"0\",\"jieqing\":\"0\",\"three_win_streak\":\"" + Streaks(u) + "\"}";
+				",\"total_number\":" + played.Count + ".0,\"circleName\":\"\",\"zhaqing\":\"" + played.Count(m => m.Winner == u && Feats(m)[0] == "1") +
+				"\",\"jieqing\":\"" + played.Count(m => m.Winner == u && Feats(m)[1] == "1") + "\",\"three_win_streak\":\"" + played.Count(m => Run(u, m) == 3) + "\"}";
 		}
 
-		// How often the user has won three matches in a row.
-		int Streaks(User u)
+		// The user's wins in a row up to and including match m.
+		int Run(User u, Match m)
 		{
-			int run = 0, streaks = 0;
-			foreach (Match m in Matches(u)) {
-				run = m.Winner == u ? run + 1 : 0;
-				if (run == 3) streaks++;
-			}
-			return streaks;
+			int run = 0;
+			foreach (Match p in Matches(u).TakeWhile(p => p != m).Append(m)) run = p.Winner == u ? run + 1 : 0;
+			return run;
+		}
+
+		// What a game over tells of the match: zhaqing (the breaker won the rack in his first visit),
+		// jieqing (the winner won it in his first visit after the other's break), three_win_streak
+		// (the winner's third win in a row); "1" or "0" each. A match given up is no zhaqing or jieqing.
+		string[] Feats(Match m)
+		{
+			bool cleared = m.Quitter == null && m.Turn == m.Winner.Name;
+			return new[] { cleared && m.Visits == 1, cleared && m.Visits == 2, Run(m.Winner, m) == 3 }.Select(f => f ? "1" : "0").ToArray();
 		}
 
 		// After a login outside any game: the result of the user's last match, if he has not seen it.
@@ -80,7 +87,9 @@ namespace Server
 			record["mateType"] = m.Rounds;
 			record["winner_result"] = m.Seen.Contains(m.Winner) ? 1 : 0;
 			record["loser_result"] = m.Seen.Contains(m.Other(m.Winner)) ? 1 : 0;
-			s.Send("smartCallbackLastHistory", Json(record) + "@" + m.Winner.Name + "@0@0@" + Streaks(m.Winner));
+			record["whether_online_status"] = "0";
+			record["champion_user"] = "";
+			s.Send("smartCallbackLastHistory", Json(record) + "@" + m.Winner.Name + "@" + string.Join("@", Feats(m)));
 		}
 	}
 }

@@ -21,6 +21,7 @@ namespace Server
 		public string Order;                 // 23-point: the rack order, a JSON list
 		public Room Memory;                  // the memory room it was started from, if any
 		public string Turn;                  // uid of the player to strike
+		public int Visits = 1;               // visits of the rack so far, the break's the first
 		public string Status;                // the Change name of the turn (user_status)
 		public string LastChange, LastMove, LastColor;   // envelopes as relayed
 		public int Frame = -1;               // envelope frame of the last CHANGE relayed

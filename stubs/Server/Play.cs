@@ -179,6 +179,7 @@ namespace Server
 			m.Black = a[2] == "1";
 			if (++m.Wins[w] * 2 > m.Rounds) { End(m, winner); return; }
 			m.Turn = winner.Name;
+			m.Visits = 1;
 			m.TurnStart = DateTime.UtcNow;
 			m.LastChange = m.LastMove = m.LastColor = null;
 			Tell(m, s.User, new KeyValuePair<string, string>("smartCallbackRoundOver", Json(new Dictionary<string, string> { { "kaiqiu_user_ID", winner.Name } })),
@@ -200,8 +201,9 @@ namespace Server
 			m.Memory?.Players.RemoveAll(p => p != m.Memory.Creator);
 			Played.Add(m);
 			Write("   match " + m.Room + " won by " + winner.Name);
+			string[] feats = Feats(m);
 			m.Send("smartCallbackGameOver", Json(new Dictionary<string, string> {
-				{ "winner_user_ID", winner.Name }, { "zhaqing", "0" }, { "jieqing", "0" }, { "three_win_streak", "0" },
+				{ "winner_user_ID", winner.Name }, { "zhaqing", feats[0] }, { "jieqing", feats[1] }, { "three_win_streak", feats[2] },
 				{ "user_champion", "" }, { "champion_jc_value", "0" }, { "whether_online_status", "0" }, { "if_user_integral", "0" },
 				{ "game_type", m.Type } }));
 			foreach (User w in m.Spectators) w.Session?.Send("smartCallbackSpectatorGameOver", Json(new Dictionary<string, string> { { "winner_user_ID", winner.Name } }));
@@ -255,6 +257,7 @@ namespace Server
 		static void Pass(Match m, string next)
 		{
 			if (m.Turn == m.Players[1].Name && next == m.Players[0].Name) m.Round++;
+			if (next != m.Turn) m.Visits++;
 			m.Turn = next;
 			m.TurnStart = DateTime.UtcNow;
 		}

@@ -25,6 +25,7 @@ public class PlayerInfoTests : TwoPhones
         for (int i = 0; i < 200 && !Over(alice); i++) alice.Frame();   // bob's phone is off: he has not seen that he won
         bob.Start();
         Assert.True(Until(() => (bool)bob.Game.gameoverUI.transform.Find("HBSuccess").gameObject.activeSelf));
+        Assert.False((bool)bob.Game.gameoverUI.transform.Find("HBSuccess/Three_Win").gameObject.activeSelf);   // its OnEnable ran through
 
         alice.Run("FailUI.OnActive Back_Button");
         alice.Run("HomePageOnClick.UIActive Head_Button");
