@@ -9,6 +9,7 @@ namespace Server
 	public class Match
 	{
 		public const int TurnSeconds = 30;   // the turn clock, as GamePlayModel.roundTime
+		public const int LastRound = 4;      // 23-point: the last round, as GamePlayModel.twentyThreeRound
 
 		public readonly string Room;         // game room; a player rejoins it after a drop
 		public readonly string Type;         // game_type of the result: hb_room, gold_room, friend_pk, score_23_room

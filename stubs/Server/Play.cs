@@ -253,10 +253,10 @@ namespace Server
 			}
 		}
 
-		// The turn goes to `next`; back to the breaker a new round begins.
+		// The turn goes to `next`; back to the breaker a new round begins, up to the last round.
 		static void Pass(Match m, string next)
 		{
-			if (m.Turn == m.Players[1].Name && next == m.Players[0].Name) m.Round++;
+			if (m.Turn == m.Players[1].Name && next == m.Players[0].Name && m.Round < Match.LastRound) m.Round++;
 			if (next != m.Turn) m.Visits++;
 			m.Turn = next;
 			m.TurnStart = DateTime.UtcNow;
