@@ -1,7 +1,8 @@
-// Game server stand-in: matching and play (PROTOCOL §5): the quick match pairs two waiting players;
-// strikes and ball in hand are relayed to the other player, ball groups to both; a turn change is
-// passed on with the next striker the client's change names; round and game over follow the
-// judges' smartRoundOver; the turn clock ticks and a turn that runs out passes with ball in hand.
+// Game server stand-in: matching and play (PROTOCOL §5): the quick match and the activity match pair
+// two waiting players; strikes and ball in hand are relayed to the other player, ball groups to both;
+// a turn change is passed on with the next striker the client's change names; round and game over
+// follow the judges' smartRoundOver; the turn clock ticks and a turn that runs out passes with ball
+// in hand.
 // Both clients judge every shot (PotStrike, PotAnother): the first report of a shot is taken, and
 // each player gets the turn change once his own judge has reported it (or 3 s after the first).
 using System;
@@ -24,6 +25,7 @@ namespace Server
 		{
 			calls["smartJoinRoom"] = (s, a) => { s.Room = a[0]; s.Send("smartCallbackRoomJoin", a[0]); };
 			extensions["match"] = (s, k, room) => Pair(s.User, room);
+			calls["smartMatchActivity"] = (s, a) => Pair(s.User, s.Room);   // team_code is never set: all wait together
 			variables["match_state"] = (s, v) => { if (waiting.TryGetValue(s.Room ?? "", out User u) && u == s.User) waiting.Remove(s.Room); };
 			calls["smartServer"] = (s, a) => Dispatch(serverCommands, a[0], h => h(s, a));
 			serverCommands["STRIKE"] = (s, a) => Relay(s, a[3], false, m => { m.Shot = true; m.TurnStart = DateTime.UtcNow; });
@@ -44,12 +46,13 @@ namespace Server
 			clock = new Timer(_ => { lock (sync) Tick(); }, null, 1000, 1000);
 		}
 
-		// match(gameType, room): the first player of a room waits, the second is paired with him.
+		// match(gameType, room), or smartMatchActivity in activity_room: the first player of a room waits,
+		// the second is paired with him. The activity room's match is a red-packet one.
 		void Pair(User u, string room)
 		{
 			if (waiting.TryGetValue(room, out User first) && first != u && first.Session != null) {
 				waiting.Remove(room);
-				Begin(new Match(room + "_" + (++lastMatch), room == "hb_room" ? "hb_room" : "gold_room", first, u), true);
+				Begin(new Match(room + "_" + (++lastMatch), room == "hb_room" || room == "activity_room" ? "hb_room" : "gold_room", first, u), true);
 			} else {
 				waiting[room] = u;
 			}

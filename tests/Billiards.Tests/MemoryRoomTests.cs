@@ -27,23 +27,6 @@ public class MemoryRoomTests : TwoPhones
     }
 
     [Fact]
-    public void OwnersRoomIsJoinedReceivedAndClosedAfterTheGame()
-    {
-        CreateAndJoin();
-        // alice is in her room's game screen, so she receives bob at once: the 23-point game starts, alice breaking
-        Assert.True(Until(() => Batter(alice) && bob.Game.playerType.ToString() == "Match" && bob.Game.gamePlayModel.gameRule.ToString() == "TwentyThreeGame"));
-        Assert.Equal(User.StartGold - 100, server.FindUser("bob").Gold);
-        PlayToTheEnd(s => { });
-        foreach (Phone p in new[] { alice, bob })   // both back to the home page
-            p.Run((bool)p.Game.gameoverUI.transform.Find("Success").gameObject.activeSelf ? "SuccessUI.OnActive Back_Button" : "FailUI.OnActive Back_Button");
-        Assert.True(Until(() => alice.Sprite(alice.Game.homePageUI, "Room/CreateRoom_Button/Background") == "button_exit"));   // her room is still hers
-        alice.Run("RoomList.OnActive CreateRoom_Button");
-        Assert.True(Until(() => Toasting(alice, "房间关闭成功")));
-        bob.Run("RoomList.showAllRoom");
-        Assert.True(Until(() => !Listed(bob, "alice") && !(bool)bob.Game.gamePlayModel.homePageRoomList));
-    }
-
-    [Fact]
     public void RefusedJoinerIsToldAndTheRoomIsGone()
     {
         alice.Run("RoomList.OnActive CreateRoom_Button");
@@ -61,10 +44,12 @@ public class MemoryRoomTests : TwoPhones
     }
 
     [Fact]
-    public void TwentyThreeGameIsPlayedToItsEndWithTheScoreboardOnBothScreens()
+    public void TwentyThreeGameInTheOwnersRoomIsPlayedToItsEndAndTheRoomClosedAfter()
     {
         CreateAndJoin();
-        Assert.True(Until(() => Batter(alice) && bob.Game.gamePlayModel.gameRule.ToString() == "TwentyThreeGame"));
+        // alice is in her room's game screen, so she receives bob at once: the 23-point game starts, alice breaking
+        Assert.True(Until(() => Batter(alice) && bob.Game.playerType.ToString() == "Match" && bob.Game.gamePlayModel.gameRule.ToString() == "TwentyThreeGame"));
+        Assert.Equal(User.StartGold - 100, server.FindUser("bob").Gold);
         bool scored = false;
         PlayToTheEnd(shooter =>
         {
@@ -82,5 +67,12 @@ public class MemoryRoomTests : TwoPhones
         Phone winner = match.Winner.Name == "alice" ? alice : bob;
         Assert.True((bool)winner.Game.gameoverUI.transform.Find("Success").gameObject.activeSelf);
         Assert.Equal(User.StartGold - 100 + 100 + 80, server.FindUser(winner.user).Gold);
+        foreach (Phone p in new[] { alice, bob })   // both back to the home page
+            p.Run((bool)p.Game.gameoverUI.transform.Find("Success").gameObject.activeSelf ? "SuccessUI.OnActive Back_Button" : "FailUI.OnActive Back_Button");
+        Assert.True(Until(() => alice.Sprite(alice.Game.homePageUI, "Room/CreateRoom_Button/Background") == "button_exit"));   // her room is still hers
+        alice.Run("RoomList.OnActive CreateRoom_Button");
+        Assert.True(Until(() => Toasting(alice, "房间关闭成功")));
+        bob.Run("RoomList.showAllRoom");
+        Assert.True(Until(() => !Listed(bob, "alice") && !(bool)bob.Game.gamePlayModel.homePageRoomList));
     }
 }

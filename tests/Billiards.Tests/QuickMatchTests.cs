@@ -29,5 +29,13 @@ public class QuickMatchTests : TwoPhones
         Assert.Equal(User.StartIntegral - 50, server.FindUser(loser.user).Integral);
         winner.Run("SuccessUI.OnActive Back_Button");
         Assert.True(Until(() => winner.Label(winner.Game.homePageUI, "Room/Title_Bg/Hongbao/Label") == server.FindUser(winner.user).Balance.ToString("0.##")));
+
+        // the activity red-packet match pairs them the same way, and its red packet goes to the winner
+        loser.Run("FailUI.OnActive Back_Button");
+        decimal balance = server.FindUser("alice").Balance;
+        QuickMatch("matchActivityHongBao");
+        GiveUp(bob);
+        Assert.True(Until(() => Over(alice) && Over(bob) && (bool)alice.Game.gameoverUI.transform.Find("Success").gameObject.activeSelf));
+        Assert.Equal(balance + server.Played[1].RandomHb, server.FindUser("alice").Balance);
     }
 }

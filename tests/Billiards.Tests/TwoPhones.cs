@@ -35,12 +35,12 @@ public abstract class TwoPhones : IDisposable
         return done();
     }
 
-    /// <summary>Both start the red-packet quick match, alice first, and are paired.</summary>
-    protected void QuickMatch()
+    /// <summary>Both start the red-packet quick match (or the home page's other match, such as matchActivityHongBao), alice first, and are paired.</summary>
+    protected void QuickMatch(string match = "matchHongBao")
     {
-        alice.Run("HomePageOnClick.matchHongBao");
+        alice.Run("HomePageOnClick." + match);
         Until(() => false, 0.5f);
-        bob.Run("HomePageOnClick.matchHongBao");
+        bob.Run("HomePageOnClick." + match);
         Assert.True(Until(() => (bool)alice.Game.gameUI.activeSelf && (bool)bob.Game.gameUI.activeSelf));
         Until(() => false, 1);
     }
