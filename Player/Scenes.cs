@@ -111,8 +111,8 @@ public static class Scenes
         At("HomePageUI/FreeRoom_Explain", null, false, typeof(FreeRoomExplainUI));
         At("HomePageUI/GameModeShow", null, false, typeof(GameModeShow));
         At("HomePageUI/WaitPlayerSelect", null, false, typeof(WaitPlayerSelectUI));
+        At("HomePageUI/ChooseMode", null, false, typeof(ChooseMode));          // JsonParse.matchRequest
         // Panels nothing in src opens (names not in src): kept hidden.
-        At("HomePageUI/ChooseMode", null, false, typeof(ChooseMode));
         At("HomePageUI/EnterMatchingQueue", null, false, typeof(EnterMatchingQueue));
         At("HomePageUI/IntegralConsume", null, false, typeof(IntegralConsumeUI));
 

@@ -1,21 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// 球的音效（每个球的 "Sound" 子物体）。There is no audio output here: the sound last played is kept.
+/// 球的音效（每个球的 "Sound" 子物体）。There is no audio output here: StartBgm does nothing.
 /// </summary>
 public class GameSound : MonoBehaviour
 {
-    public SoundType playing;
-
     /// <summary>
     /// 播放音效；设置中关闭声音时不播放
     /// </summary>
     public void StartBgm(SoundType soundType)
     {
-        if (GameStatus.getSound() == 0)
-        {
-            return;
-        }
-        playing = soundType;
     }
 }

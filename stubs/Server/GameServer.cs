@@ -36,7 +36,7 @@ namespace Server
 		public GameServer()
 		{
 			calls["smartExtension"] = (s, a) => Dispatch(extensions, a[0], h => h(s, a[1], a[2]));
-			calls["addUserVariable"] = (s, a) => { s.Variables[a[0]] = a[1]; Dispatch(variables, a[0], h => h(s, a[1])); };
+			calls["addUserVariable"] = (s, a) => Dispatch(variables, a[0], h => h(s, a[1]));
 			AddLogin();
 			AddPlay();
 			AddRooms();

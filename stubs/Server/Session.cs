@@ -15,7 +15,6 @@ namespace Server
 		public readonly int Id;
 		public User User;                 // null until logged in
 		public string Room;               // SmartFox room joined ("lobby" or a game room), null when none
-		public readonly Dictionary<string, string> Variables = new Dictionary<string, string>();
 		readonly GameServer server;
 		readonly TcpClient client;
 		readonly StreamWriter writer;
@@ -28,14 +27,14 @@ namespace Server
 			writer = new StreamWriter(client.GetStream(), new UTF8Encoding(false)) { AutoFlush = true };
 		}
 
-		// Sends a callback to the client's GameObject `to` (SmartFoxCallBack unless named), told in the log unless log is false.
-		public void Send(string method, string text, string to = "SmartFoxCallBack", bool log = true)
+		// Sends a callback to the client's SmartFoxCallBack, told in the log unless log is false.
+		public void Send(string method, string text, bool log = true)
 		{
-			string line = GameServer.Json(new Dictionary<string, string> { { "to", to }, { "method", method }, { "text", text } });
+			string line = GameServer.Json(new Dictionary<string, string> { { "to", "SmartFoxCallBack" }, { "method", method }, { "text", text } });
 			lock (writer) {
 				try { writer.WriteLine(line); } catch (Exception) { return; }
 			}
-			if (log) server.Write("#" + Id + " <- " + (to == "SmartFoxCallBack" ? "" : to + ".") + method + " " + GameServer.Short(text));
+			if (log) server.Write("#" + Id + " <- " + method + " " + GameServer.Short(text));
 		}
 
 		public void Close() { client.Close(); }

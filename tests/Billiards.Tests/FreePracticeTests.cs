@@ -10,6 +10,7 @@ public class FreePracticeTests : ServerTest
     [Fact]
     public void StrikeOnTheRackMovesBallsUntilTheyStopAndQuitGoesHome()
     {
+        server.StartQy();   // the bound cue's address is asked after each login
         Start("carol");
         host.Wait(4);
         server.FindUser("carol").GuidanceDone = true;

@@ -20,7 +20,7 @@ public class NoticeTests : ServerTest
         Assert.True(Until(() => Game.gamePlayModel.loginNetWork && Game.homePageUI.transform.Find("Room/CreateRoom_Button/Background").GetComponent<UISprite>().spriteName == "button_establish"));
         server.Notice("double gold tonight");
         Transform notice = Game.otherUI.transform.Find("WorldNotice");
-        Assert.True(Until(() => notice.gameObject.activeSelf));
+        Assert.True(Until(() => notice.gameObject.activeSelf && notice.Find("Label").GetComponent<UILabel>().text == "double gold tonight"));
         host.pace = 0;
         host.Wait(2);
         Assert.True(notice.Find("Label").localPosition.x < 370 - 100);   // it moves left

@@ -4,7 +4,7 @@ using Server;
 using UnityEngine;
 using Xunit;
 
-// The HTTPS service's port is fixed (5025): these tests start it, one at a time.
+// The HTTPS service's port is fixed (5025): the tests that start it run one at a time.
 public class RankingTests : ServerTest
 {
     [Fact]
@@ -35,22 +35,5 @@ public class RankingTests : ServerTest
         host.Wait(1);
         Assert.Equal(2, log.ToString().Split("pid 20001").Length - 1);
         Assert.Equal(2, Game.rankingObjList.Count);
-    }
-
-    [Fact]
-    public void ECueIsRefusedUntilTheServerBindsACueWhoseAddressArrivesWithoutColons()
-    {
-        server.StartQy();
-        LogIn("alice");
-        host.Wait(1);
-        host.Run("OnClick.UIActive Toggle_Major");
-        Assert.Contains(Game.toastString, t => t.StartsWith("切换失败，当前您未绑定电子球杆"));
-        Assert.NotEqual(1, Game.useCue);
-
-        server.Bind("alice", "AA:BB:CC:DD:EE:FF");
-        LogIn("alice");
-        Assert.True(Until(() => Game.playerModel.bleAddress == "AABBCCDDEEFF"));
-        host.Run("OnClick.UIActive Toggle_Major");
-        Assert.Equal(1, Game.useCue);
     }
 }

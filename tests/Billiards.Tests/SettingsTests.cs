@@ -53,15 +53,18 @@ public class SettingsTests : ServerTest
     }
 
     [Fact]
-    public void ECueWithABoundCueConnectsAndASwingOverTheThresholdStrikesWithItsForce()
+    public void ECueIsRefusedUntilACueIsBoundThenConnectsAndASwingOverTheThresholdStrikesWithItsForce()
     {
         server.StartQy();
         LogIn("alice");
+        host.Wait(1);
+        host.Run("OnClick.UIActive Toggle_Major");   // no cue bound
+        Assert.Contains(Game.toastString, t => t.StartsWith("切换失败，当前您未绑定电子球杆"));
         server.FindUser("alice").GuidanceDone = true;
         server.Bind("alice", BluetoothLEHardwareInterface.Cue);
         LogIn("alice");
-        // the cue's address in, and the home page's own-room check done (the lobby's create button set)
-        Assert.True(Until(() => Game.playerModel.bleAddress != "" && Game.homePageUI.transform.Find("Room/CreateRoom_Button/Background").GetComponent<UISprite>().spriteName == "button_establish"));
+        // the cue's address in (without colons), and the home page's own-room check done (the lobby's create button set)
+        Assert.True(Until(() => Game.playerModel.bleAddress == "AABBCCDDEEFF" && Game.homePageUI.transform.Find("Room/CreateRoom_Button/Background").GetComponent<UISprite>().spriteName == "button_establish"));
         foreach (string c in new[] { "RoomList.OnActive CreateRoom_Button", "NewCreateRoomUI.OnActive Free_Toggle", "NewCreateRoomUI.OnActive Free_EightBlack_Toggle", "NewCreateRoomUI.OnActive CreateRoom_Button" })
             host.Run(c);   // practise in one's own free room
         Assert.True(Until(() => Game.gameUI.activeSelf && Game.playerType == PlayerType.Free));

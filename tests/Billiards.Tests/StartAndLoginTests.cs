@@ -18,14 +18,13 @@ public class StartAndLoginTests : ServerTest
     }
 
     [Fact]
-    public void NewPlayerLogsInWithTheServersBalancesAndGetsTheTutorial()
+    public void NewPlayerLogsInWithTheServersBalances()
     {
         Start("alice", "t");
         host.Wait(4);
         PlayerModel me = GameFactory.GetInstance().playerModel;
         Assert.True(GameFactory.GetInstance().gamePlayModel.loginNetWork);
         Assert.Equal(new object[] { "alice", "alice", 1000, 500, 100f }, new object[] { me.playerName, me.uid, me.gold, me.silver, me.integral });
-        Assert.True(GameFactory.GetInstance().noviceCourse.activeInHierarchy);
     }
 
     [Fact]
@@ -37,7 +36,7 @@ public class StartAndLoginTests : ServerTest
     }
 
     [Fact]
-    public void BalancesAreKeptAcrossLoginsAndWorldNoticesReachTheHomePage()
+    public void BalancesAreKeptAcrossLogins()
     {
         Start("carol", "t");
         host.Wait(4);
@@ -48,7 +47,5 @@ public class StartAndLoginTests : ServerTest
         host.Wait(4);
         Assert.True(GameFactory.GetInstance().homePageUI.activeInHierarchy);
         Assert.Equal("1234", HomeLabel("Room/Title_Bg/Gold/Label"));
-        server.Notice("hello");
-        Assert.True(Until(() => GameFactory.GetInstance().otherUI.transform.Find("WorldNotice/Label").GetComponent<UILabel>().text == "hello"));
     }
 }

@@ -1,9 +1,8 @@
 // Stand-in for the BLE plug-in's BluetoothLEHardwareInterface, with no radio: one cue device (Cue,
 // the Nordic UART service: RX write, TX notify) is in reach and found by every scan. Callbacks run on
-// the main thread as the plug-in's do; a connection comes up on the next frame, like the real one, and
-// a disconnect asked for before that cancels it. The disconnect callback given last is the one told
-// when the link drops, as in the plug-in. The host types the cue's motion samples (Swing): each goes
-// out as a notification packet as the cue's firmware sends it.
+// the main thread as the plug-in's do; a connection comes up on the next frame, like the real one. The
+// host types the cue's motion samples (Swing): each goes out as a notification packet as the cue's
+// firmware sends it.
 using System;
 using UnityEngine;
 
@@ -18,7 +17,6 @@ public static class BluetoothLEHardwareInterface
     static bool initialized, paused;
     static Action<string, string> found;
     static string linked, pending;
-    static Action<string> onDisconnect;
     static Action<string, byte[]> onNotify;
 
     public static void Initialize(bool asCentral, bool asPeripheral, Action action, Action<string> errorAction)
@@ -48,7 +46,6 @@ public static class BluetoothLEHardwareInterface
     public static void ConnectToPeripheral(string name, Action<string> connectAction, Action<string, string> serviceAction, Action<string, string, string> characteristicAction, Action<string> disconnectAction)
     {
         if (!initialized) return;
-        onDisconnect = disconnectAction;
         pending = name;
         Engine.Post(() =>
         {
@@ -59,16 +56,6 @@ public static class BluetoothLEHardwareInterface
             if (serviceAction != null) serviceAction(name, Service);
             if (characteristicAction != null) foreach (string c in Characteristics) characteristicAction(name, Service, c);
         });
-    }
-
-    public static void DisconnectPeripheral(string name, Action<string> action)
-    {
-        onDisconnect = action;
-        if (pending == name) pending = null;
-        else if (linked != name) return;
-        linked = null;
-        onNotify = null;
-        if (onDisconnect != null) onDisconnect(name);
     }
 
     public static void SubscribeCharacteristic(string name, string service, string characteristic, Action<string> notificationAction, Action<string, byte[]> action)

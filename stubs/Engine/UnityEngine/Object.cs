@@ -194,7 +194,6 @@ namespace UnityEngine
             }
             return default(T);
         }
-        internal bool HasComponent(Type type) { return components.Any(type.IsInstanceOfType); }
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
