@@ -56,25 +56,26 @@ namespace Server
 			List<Match> played = Matches(u).ToList();
 			string Rate(int n) { return (played.Count == 0 ? 0 : (double)n / played.Count).ToString("0.0###", CultureInfo.InvariantCulture); }
 			return "{\"win_rate\":" + Rate(played.Count(m => m.Winner == u)) + ",\"run_away_rate\":" + Rate(played.Count(m => m.Quitter == u)) +
-				",\"total_number\":" + played.Count + ".0,\"circleName\":\"\",\"zhaqing\":\"" + played.Count(m => m.Winner == u && Feats(m)[0] == "1") +
-				"\",\"jieqing\":\"" + played.Count(m => m.Winner == u && Feats(m)[1] == "1") + "\",\"three_win_streak\":\"" + played.Count(m => Run(u, m) == 3) + "\"}";
+				",\"total_number\":" + played.Count + ".0,\"circleName\":\"\",\"zhaqing\":\"" + played.Count(m => m.Winner == u && Cleared(m, 1)) +
+				"\",\"jieqing\":\"" + played.Count(m => m.Winner == u && Cleared(m, 2)) + "\",\"three_win_streak\":\"" + Runs(u).Count(r => r.run == 3) + "\"}";
 		}
 
-		// The user's wins in a row up to and including match m.
-		int Run(User u, Match m)
+		// The user's matches in order, each with his wins in a row up to and including it.
+		IEnumerable<(Match match, int run)> Runs(User u)
 		{
 			int run = 0;
-			foreach (Match p in Matches(u).TakeWhile(p => p != m).Append(m)) run = p.Winner == u ? run + 1 : 0;
-			return run;
+			foreach (Match m in Matches(u)) yield return (m, run = m.Winner == u ? run + 1 : 0);
 		}
 
-		// What a game over tells of the match: zhaqing (the breaker won the rack in his first visit),
-		// jieqing (the winner won it in his first visit after the other's break), three_win_streak
-		// (the winner's third win in a row); "1" or "0" each. A match given up is no zhaqing or jieqing.
+		// The winner won the rack in its `visits`th visit, the match not given up: the breaker's first
+		// (zhaqing) or, after the other's break, the second (jieqing).
+		static bool Cleared(Match m, int visits) { return m.Quitter == null && m.Turn == m.Winner.Name && m.Visits == visits; }
+
+		// What a game over tells of the match, "1" or "0" each: zhaqing, jieqing, and three_win_streak
+		// (the winner's third win in a row).
 		string[] Feats(Match m)
 		{
-			bool cleared = m.Quitter == null && m.Turn == m.Winner.Name;
-			return new[] { cleared && m.Visits == 1, cleared && m.Visits == 2, Run(m.Winner, m) == 3 }.Select(f => f ? "1" : "0").ToArray();
+			return new[] { Cleared(m, 1), Cleared(m, 2), Runs(m.Winner).First(r => r.match == m).run == 3 }.Select(f => f ? "1" : "0").ToArray();
 		}
 
 		// After a login outside any game: the result of the user's last match, if he has not seen it.
