@@ -1260,9 +1260,9 @@ public class JsonParse
 
 	/// <summary>
 	/// After the balances are refreshed, the pending action is retried: create or join a room, or
-	/// buy an emoticon pack, according to gameNeedCoin and the button pressed. Price checks read
-	/// the mode "1" configuration entry, so configValue must have loaded it, or the lookup throws
-	/// KeyNotFoundException.
+	/// buy an emoticon pack, or start the red-packet quick match, according to gameNeedCoin and the
+	/// button pressed. Price checks read the mode "1" configuration entry, so configValue must have
+	/// loaded it, or the lookup throws KeyNotFoundException.
 	/// </summary>
 	public static void coinValue(string message)
 	{
@@ -1337,6 +1337,11 @@ public class JsonParse
 						SmartFox.smartCreateMemoryRoom ("2", GameFactory.GetInstance ().roomModel.roomName, "3");
 					} else if (GameFactory.GetInstance ().gamePlayModel.useCoinButton == UseCoinButton.JoinRoom_Botton) {
 						SmartFox.smartJoinOrDelMemoryRoom ("join_room_control_events", GameFactory.GetInstance ().roomModel.roomNumber, "2", "3");
+					} else if (GameFactory.GetInstance ().gamePlayModel.useCoinButton == UseCoinButton.HongBaoGame_Button || GameFactory.GetInstance ().gamePlayModel.useCoinButton == UseCoinButton.HongBaoAgainGame_Button) {
+						// The again button is on a result screen: the home page shows first.
+						GameFactory.GetInstance ().homePageUI.SetActive (true);
+						GameFactory.GetInstance ().gameoverUI.SetActive (false);
+						GameFactory.GetInstance ().homePageUI.transform.Find ("HomePageOnClick").GetComponent<HomePageOnClick> ().matchHongBao ();
 					}
 				} else {
 					GameFactory.GetInstance ().buyToApp.transform.Find ("NeedMoreIntegral").gameObject.SetActive (true);

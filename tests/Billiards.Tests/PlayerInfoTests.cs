@@ -35,6 +35,18 @@ public class PlayerInfoTests : TwoPhones
         Assert.All(rows, r => Assert.Equal("bob", alice.Label(r, "Player_Name")));
         Assert.Equal("积分-50", alice.Label(rows[0], "Result_Data/Result_Label"));
         Assert.Equal("红包+" + server.Played[0].RandomHb + ".00", alice.Label(rows[1], "Result_Data/Result_Label"));
+
+        // the mode panel's red-packet button, and the result screen's again button, start the quick match once the integral pays for it
+        alice.Run("PlayerInfoUI.OnActive InfoBack_Button");
+        alice.Run("HomePageOnClick.UIActive MyRoom_Button");
+        alice.Run("FriendPKUI.OnActive Back_Button");
+        alice.Run("HomePageOnClick.UIActive HBGame_Button");
+        Assert.True(Until(() => (bool)alice.Game.buyToApp.transform.Find("NeedMoreIntegral").gameObject.activeSelf));
+        server.FindUser("alice").Integral = server.FindUser("bob").Integral = 50;
+        bob.Run("HBSucessUI.OnActive AgainGame_Button");
+        Assert.True(Until(() => (bool)bob.Game.homePageUI.transform.Find("Matching").gameObject.activeSelf && !(bool)bob.Game.gameoverUI.activeSelf));
+        alice.Run("HomePageOnClick.UIActive HBGame_Button");
+        Assert.True(Until(() => (bool)alice.Game.gameUI.activeSelf && (bool)bob.Game.gameUI.activeSelf));
     }
 
     [Fact]
