@@ -237,10 +237,9 @@ public class NoviceCourse : MonoBehaviour
     }
 
     /// <summary>
-    /// Input, strike and animation run in FixedUpdate, so GetMouseButtonDown/Up can be missed or
-    /// seen twice on frames with zero or several physics steps.
+    /// Input, strike and animation run once a frame, so each GetMouseButtonDown/Up is seen once.
     /// </summary>
-    void FixedUpdate()
+    void Update()
     {
         // The course starts only once the player's data has downloaded, and only once until
         // RestBtnEvent clears isStart.
@@ -632,7 +631,7 @@ public class NoviceCourse : MonoBehaviour
         planList[0].transform.Find("Free_Button").gameObject.SetActive(true);
         planList[0].transform.Find("Rotate_Button").gameObject.SetActive(true);
         planList[0].transform.Find("Expression_Button").gameObject.SetActive(true);
-        // InitCourse is called directly, and isStart is cleared so the FixedUpdate guard stays
+        // InitCourse is called directly, and isStart is cleared so the Update guard stays
         // consistent with a fresh start.
         isStart = false;
         isFirst = false;

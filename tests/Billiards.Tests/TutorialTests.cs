@@ -11,6 +11,11 @@ public class TutorialTests : ServerTest
         host.Run("click StartButton");
         host.Run("drag 900 400 560 400");           // aim at the 8-ball
         Assert.Equal(NoviceCourseType.Third, NoviceCourse.instance.noviceType);
+        // At 60 frames a second some frames have no physics step: a tap in the strike area, let go
+        // where it was pressed, on each phase of frames against steps, leaves no strike armed.
+        UnityEngine.Application.targetFrameRate = 60;
+        for (int i = 0; i < 6; i++) { host.Run("drag 640 230 640 230"); Assert.False(Game.isReadHit); }
+        UnityEngine.Application.targetFrameRate = 40;
         host.Run("drag 640 230 640 0");             // slide strike: the 8-ball leaves the table
         Assert.True(Until(() => NoviceCourse.instance.noviceType == NoviceCourseType.Fourth));
         foreach (string c in new[] { "click Next_Button", "NoviceCourse.OnChickEvent Menu_Button", "click Toggle_Amateur", "NoviceCourse.OnChickEvent Sure_Button", "NoviceCourse.OnChickEvent ReadHit_Button", "wait 1.2" })
