@@ -239,12 +239,12 @@ public class ARGameUI : MonoBehaviour
 
                 if (!GameFactory.GetInstance().ballDic[0].transform.GetComponent<Ball>().ballPlace)
                 {
-                    gameObject.transform.position = GameFactory.GetInstance().ballDic[0].GetComponent<Ball>().beforeCueBall;
+                    GameFactory.GetInstance().ballDic[0].transform.position = GameFactory.GetInstance().ballDic[0].GetComponent<Ball>().beforeCueBall;
                     GameFactory.GetInstance().ballDic[0].transform.GetComponent<Ball>().ballPlace = true;
                 }
                 else
                 {
-                    GameFactory.GetInstance().ballDic[0].GetComponent<Ball>().beforeCueBall = gameObject.transform.position;
+                    GameFactory.GetInstance().ballDic[0].GetComponent<Ball>().beforeCueBall = GameFactory.GetInstance().ballDic[0].transform.position;
                     GameFactory.GetInstance().cueObj.SetActive(true);
                     GameFactory.GetInstance().cueObj.transform.position = GameFactory.GetInstance().ballDic[0].transform.position;
                     GameFactory.GetInstance().cueObj.transform.LookAt(GameFactory.GetInstance().ballDic[0].GetComponent<Line>().lookObj.transform);

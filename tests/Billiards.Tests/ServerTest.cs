@@ -12,11 +12,12 @@ public abstract class ServerTest : IDisposable
     protected readonly Host host = new Host { pace = 1, output = new StringWriter() };
 
     protected ServerTest() { GameSmartFoxAndroid.serverPort = server.Start(0).ToString(); }
-    /// <summary>What the game keeps across its starts in this process is cleared, as a new process would have none: the tutorial flag, the toasts.</summary>
+    /// <summary>What the game keeps across its starts in this process is cleared, as a new process would have none: the tutorial flag, AR, the toasts.</summary>
     public virtual void Dispose()
     {
         server.Stop();
         Game.isNovice = false;
+        Game.isARMode = false;
         Game.toastString.Clear();
     }
 

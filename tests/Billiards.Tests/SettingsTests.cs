@@ -98,6 +98,19 @@ public class SettingsTests : ServerTest
     }
 
     [Fact]
+    public void InARTheFreeButtonPutsTheCueBallAndKeepsItsSpot()
+    {
+        Practice();
+        host.Run("ARKitController.ChangeBlack true");
+        host.Wait(5);
+        Ball ball = Game.ballDic[0].GetComponent<Ball>();
+        host.Run("ARGameUI.OnPress Free_Button");   // ball in hand: put where the phone points
+        host.Run("ARGameUI.OnRelease Free_Button");
+        Assert.True(Game.cueObj.activeSelf);
+        Assert.Equal(ball.transform.position, ball.beforeCueBall);   // the spot a refused placement goes back to
+    }
+
+    [Fact]
     public void ARToggleIsRefusedOnAndroidWithItsToast()
     {
         Practice();
