@@ -110,15 +110,15 @@ public class PhoneStrike : MonoBehaviour
     {
         //最高正负10
         float angle = float.Parse(anglePhone);
-        // Readings within ±2 count as level; larger ones are offset and clamped to ±10, so 12
-        // gives 7, -5 gives -3 and 20 gives 10.
+        // Readings within ±2 count as level; larger ones are offset and clamped to ±10, so 7
+        // gives 5, -5 gives -3 and 20 gives 10.
         if (angle >= -2 && angle <= 2)
         {
             angle = 0;
         }
         else if (angle > 2)
         {
-            angle -= 5;
+            angle -= 2;
         }
         else if (angle < -2)
         {
