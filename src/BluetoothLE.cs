@@ -14,7 +14,7 @@ public class BluetoothLE : MonoBehaviour
     //设备连接状态
     private bool connected;
     //自定义地址
-    private string address;
+    private string address = string.Empty;
     //自定义设备调用UUID
     private string serviceUUID;
     //自定义调用UUID
