@@ -861,7 +861,7 @@ public class GameUI : MonoBehaviour
 														_random = 120;
 												}
 												float _strikeForce = hit_vale * _random;
-												if (_strikeForce > 120) {
+												if (_strikeForce > _random) {
 														_strikeForce = _random;
 												}
 												GameFactory.GetInstance().onClickObj.GetComponent<OnClick>().strike (_strikeForce);
