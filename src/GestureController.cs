@@ -26,7 +26,7 @@ public class GestureController : MonoBehaviour
     void Start()
     {
         // Resting spot for the hand; closeHand restores the same offset as a local position.
-        transform.position = new Vector3(-0.7f, 0, 0);
+        transform.localPosition = new Vector3(-0.7f, 0, 0);
         cueBall = GameFactory.GetInstance().ballDic[0];
         stateGesture = StateGesture.End;
         // Every child is one hand pose, indexed by position, so gestureList[n] matches Gesture_n
@@ -192,6 +192,8 @@ public class GestureController : MonoBehaviour
 
     public void closeHand()
     {
+        StopAllCoroutines();
+        stateGesture = StateGesture.End;
         gameObject.transform.localPosition = new Vector3(-0.7f, 0, 0);
         foreach (GameObject item in gestureList)
         {
