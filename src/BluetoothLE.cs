@@ -500,14 +500,16 @@ public class BluetoothLE : MonoBehaviour
 
     public void orient2(double x)
     {
+        // x is the locked axis's value, measured against that axis's resting average.
+        double rest = flag_y == 5 ? y_average : flag_z == 5 ? z_average : x_average;
         // The first deviation sets the reference sign. Later deviations with the same sign mean
         // backward and the opposite sign means forward, so before being exactly 0 keeps resetting
         // the reference.
         if (before == 0)
         {
-            before = x - x_average;
+            before = x - rest;
         }
-        else if (before * (x - x_average) > 0)
+        else if (before * (x - rest) > 0)
         {
             if (flag.Equals(string.Empty) || flag.Equals("forward"))
             {
