@@ -15,6 +15,7 @@ public class ARKitController : MonoBehaviour
     float shake = 0;
     HashSet<string> m_Clones = new HashSet<string>();
     UnityARSessionNativeInterface m_session;
+    Coroutine showTable;
     Material savedClearMaterial;
 
     [Header("AR Config")]
@@ -112,7 +113,7 @@ public class ARKitController : MonoBehaviour
         // Anchor ids of the scene root and the camera parent are recorded in m_Clones.
         m_Clones.Add(arObj.AnchorId);
         m_Clones.Add(arCamera.AnchorId);
-        StartCoroutine(ShowTable());
+        showTable = StartCoroutine(ShowTable());
     }
 
     /// <summary>
@@ -359,7 +360,8 @@ public class ARKitController : MonoBehaviour
         UnityARSessionRunOption options = UnityARSessionRunOption.ARSessionRunOptionResetTracking;
         // ResetTracking discards the current tracking state while keeping the stored settings.
         m_session.RunWithConfigAndOptions(config, options);
-        StartCoroutine(ShowTable());
+        if (showTable != null) StopCoroutine(showTable);
+        showTable = StartCoroutine(ShowTable());
     }
     private void ARTestSetUp()
     {

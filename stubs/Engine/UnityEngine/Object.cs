@@ -132,6 +132,11 @@ namespace UnityEngine
             Engine.Resume(co);
             return co;
         }
+        public void StopCoroutine(Coroutine routine)
+        {
+            routine.done = true;
+            coroutines.Remove(routine);
+        }
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in coroutines) c.done = true;
