@@ -39,8 +39,9 @@ public class Encryption : MonoBehaviour
         HTTPRequest request = new HTTPRequest(new Uri(url));
         request.UseAlternateSSL = true;
         request.Send();
-        // Waits until the request finishes before reading the response.
+        // Waits until the request finishes before reading the response; a failed request has none.
         yield return StartCoroutine(request);
+        if (request.Response == null) yield break;
         string data = request.Response.DataAsText;
         if (!data.Equals(string.Empty))
         {
@@ -74,13 +75,14 @@ public class Encryption : MonoBehaviour
         request.UseAlternateSSL = true;
         request.Send();
         yield return StartCoroutine(request);
+        if (request.Response == null) yield break;
         string data = request.Response.DataAsText;
         rankJson(data);
     }
 
     public static void rankJson(string data)
     {
-        data = data.Substring(1, data.Length - 1);
+        data = data.Substring(1, data.Length - 2);
         JsonData jsonData = JsonMapper.ToObject(data);
         JsonData jsonData2 = jsonData["data"];
         JsonData json1 = jsonData2["user_fighting_capacity_rank"];

@@ -36,4 +36,23 @@ public class RankingTests : ServerTest
         Assert.Equal(2, log.ToString().Split("pid 20001").Length - 1);
         Assert.Equal(2, Game.rankingObjList.Count);
     }
+
+    [Fact]
+    public void WithoutTheHttpsServiceTheLoginAndTheRankingThrowNothing()
+    {
+        int errors = 0;
+        System.Action<System.Exception, string> was = Engine.onError;
+        Engine.onError = (e, where) => errors++;
+        try
+        {
+            LogIn("alice");
+            server.FindUser("alice").GuidanceDone = true;
+            LogIn("alice");   // the bound cue's address is asked after the login
+            Assert.True(Until(() => Game.homePageUI.activeInHierarchy));
+            host.Run("click Ranking_Button");
+            host.Wait(2);
+            Assert.Equal(0, errors);
+        }
+        finally { Engine.onError = was; }
+    }
 }
