@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using LitJson;
 using UnityEngine;
@@ -365,7 +366,7 @@ public class JsonParse
 			playerModel.playerPhoto = (string)myJson ["iconUrl"];
 		}
 		if (myJson.Keys.Contains ("balance")) {
-			playerModel.balance = float.Parse((string)myJson ["balance"]);
+			playerModel.balance = float.Parse((string)myJson ["balance"], CultureInfo.InvariantCulture);
 		}
         if (myJson.Keys.Contains("gold"))
         {
@@ -373,7 +374,7 @@ public class JsonParse
         }
         if (myJson.Keys.Contains("integral"))
         {
-            playerModel.integral = float.Parse((string)myJson ["integral"]);
+            playerModel.integral = float.Parse((string)myJson ["integral"], CultureInfo.InvariantCulture);
         }
         if (myJson.Keys.Contains("yb"))
         {
@@ -414,13 +415,13 @@ public class JsonParse
 					GameFactory.GetInstance ().spectatorPlayerModel.playerPhoto = (string)myJson [i] ["iconUrl"];
 				}
 				if (myJson [i].Keys.Contains ("balance")) {
-					GameFactory.GetInstance ().spectatorPlayerModel.balance = float.Parse ((string)myJson [i] ["balance"]);
+					GameFactory.GetInstance ().spectatorPlayerModel.balance = float.Parse ((string)myJson [i] ["balance"], CultureInfo.InvariantCulture);
 				}
 				if (myJson [i].Keys.Contains ("gold")) {
 					GameFactory.GetInstance ().spectatorPlayerModel.gold = int.Parse ((string)myJson [i] ["gold"]);
 				}
 				if (myJson [i].Keys.Contains ("integral")) {
-					GameFactory.GetInstance ().spectatorPlayerModel.integral = float.Parse ((string)myJson [i] ["integral"]);
+					GameFactory.GetInstance ().spectatorPlayerModel.integral = float.Parse ((string)myJson [i] ["integral"], CultureInfo.InvariantCulture);
 				}
 				if (myJson [i].Keys.Contains ("yb")) {
 					GameFactory.GetInstance ().spectatorPlayerModel.silver = int.Parse ((string)myJson [i] ["yb"]);
@@ -446,13 +447,13 @@ public class JsonParse
 					GameFactory.GetInstance ().spectatorPlayerModelAnother.playerPhoto = (string)myJson [i] ["iconUrl"];
 				}
 				if (myJson [i].Keys.Contains ("balance")) {
-					GameFactory.GetInstance ().spectatorPlayerModelAnother.balance = float.Parse ((string)myJson [i] ["balance"]);
+					GameFactory.GetInstance ().spectatorPlayerModelAnother.balance = float.Parse ((string)myJson [i] ["balance"], CultureInfo.InvariantCulture);
 				}
 				if (myJson [i].Keys.Contains ("gold")) {
 					GameFactory.GetInstance ().spectatorPlayerModelAnother.gold = int.Parse ((string)myJson [i] ["gold"]);
 				}
 				if (myJson [i].Keys.Contains ("integral")) {
-					GameFactory.GetInstance ().spectatorPlayerModelAnother.integral = float.Parse ((string)myJson [i] ["integral"]);
+					GameFactory.GetInstance ().spectatorPlayerModelAnother.integral = float.Parse ((string)myJson [i] ["integral"], CultureInfo.InvariantCulture);
 				}
 				if (myJson [i].Keys.Contains ("yb")) {
 					GameFactory.GetInstance ().spectatorPlayerModelAnother.silver = int.Parse ((string)myJson [i] ["yb"]);
@@ -495,10 +496,10 @@ public class JsonParse
 				playerModel.playerPhoto = (string)myJson ["iconUrl"];
 			}
 			if (myJson.Keys.Contains ("balance")) {
-				playerModel.balance = float.Parse((string)myJson ["balance"]);
+				playerModel.balance = float.Parse((string)myJson ["balance"], CultureInfo.InvariantCulture);
 			}
 			if (myJson.Keys.Contains ("integral")) {
-				playerModel.integral = float.Parse((string)myJson ["integral"]);
+				playerModel.integral = float.Parse((string)myJson ["integral"], CultureInfo.InvariantCulture);
 			}
 			if (myJson.Keys.Contains ("gold")) {
 				playerModel.gold = int.Parse((string)myJson ["gold"]);
@@ -1274,10 +1275,10 @@ public class JsonParse
 			GameFactory.GetInstance().playerModel.silver = int.Parse((string)myJson ["yb"]);
 		}
 		if (myJson.Keys.Contains ("balance")) {
-			GameFactory.GetInstance().playerModel.balance = float.Parse((string)myJson ["balance"]);
+			GameFactory.GetInstance().playerModel.balance = float.Parse((string)myJson ["balance"], CultureInfo.InvariantCulture);
 		}
 		if (myJson.Keys.Contains ("integral")) {
-			GameFactory.GetInstance().playerModel.integral = float.Parse((string)myJson ["integral"]);
+			GameFactory.GetInstance().playerModel.integral = float.Parse((string)myJson ["integral"], CultureInfo.InvariantCulture);
 		}
 		if (myJson.Keys.Contains ("free_integral_num")) {
 			GameFactory.GetInstance().playerModel.free_integral_num = int.Parse((string)myJson ["free_integral_num"]);
@@ -1332,7 +1333,7 @@ public class JsonParse
 			case GameNeedCoin.HongBaoMode:
 				// Red-packet rooms compare integral, not gold, against the configured red-packet
 				// expense.
-				if (GameFactory.GetInstance ().playerModel.integral >= float.Parse (GameFactory.GetInstance ().gameTypeModelDic ["1"].competition_hb_expend_integral)) {
+				if (GameFactory.GetInstance ().playerModel.integral >= float.Parse (GameFactory.GetInstance ().gameTypeModelDic ["1"].competition_hb_expend_integral, CultureInfo.InvariantCulture)) {
 					if (GameFactory.GetInstance ().gamePlayModel.useCoinButton == UseCoinButton.CreateRoom_Button) {
 						SmartFox.smartCreateMemoryRoom ("2", GameFactory.GetInstance ().roomModel.roomName, "3");
 					} else if (GameFactory.GetInstance ().gamePlayModel.useCoinButton == UseCoinButton.JoinRoom_Botton) {
@@ -1736,7 +1737,7 @@ public class JsonParse
 	{
 		JsonData myJson = JsonMapper.ToObject (message);
 		if (myJson.Keys.Contains ("balance")) {
-			GameFactory.GetInstance ().playerModel.balance = float.Parse ((string)myJson ["balance"]);
+			GameFactory.GetInstance ().playerModel.balance = float.Parse ((string)myJson ["balance"], CultureInfo.InvariantCulture);
 		}
 		if (myJson.Keys.Contains ("gold")) {
 			GameFactory.GetInstance ().playerModel.gold = int.Parse ((string)myJson ["gold"]);
@@ -1770,9 +1771,9 @@ public class JsonParse
 	{
 		string result = string.Empty;
 		if (ball) {
-			result = vect3.x + "@" + Config.ballHigh + "@" + vect3.z;
+			result = string.Format (CultureInfo.InvariantCulture, "{0}@{1}@{2}", vect3.x, Config.ballHigh, vect3.z);
 		} else {
-			result = (vect3.x).ToString () + "@" + (vect3.y).ToString () + "@" + (vect3.z).ToString ();
+			result = string.Format (CultureInfo.InvariantCulture, "{0}@{1}@{2}", vect3.x, vect3.y, vect3.z);
 		}
 		return result;
 	}

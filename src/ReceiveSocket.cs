@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using System.Linq;
 using LitJson;
@@ -313,14 +314,14 @@ public class ReceiveSocket {
         GameFactory.GetInstance().strikeModel.cuePos = stringToVect3((string)ValueD["cuePos"]);
         GameFactory.GetInstance().strikeModel.cueRotate = stringToVect3((string)ValueD["cueRotate"]);
         GameFactory.GetInstance().strikeModel.cueStrikePos= stringToVect3((string)ValueD["cueStrikePos"]);
-        GameFactory.GetInstance().strikeModel.cueForce = float.Parse((string)ValueD["cueForce"]);
+        GameFactory.GetInstance().strikeModel.cueForce = float.Parse((string)ValueD["cueForce"], CultureInfo.InvariantCulture);
 
         // jiasaiBool is read as a JSON boolean, while the other fields are strings that get
         // parsed.
         GameFactory.GetInstance().gamePlayModel.jiasaiBool = (bool)ValueD["jiasaiBool"];
 
-        GameFactory.GetInstance().rotateBallPos.x = float.Parse((string)ValueD["rotateBallPosX"]);
-        GameFactory.GetInstance().rotateBallPos.y = float.Parse((string)ValueD["rotateBallPosY"]);
+        GameFactory.GetInstance().rotateBallPos.x = float.Parse((string)ValueD["rotateBallPosX"], CultureInfo.InvariantCulture);
+        GameFactory.GetInstance().rotateBallPos.y = float.Parse((string)ValueD["rotateBallPosY"], CultureInfo.InvariantCulture);
 
         // Recorded ball positions and rotations are cleared so the shot is simulated from the
         // current table.
@@ -600,6 +601,6 @@ public class ReceiveSocket {
     {
         string[] ballPos = vect3.Split('@');
 
-        return new Vector3(float.Parse(ballPos[0]), float.Parse(ballPos[1]), float.Parse(ballPos[2]));
+        return new Vector3(float.Parse(ballPos[0], CultureInfo.InvariantCulture), float.Parse(ballPos[1], CultureInfo.InvariantCulture), float.Parse(ballPos[2], CultureInfo.InvariantCulture));
     }
 }

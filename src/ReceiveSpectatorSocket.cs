@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using System.Linq;
 using LitJson;
@@ -184,7 +185,7 @@ public class ReceiveSpectatorSocket  {
         }
         if (ValueD.Keys.Contains("cueForce"))
         {
-            GameFactory.GetInstance().strikeModel.cueForce = float.Parse((string)ValueD["cueForce"]);
+            GameFactory.GetInstance().strikeModel.cueForce = float.Parse((string)ValueD["cueForce"], CultureInfo.InvariantCulture);
         }
 
         if (ValueD.Keys.Contains("jiasaiBool"))
@@ -194,11 +195,11 @@ public class ReceiveSpectatorSocket  {
         
         if (ValueD.Keys.Contains("rotateBallPosX"))
         {
-            GameFactory.GetInstance().rotateBallPos.x = float.Parse((string)ValueD["rotateBallPosX"]);
+            GameFactory.GetInstance().rotateBallPos.x = float.Parse((string)ValueD["rotateBallPosX"], CultureInfo.InvariantCulture);
         }
         if (ValueD.Keys.Contains("rotateBallPosY"))
         {
-            GameFactory.GetInstance().rotateBallPos.y = float.Parse((string)ValueD["rotateBallPosY"]);
+            GameFactory.GetInstance().rotateBallPos.y = float.Parse((string)ValueD["rotateBallPosY"], CultureInfo.InvariantCulture);
         }
 
         GameFactory.GetInstance().strikeModel.ballPos.Clear();
@@ -215,6 +216,6 @@ public class ReceiveSpectatorSocket  {
     {
         string[] ballPos = vect3.Split('@');
 
-        return new Vector3(float.Parse(ballPos[0]), float.Parse(ballPos[1]), float.Parse(ballPos[2]));
+        return new Vector3(float.Parse(ballPos[0], CultureInfo.InvariantCulture), float.Parse(ballPos[1], CultureInfo.InvariantCulture), float.Parse(ballPos[2], CultureInfo.InvariantCulture));
     }
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using System.Text;
 using LitJson;
 public class SendSocket
@@ -368,17 +369,16 @@ public class SendSocket
         jsonWriter2.WritePropertyName("cueStrikePos");
         jsonWriter2.Write(posToString(strikeModel.cueStrikePos, false));
         jsonWriter2.WritePropertyName("cueForce");
-        jsonWriter2.Write(strikeModel.cueForce.ToString());
+        jsonWriter2.Write(strikeModel.cueForce.ToString(CultureInfo.InvariantCulture));
         // jiasaiBool is written as a JSON boolean, while the other numbers in this payload are
         // sent as strings.
         jsonWriter2.WritePropertyName("jiasaiBool");
         jsonWriter2.Write(GameFactory.GetInstance().gamePlayModel.jiasaiBool);
         jsonWriter2.WritePropertyName("rotateBallPosX");
-        // Only x and y of rotateBallPos are sent, each converted with the current culture's
-        // ToString.
-        jsonWriter2.Write(GameFactory.GetInstance().rotateBallPos.x.ToString());
+        // Only x and y of rotateBallPos are sent.
+        jsonWriter2.Write(GameFactory.GetInstance().rotateBallPos.x.ToString(CultureInfo.InvariantCulture));
         jsonWriter2.WritePropertyName("rotateBallPosY");
-        jsonWriter2.Write(GameFactory.GetInstance().rotateBallPos.y.ToString());
+        jsonWriter2.Write(GameFactory.GetInstance().rotateBallPos.y.ToString(CultureInfo.InvariantCulture));
         // Ball positions come from the snapshot in strikeModel.ballPos, not from the live
         // transforms, so they reflect whatever state was stored there before the shot.
         foreach (int ball in strikeModel.ballPos.Keys)
@@ -607,8 +607,8 @@ public class SendSocket
     }
     /// <summary>
     /// Builds the "x@y@z" text used for every vector in these messages. For balls the real y is
-    /// replaced by Config.ballHigh, so (1.5, 0.2, -3) becomes "1.5@&lt;ballHigh&gt;@-3". Floats go
-    /// through the default ToString, so the decimal separator follows the current culture.
+    /// replaced by Config.ballHigh, so (1.5, 0.2, -3) becomes "1.5@&lt;ballHigh&gt;@-3", with a dot
+    /// whatever the device's culture.
     /// </summary>
     public static string posToString(Vector3 vect3,bool ball)
     {
@@ -617,10 +617,10 @@ public class SendSocket
         {
             // Only true is passed for ball positions; cue position, rotation and strike point use
             // false and keep their real y.
-            posStr = vect3.x + "@" + Config.ballHigh + "@" + vect3.z;
+            posStr = string.Format(CultureInfo.InvariantCulture, "{0}@{1}@{2}", vect3.x, Config.ballHigh, vect3.z);
         }else
         {
-            posStr = vect3.x + "@" + vect3.y + "@" + vect3.z;
+            posStr = string.Format(CultureInfo.InvariantCulture, "{0}@{1}@{2}", vect3.x, vect3.y, vect3.z);
         }
         return posStr;
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class SmartFoxCallBack : MonoBehaviour
@@ -482,14 +483,14 @@ public class SmartFoxCallBack : MonoBehaviour
 				return;
 			}
 			// "1" hides the cue. Any other message must be "x@y@z" Euler angles in degrees, for
-			// example "0@90@0"; parsing uses the device culture and throws on bad input.
+			// example "0@90@0", with dot decimals; parsing throws on bad input.
 			if(_message.Equals("1")) {
 				GameFactory.GetInstance().cueObj.SetActive(false);
 			} else {
 				string[] str_message = _message.Split('@');
-				float MoveClubValue_x = float.Parse(str_message[0]);
-				float MoveClubValue_y = float.Parse(str_message[1]);
-				float MoveClubValue_z = float.Parse(str_message[2]);
+				float MoveClubValue_x = float.Parse(str_message[0], CultureInfo.InvariantCulture);
+				float MoveClubValue_y = float.Parse(str_message[1], CultureInfo.InvariantCulture);
+				float MoveClubValue_z = float.Parse(str_message[2], CultureInfo.InvariantCulture);
 				GameFactory.GetInstance().cueObj.SetActive(true);
 				// The cue is placed on ball 0 and its model offset is reset before the new
 				// rotation is applied.

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using LitJson;
 using System.IO;
 using System;
@@ -569,7 +570,7 @@ public class SocketRespond : MonoBehaviour
             if (jd.Keys.Contains("winner_award_value"))
             {
                 //使用随机台里的FLOAT解析 因为这里是是服务器保留了2位小数了的
-                GameFactory.GetInstance().gamePlayModel.random_hb = float.Parse((string)jd["winner_award_value"]);
+                GameFactory.GetInstance().gamePlayModel.random_hb = float.Parse((string)jd["winner_award_value"], CultureInfo.InvariantCulture);
             }
             GameFactory.GetInstance().playerModel.zhaqing_GameOver = historys[2];
             GameFactory.GetInstance().playerModel.jieqing_GameOver = historys[3];
@@ -842,6 +843,6 @@ public class SocketRespond : MonoBehaviour
     public static Vector3 stringToVect3(string vect3)
     {
         string[] pos = vect3.Split('@');
-        return new Vector3(float.Parse(pos[0]), float.Parse(pos[1]), float.Parse(pos[2]));
+        return new Vector3(float.Parse(pos[0], CultureInfo.InvariantCulture), float.Parse(pos[1], CultureInfo.InvariantCulture), float.Parse(pos[2], CultureInfo.InvariantCulture));
     }
 }

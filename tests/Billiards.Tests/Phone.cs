@@ -38,10 +38,14 @@ public class Phone
         Start();
     }
 
+    /// <summary>The phone's locale: its game runs under it (the test thread's culture while it runs).</summary>
+    public CultureInfo culture = CultureInfo.CurrentCulture;
+    void Local(Action run) { CultureInfo was = CultureInfo.CurrentCulture; CultureInfo.CurrentCulture = culture; try { run(); } finally { CultureInfo.CurrentCulture = was; } }
+
     /// <summary>Launches the game again (scene 0, then scene 1 and the login).</summary>
-    public void Start() { host.Start(user, "t", Path.Combine(Path.GetTempPath(), "billiards-" + Guid.NewGuid())); }
-    public void Run(string command) { host.Run(command); }
-    public void Frame() { host.Frame(); }
+    public void Start() { Local(() => host.Start(user, "t", Path.Combine(Path.GetTempPath(), "billiards-" + Guid.NewGuid()))); }
+    public void Run(string command) { Local(() => host.Run(command)); }
+    public void Frame() { Local(() => host.Frame()); }
 
     /// <summary>Whether the phone's Player still runs, and what its host activity stand-in was called for.</summary>
     public bool Running { get { return host.running; } }

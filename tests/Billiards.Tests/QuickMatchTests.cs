@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using Server;
 using Xunit;
@@ -7,6 +8,7 @@ public class QuickMatchTests : TwoPhones
     [Fact]
     public void TwoPlayersMeetAndPlayTurnsToGameOver()
     {
+        bob.culture = new CultureInfo("de-DE");   // comma decimals on bob's phone
         QuickMatch();
         Assert.Equal("bob", alice.Label(alice.Game.gameUI, "GameUI/Match_Title/OtherData/UserName"));
         Assert.Equal("alice", bob.Label(bob.Game.gameUI, "GameUI/Match_Title/OtherData/UserName"));
@@ -15,6 +17,9 @@ public class QuickMatchTests : TwoPhones
         bool foul = false, groups = false;
         PlayToTheEnd(shooter =>
         {
+            Phone other = shooter == alice ? bob : alice;   // the shot was replayed with the shooter's cue and force
+            Assert.Equal((float)shooter.Game.strikeModel.cueForce, (float)other.Game.strikeModel.cueForce);
+            Assert.Equal((float)shooter.Game.strikeModel.cuePos.x, (float)other.Game.strikeModel.cuePos.x);
             foul |= shooter.Game.change.ToString() == "FreeBall";
             groups |= alice.Game.playerModel.sort.ToString() != "Null";
             if (groups) Assert.StartsWith("sort_", bob.Sprite(bob.Game.gameUI, "GameUI/Match_Title/MyData/XuanQiu/Ball_Sort"));

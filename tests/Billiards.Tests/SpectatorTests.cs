@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using Xunit;
 
@@ -6,7 +7,7 @@ public class SpectatorTests : TwoPhones
     [Fact]
     public void CarolListsTheMatchWatchesEachTurnAndSeesTheWinner()
     {
-        carol = new Phone("carol", server.Port);
+        carol = new Phone("carol", server.Port) { culture = new CultureInfo("de-DE") };   // comma decimals on carol's phone
         Assert.True(Until(() => server.FindUser("carol") != null));
         server.FindUser("carol").GuidanceDone = true;
         carol.Start();
