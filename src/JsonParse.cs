@@ -542,10 +542,10 @@ public class JsonParse
 				playerModel.playerPhoto = (string)myJson ["iconUrl"];
 			}
 			if (myJson.Keys.Contains ("balance")) {
-				playerModel.gold = int.Parse((string)myJson ["balance"]);
+				playerModel.balance = float.Parse((string)myJson ["balance"], CultureInfo.InvariantCulture);
 			}
 			if (myJson.Keys.Contains ("gold")) {
-				playerModel.silver = int.Parse((string)myJson ["gold"]);
+				playerModel.gold = int.Parse((string)myJson ["gold"]);
 			}
 			if (myJson.Keys.Contains ("sex")) {
 				playerModel.playerSex =int.Parse(((string)myJson ["sex"]));
@@ -1350,7 +1350,7 @@ public class JsonParse
 				break;
 			case GameNeedCoin.PK_1:
 				if (GameFactory.GetInstance ().gamePlayModel.useCoinButton == UseCoinButton.CreateRoom_Button) {
-					if (GameFactory.GetInstance ().playerModel.gold >= int.Parse (GameFactory.GetInstance ().gameTypeModelDic ["1"].expend_silver_pk)) {
+					if (GameFactory.GetInstance ().playerModel.silver >= int.Parse (GameFactory.GetInstance ().gameTypeModelDic ["1"].expend_silver_pk)) {
 						GameFactory.GetInstance ().gamePlayModel.matchType = MatchType.friend_pk;
 						SmartFox.smartCreateRoom (GameFactory.GetInstance ().gamePlayModel.matchType.ToString (),"1");
 					} else {
@@ -1743,7 +1743,7 @@ public class JsonParse
 			GameFactory.GetInstance ().playerModel.gold = int.Parse ((string)myJson ["gold"]);
 		}
 		if (myJson.Keys.Contains ("integral")) {
-			GameFactory.GetInstance ().playerModel.integral = int.Parse ((string)myJson ["integral"]);
+			GameFactory.GetInstance ().playerModel.integral = float.Parse ((string)myJson ["integral"], CultureInfo.InvariantCulture);
 		}
 
 		GameFactory.GetInstance ().homePageUI.transform.Find ("Room").GetComponent<RoomList> ().refresh ();

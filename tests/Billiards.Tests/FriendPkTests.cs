@@ -10,6 +10,7 @@ public class FriendPkTests : TwoPhones
     [Fact]
     public void FriendJoinsByNumberAndTheyPlayTheRoundsTheCreatorChose()
     {
+        server.FindUser("alice").Gold = 0;   // the room costs silver (expend_pk), of which she has enough
         alice.Run("RoomList.OnActive CreateRoom_Button");
         alice.Run("NewCreateRoomUI.OnActive FriendPK_Toggle");
         alice.Run("NewCreateRoomUI.OnActive CreateRoom_Button");
