@@ -468,15 +468,14 @@ public class ReceiveSocket {
 
             for (int i = 0; i < 16; i++)
             {
-                // Presence is tested against the last stored change JSON, but the positions are
-                // read from the strike JSON; a key present in the first and missing from the
-                // second throws.
-                if (!GameFactory.GetInstance().gamePlayModel.changeObjectString.Contains("\"" + i + "\""))
+                // Presence is tested against the synchronised snapshot, whose "<n>Pos" keys give the
+                // positions read below.
+                if (!strikeJsonObject.Contains("\"" + i + "Pos\""))
                 {
                     ballType2.Add(i);
                 }
 
-                if (GameFactory.GetInstance().gamePlayModel.changeObjectString.Contains("\"" + i + "Pos\""))
+                if (strikeJsonObject.Contains("\"" + i + "Pos\""))
                 {
                     if (!GameFactory.GetInstance().ballDic.ContainsKey(i))//检查此球是不是在存放已经消失的球路里
                     {
@@ -519,14 +518,6 @@ public class ReceiveSocket {
                 // Index 0 is the cue ball; its placed position is seeded into ballPos.
                 GameFactory.GetInstance().strikeModel.ballPos.Add(0, stringToVect3((string)ValueD["moveCueBall"]));
             }
-        }
-
-        // Turn ownership is set from the "strike" code, but the 1p/2p block below sets playerType
-        // again and overrides it whenever either code matches.
-        if (GameFactory.GetInstance().playerModel.playerCode == int.Parse((string)date["strike"])){
-            GameFactory.GetInstance().playerType = PlayerType.Batter;
-        }else{
-            GameFactory.GetInstance().playerType = PlayerType.Match;
         }
 
         GameFactory.GetInstance().gamePlayModel.subGold = int.Parse((string)date["competition_system_gold_value"]);
@@ -574,6 +565,12 @@ public class ReceiveSocket {
             GameFactory.GetInstance().playerModel.playerSex = (int)player_second["sex"];
         }
         
+        // Turn ownership is set from the "strike" code, after the 1p/2p block's seat assignment.
+        if (GameFactory.GetInstance().playerModel.playerCode == int.Parse((string)date["strike"])){
+            GameFactory.GetInstance().playerType = PlayerType.Batter;
+        }else{
+            GameFactory.GetInstance().playerType = PlayerType.Match;
+        }
        
         // Set last, so whatever reacts to the flag sees all the restored fields.
         GameFactory.GetInstance().gamePlayModel.reconnect = true;

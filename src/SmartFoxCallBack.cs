@@ -414,7 +414,9 @@ public class SmartFoxCallBack : MonoBehaviour
 	public void onResume(string message) {
 		// Runs whether or not a user name is passed. An empty message means the app resumed
 		// without new login data.
-		GameFactory.GetInstance().gamePlayModel.canUseChange = false;
+		if(GameFactory.GetInstance().gamePlayModel != null) {
+			GameFactory.GetInstance().gamePlayModel.canUseChange = false;
+		}
 		if(message.Equals(string.Empty)) {
 			if(GameFactory.GetInstance().gamePlayModel != null) {
 				if(GameStatus.NetWorkStatus() && GameFactory.GetInstance().gamePlayModel.loginNetWork) {
