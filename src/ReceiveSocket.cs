@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using System.Linq;
 using LitJson;
@@ -313,14 +314,14 @@ public class ReceiveSocket {
         GameFactory.GetInstance().strikeModel.cuePos = stringToVect3((string)ValueD["cuePos"]);
         GameFactory.GetInstance().strikeModel.cueRotate = stringToVect3((string)ValueD["cueRotate"]);
         GameFactory.GetInstance().strikeModel.cueStrikePos= stringToVect3((string)ValueD["cueStrikePos"]);
-        GameFactory.GetInstance().strikeModel.cueForce = float.Parse((string)ValueD["cueForce"]);
+        GameFactory.GetInstance().strikeModel.cueForce = float.Parse((string)ValueD["cueForce"], CultureInfo.InvariantCulture);
 
         // jiasaiBool is read as a JSON boolean, while the other fields are strings that get
         // parsed.
         GameFactory.GetInstance().gamePlayModel.jiasaiBool = (bool)ValueD["jiasaiBool"];
 
-        GameFactory.GetInstance().rotateBallPos.x = float.Parse((string)ValueD["rotateBallPosX"]);
-        GameFactory.GetInstance().rotateBallPos.y = float.Parse((string)ValueD["rotateBallPosY"]);
+        GameFactory.GetInstance().rotateBallPos.x = float.Parse((string)ValueD["rotateBallPosX"], CultureInfo.InvariantCulture);
+        GameFactory.GetInstance().rotateBallPos.y = float.Parse((string)ValueD["rotateBallPosY"], CultureInfo.InvariantCulture);
 
         // Recorded ball positions and rotations are cleared so the shot is simulated from the
         // current table.
@@ -467,15 +468,14 @@ public class ReceiveSocket {
 
             for (int i = 0; i < 16; i++)
             {
-                // Presence is tested against the last stored change JSON, but the positions are
-                // read from the strike JSON; a key present in the first and missing from the
-                // second throws.
-                if (!GameFactory.GetInstance().gamePlayModel.changeObjectString.Contains("\"" + i + "\""))
+                // Presence is tested against the synchronised snapshot, whose "<n>Pos" keys give the
+                // positions read below.
+                if (!strikeJsonObject.Contains("\"" + i + "Pos\""))
                 {
                     ballType2.Add(i);
                 }
 
-                if (GameFactory.GetInstance().gamePlayModel.changeObjectString.Contains("\"" + i + "Pos\""))
+                if (strikeJsonObject.Contains("\"" + i + "Pos\""))
                 {
                     if (!GameFactory.GetInstance().ballDic.ContainsKey(i))//检查此球是不是在存放已经消失的球路里
                     {
@@ -518,14 +518,6 @@ public class ReceiveSocket {
                 // Index 0 is the cue ball; its placed position is seeded into ballPos.
                 GameFactory.GetInstance().strikeModel.ballPos.Add(0, stringToVect3((string)ValueD["moveCueBall"]));
             }
-        }
-
-        // Turn ownership is set from the "strike" code, but the 1p/2p block below sets playerType
-        // again and overrides it whenever either code matches.
-        if (GameFactory.GetInstance().playerModel.playerCode == int.Parse((string)date["strike"])){
-            GameFactory.GetInstance().playerType = PlayerType.Batter;
-        }else{
-            GameFactory.GetInstance().playerType = PlayerType.Match;
         }
 
         GameFactory.GetInstance().gamePlayModel.subGold = int.Parse((string)date["competition_system_gold_value"]);
@@ -573,6 +565,12 @@ public class ReceiveSocket {
             GameFactory.GetInstance().playerModel.playerSex = (int)player_second["sex"];
         }
         
+        // Turn ownership is set from the "strike" code, after the 1p/2p block's seat assignment.
+        if (GameFactory.GetInstance().playerModel.playerCode == int.Parse((string)date["strike"])){
+            GameFactory.GetInstance().playerType = PlayerType.Batter;
+        }else{
+            GameFactory.GetInstance().playerType = PlayerType.Match;
+        }
        
         // Set last, so whatever reacts to the flag sees all the restored fields.
         GameFactory.GetInstance().gamePlayModel.reconnect = true;
@@ -600,6 +598,6 @@ public class ReceiveSocket {
     {
         string[] ballPos = vect3.Split('@');
 
-        return new Vector3(float.Parse(ballPos[0]), float.Parse(ballPos[1]), float.Parse(ballPos[2]));
+        return new Vector3(float.Parse(ballPos[0], CultureInfo.InvariantCulture), float.Parse(ballPos[1], CultureInfo.InvariantCulture), float.Parse(ballPos[2], CultureInfo.InvariantCulture));
     }
 }
