@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -93,11 +94,11 @@ public class History_ScrollView : MonoBehaviour
                         // on it. A value of zero or less leaves the prefab's own label text
                         // unchanged.
                         if ((!GameFactory.GetInstance().historyList[i].winner_award_value.Equals(string.Empty))
-                            && (float.Parse(GameFactory.GetInstance().historyList[i].winner_award_value) > 0f))
+                            && (float.Parse(GameFactory.GetInstance().historyList[i].winner_award_value, CultureInfo.InvariantCulture) > 0f))
                         {
                             // The cast truncates the award, so "12.9" shows as gold+12.
                             item.transform.Find("Result_Data").Find("Result_Label").GetComponent<UILabel>().text = StringConfig.gold
-                            + "+" + (int)float.Parse(GameFactory.GetInstance().historyList[i].winner_award_value);
+                            + "+" + (int)float.Parse(GameFactory.GetInstance().historyList[i].winner_award_value, CultureInfo.InvariantCulture);
                         }
                         item.transform.Find("Match_Type").GetComponent<UILabel>().text = StringConfig.free_room;
                     }

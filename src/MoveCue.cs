@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -22,9 +23,9 @@ public class MoveCue : MonoBehaviour {
     //安卓指南针
     public void getCompass(string directionString)
     {
-        // float.Parse uses the current culture and throws on text it cannot read, so the sender
-        // must pass a plain number.
-        direction = float.Parse(directionString);
+        // float.Parse reads the host's dot decimals whatever the device's culture, and throws on
+        // text it cannot read, so the sender must pass a plain number.
+        direction = float.Parse(directionString, CultureInfo.InvariantCulture);
         //开始方向 和 当前方向 偏移
         if (GameFactory.GetInstance().directionBenchmark <= 180 && GameFactory.GetInstance().directionBenchmark >= 0)
         {

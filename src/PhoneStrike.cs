@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 /*小球打击*/
@@ -48,7 +49,7 @@ public class PhoneStrike : MonoBehaviour
             if (GameFactory.GetInstance().playMode == PlayMode.StrikeBall && GameFactory.GetInstance().cueObj.activeSelf && GameFactory.GetInstance().beforeHitTime >= 1)
             {
                 // Removes gravity, so a reading of 13.8 gives 4.0.
-                afterHit = float.Parse(phoneHit) - 9.8f;
+                afterHit = float.Parse(phoneHit, CultureInfo.InvariantCulture) - 9.8f;
                 float gamePlayModelStrikeTemp_0 = GameFactory.GetInstance().strikeTemp_0;
                 float gamePlayModelStrikeValue_0 = GameFactory.GetInstance().strikeValue_0;
                 if (GameFactory.GetInstance().clubType == 1)
@@ -109,7 +110,7 @@ public class PhoneStrike : MonoBehaviour
     public void phoneDirection(string anglePhone)
     {
         //最高正负10
-        float angle = float.Parse(anglePhone);
+        float angle = float.Parse(anglePhone, CultureInfo.InvariantCulture);
         // Readings within ±2 count as level; larger ones are offset and clamped to ±10, so 7
         // gives 5, -5 gives -3 and 20 gives 10.
         if (angle >= -2 && angle <= 2)

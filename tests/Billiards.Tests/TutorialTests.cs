@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using Xunit;
 
@@ -21,7 +22,10 @@ public class TutorialTests : ServerTest
         foreach (string c in new[] { "click Next_Button", "NoviceCourse.OnChickEvent Menu_Button", "click Toggle_Amateur", "NoviceCourse.OnChickEvent Sure_Button", "NoviceCourse.OnChickEvent ReadHit_Button", "wait 1.2" })
             host.Run(c);
         Assert.Equal(NoviceCourseType.Seventh, NoviceCourse.instance.noviceType);
+        CultureInfo was = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");   // comma decimals on dave's phone, dots from the host
         foreach (string g in new[] { "9.8", "9.8", "15", "9.8" }) host.Run("PhoneStrike.bleControl " + g);   // a swing of the phone
+        CultureInfo.CurrentCulture = was;
         Assert.True(Until(() => NoviceCourse.instance.noviceType == NoviceCourseType.Eighth));
         host.Run("click Go_Button");
         Assert.True(Until(() => Game.homePageUI.activeInHierarchy && HomeLabel("Room/Title_Bg/Gold/Label") == "1500"));
