@@ -24,6 +24,7 @@ public class ChooseMode : MonoBehaviour {
 	private bool click = false;
 
 	void OnEnable(){
+		click = false;
 	}
 	void Start () {
 		countDown = transform.Find("CountDown").gameObject;

@@ -1,14 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// time is never reset, so after two seconds intoGameUI is called every frame while this object is
-/// active.
+/// Enters the game UI two seconds after each showing.
 /// </summary>
 public class GameModeShow : MonoBehaviour {
 
 	private float time = 2;
 
 	void OnEnable(){
+		time = 2;
 	}
 
 	void Start () {

@@ -37,5 +37,7 @@ public class HomePageUI : MonoBehaviour {
 		time = 0;
 		gameObject.transform.Find("Room").gameObject.SetActive(true);
 		gameObject.transform.Find("CreateRoom").gameObject.SetActive(false);
+		// The mode display is over once its match has started, whoever entered the game UI.
+		gameObject.transform.Find("GameModeShow").gameObject.SetActive(false);
 	}
 }
