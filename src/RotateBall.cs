@@ -163,13 +163,13 @@ public class RotateBall : MonoBehaviour
         {
             rotateObj.SetActive(_isShow);
 
-            // Because the step is a float, i may stop just below 1, so the final scale can fall
-            // slightly short of 1.
+            // Ten float steps of 0.1 pass 1, so the loop stops at 0.9; the full scale is set after it.
             for (float i = 0.0f; i <= 1; i += 0.1f)
             {
                 rotateObj.transform.localScale = new Vector3(i, i, i);
                 yield return new WaitForSeconds(0.02f);
             }
+            rotateObj.transform.localScale = Vector3.one;
         }
         else
         {
@@ -198,6 +198,7 @@ public class RotateBall : MonoBehaviour
                         if (GameFactory.GetInstance().gamePlayModel.jiasaiBool)
                         {
                             showRotate = true;
+                            StopAllCoroutines();   // a close still shrinking would hide the picker
                             StartCoroutine(ShowAndClose(true));
                             blackBottom.SetActive(true);
                             mousePosInitX = Input.mousePosition.x;

@@ -41,6 +41,9 @@ public class FreePracticeTests : ServerTest
         Assert.All(f.ballDic.Values, b => Assert.Equal(0, Formula.lineSpeed(b.GetComponent<Ball>().ballModel.lineDirection)));
         Assert.Equal(PlayMode.ChooseBall, f.playMode);
         Assert.True(f.cueObj.activeSelf);
+        host.Run("GamePlayUI.UIActive Rotate_Button");   // the spin picker grows to full size
+        host.Wait(0.5f);
+        Assert.Equal(Vector3.one, f.gameUI.GetComponent<RotateBall>().rotateObj.transform.localScale);
 
         host.Run("OnClick.UIActive Quit_Button");
         Assert.True(Until(() => f.homePageUI.activeInHierarchy));
