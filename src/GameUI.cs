@@ -567,6 +567,7 @@ public class GameUI : MonoBehaviour
 						}
 				}
 				expression.SetActive (false);
+				expression_AR.SetActive (false);
 		}
 
 		public void showBuyExpression ()
@@ -778,7 +779,9 @@ public class GameUI : MonoBehaviour
 				if (GameFactory.GetInstance().playerModel.twentyThreeFractionBefore >= GameFactory.GetInstance().playerModel.twentyThreeFraction && GameFactory.GetInstance().playerModelAnother.twentyThreeFractionBefore >= GameFactory.GetInstance().playerModelAnother.twentyThreeFraction && !GameFactory.GetInstance().gamePlayModel.twentyThreeAnim) {
 						StartCoroutine (waitGameOver ());
 				}
-				gameObject.transform.Find ("GameUI").Find ("TwentyThree").Find ("OtherFraction_Num").GetComponent<UILabel> ().text = (int)GameFactory.GetInstance().playerModelAnother.twentyThreeFractionBefore + string.Empty;
+				if (GameFactory.GetInstance().playerModelAnother.twentyThreeFraction < 23) {
+						gameObject.transform.Find ("GameUI").Find ("TwentyThree").Find ("OtherFraction_Num").GetComponent<UILabel> ().text = (int)GameFactory.GetInstance().playerModelAnother.twentyThreeFractionBefore + string.Empty;
+				}
 		}
 			
 		IEnumerator waitGameOver ()

@@ -28,6 +28,14 @@ public class PotTwentyThreeTests : OfflineJudge
     }
 
     [Fact]
+    public void TheScoreboardShowsTheOpponentsTwentyThreeAsFull()
+    {
+        game.playerModelAnother.twentyThreeFraction = 23;
+        game.gameUI.GetComponent<GameUI>().twentyThreeUpDate();
+        Assert.Equal("满", game.gameUI.transform.Find("GameUI/TwentyThree/OtherFraction_Num").GetComponent<UILabel>().text);
+    }
+
+    [Fact]
     public void APotGoesOnAMissPassesAndTheCueBallOrNoContactIsAFoul()
     {
         Assert.True(Judge(4, 4));
