@@ -7,6 +7,11 @@ public class QuickMatchTests : TwoPhones
     [Fact]
     public void TwoPlayersMeetAndPlayTurnsToGameOver()
     {
+        alice.Run("HomePageOnClick.matchHongBao");   // she leaves the queue again: back to the home page's panel and the lobby
+        Assert.True(Until(() => (string)alice.Game.roomModel.roomNumber == "hb_room" && (bool)alice.Game.homePageUI.transform.Find("Matching").gameObject.activeSelf));
+        alice.Run("HomePageOnClick.UIActive ExitMatch_Button");
+        Assert.True((bool)alice.Game.homePageUI.transform.Find("Message").gameObject.activeSelf && !(bool)alice.Game.homePageUI.transform.Find("Matching").gameObject.activeSelf);
+        Assert.True(Until(() => server.FindUser("alice").Session.Room == "lobby"));
         QuickMatch();
         Assert.Equal("bob", alice.Label(alice.Game.gameUI, "GameUI/Match_Title/OtherData/UserName"));
         Assert.Equal("alice", bob.Label(bob.Game.gameUI, "GameUI/Match_Title/OtherData/UserName"));
