@@ -81,9 +81,8 @@ public class GameGiveUpUI : MonoBehaviour
 			}
 			//关闭菜单
 			GameFactory.GetInstance ().gameUI.transform.Find ("Menu").gameObject.SetActive (false);
-			// CloseMenu runs on this object; disabling it two lines later stops the coroutine
-			// after its first step.
-			StartCoroutine(OnClick.instance.CloseMenu());
+			// CloseMenu runs on OnClick, which stays active when this dialog closes below.
+			OnClick.instance.StartCoroutine(OnClick.instance.CloseMenu());
 			//显示菜单
 			OnClick.instance.menu_Button.SetActive (true);
 			gameObject.SetActive (false);

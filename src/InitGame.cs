@@ -1026,12 +1026,12 @@ public class InitGame : MonoBehaviour
             Transform OtherDataAr= matchTitleAr.transform.Find("OtherData");
             if (GameFactory.GetInstance().gamePlayModel.changeUserCode.Equals(GameFactory.GetInstance().playerModelAnother.uid))
             {
-                MyData.Find("XuanQiu").localEulerAngles = Vector3.zero;
+                OtherData.Find("XuanQiu").localEulerAngles = Vector3.zero;
                 OtherDataAr.Find("XuanQiu").localEulerAngles = Vector3.zero;
             }
             else
             {
-                MyData.Find("XuanQiu").localEulerAngles = Vector3.zero;
+                OtherData.Find("XuanQiu").localEulerAngles = Vector3.zero;
                 OtherDataAr.Find("XuanQiu").localEulerAngles = Vector3.zero;
             }
         }

@@ -137,10 +137,12 @@ public class JoinMemoryRoomUI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Called when the opponent comes online: hides the offline mark and sets the waiting text.
+	/// Called on the owner (who alone asks) when the opponent is online: hides the offline mark and
+	/// prompts him to accept, as OnEnable does.
 	/// </summary>
 	public void otherOnLine(){
 		gameObject.transform.Find ("OtherHead").Find ("Sprite").gameObject.SetActive (false);
-		gameObject.transform.Find ("Point_Label").Find ("Label").GetComponent<UILabel> ().text = "等待房主同意";
+		gameObject.transform.Find ("Point_Label").Find ("Label").GetComponent<UILabel> ().text = "快点接受挑战吧!";
+		showPoint = false;
 	}
 }

@@ -632,9 +632,8 @@ public class NoviceCourse : MonoBehaviour
         planList[0].transform.Find("Free_Button").gameObject.SetActive(true);
         planList[0].transform.Find("Rotate_Button").gameObject.SetActive(true);
         planList[0].transform.Find("Expression_Button").gameObject.SetActive(true);
-        // InitCourse is called directly, and isStart is cleared so the FixedUpdate guard stays
-        // consistent with a fresh start.
-        isStart = false;
+        // InitCourse is called directly, and isStart stays set so FixedUpdate does not run it again.
+        isStart = true;
         isFirst = false;
         InitCourse();
     }

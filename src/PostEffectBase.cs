@@ -42,4 +42,9 @@ public class PostEffectBase : MonoBehaviour
         }
         return null;
     }
+
+    void OnDestroy()
+    {
+        if (_material) Destroy(_material);
+    }
 }

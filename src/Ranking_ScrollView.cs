@@ -144,6 +144,7 @@ public class Ranking_ScrollView : MonoBehaviour
                 // An empty circle name hides the whole group sprite, not just its label.
                 if (!rank.circleName.Equals(string.Empty))
                 {
+                    mylist.Find("Group_Sprite").gameObject.SetActive(true);
                     mylist.Find("Group_Sprite").Find("Group_Name").gameObject.SetActive(true);
                     mylist.Find("Group_Sprite").Find("Group_Name").GetComponent<UILabel>().text = rank.circleName;
                 }

@@ -84,9 +84,9 @@ public class RoomList : MonoBehaviour
             GameFactory.GetInstance().gamePlayModel.homePageRoomList = false;
             GameFactory.GetInstance().scrollView.transform.Find("Room").gameObject.SetActive(true);
 
-            // Rows from the previous build are destroyed. The list is not cleared here, so
-            // roomObjList keeps growing and still holds the destroyed entries.
+            // Rows from the previous build are destroyed and the list emptied.
             for (int i = 0; i < GameFactory.GetInstance().roomObjList.Count; i++) { Destroy(GameFactory.GetInstance().roomObjList[i]); }
+            GameFactory.GetInstance().roomObjList.Clear();
 
             // keepWithinPanel is turned off while the grid repositions and the scroll view resets.
             // This lets the view jump back to the top, and then clamping is turned back on.
