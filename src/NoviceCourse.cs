@@ -631,9 +631,8 @@ public class NoviceCourse : MonoBehaviour
         planList[0].transform.Find("Free_Button").gameObject.SetActive(true);
         planList[0].transform.Find("Rotate_Button").gameObject.SetActive(true);
         planList[0].transform.Find("Expression_Button").gameObject.SetActive(true);
-        // InitCourse is called directly, and isStart is cleared so the Update guard stays
-        // consistent with a fresh start.
-        isStart = false;
+        // InitCourse is called directly, and isStart stays set so Update does not run it again.
+        isStart = true;
         isFirst = false;
         InitCourse();
     }
