@@ -99,8 +99,8 @@ public class BallTrigger : MonoBehaviour
                     foreach (GameObject ball in GameFactory.GetInstance().ballDic.Values)
                     {
                         // Speed of model0 taken before each candidate is processed; a call to
-                        // stayBallTrigger can change it, and the comparisons below check whether
-                        // it has dropped.
+                        // stayBallTrigger can change it, the check below tells whether it has
+                        // dropped, and the tie-break compares it with the other ball's speed.
                         float a = Formula.lineSpeed(model0.lineDirection);
                         // Pairs that are already in contact go through stayBallTrigger and skip
                         // the prediction below.
@@ -117,7 +117,7 @@ public class BallTrigger : MonoBehaviour
 
                         // Ties are broken by ball number so that only the lower-numbered ball of
                         // an equal-speed pair handles it.
-                        if (a == Formula.lineSpeed(model0.lineDirection))
+                        if (a == Formula.lineSpeed(ballModel.lineDirection))
                         {
                             if (model0.ballNum > ballModel.ballNum)
                             {
@@ -542,9 +542,9 @@ public class BallTrigger : MonoBehaviour
         // resting ball is not recorded here.
         if (Formula.lineSpeed(targetObj.transform.GetComponent<Ball>().ballModel.lineDirection) > 0)
         {
-            // This compares squared speed with the product (vx²·vz²) of the other ball's
-            // components, not their sum, so the test is usually true when the other ball is slow.
-            if ((thisBallModel.lineDirection.x * thisBallModel.lineDirection.x + thisBallModel.lineDirection.z * thisBallModel.lineDirection.z) >= model1.lineDirection.x * model1.lineDirection.x * (model1.lineDirection.z * model1.lineDirection.z))
+            // Only the faster ball of the pair (either one, at equal speeds) records the contact:
+            // its squared speed is compared with the other ball's.
+            if ((thisBallModel.lineDirection.x * thisBallModel.lineDirection.x + thisBallModel.lineDirection.z * thisBallModel.lineDirection.z) >= model1.lineDirection.x * model1.lineDirection.x + model1.lineDirection.z * model1.lineDirection.z)
             {
                 enterTrigger.Add(obj.GetComponent<Ball>().ballModel.ballNum);
                 ballTigger.Add(obj);
@@ -561,7 +561,7 @@ public class BallTrigger : MonoBehaviour
 
             if (Formula.lineSpeed(targetObj.transform.GetComponent<Ball>().ballModel.lineDirection) > 0)
             {
-                if ((thisBallModel.lineDirection.x * thisBallModel.lineDirection.x + thisBallModel.lineDirection.z * thisBallModel.lineDirection.z) >= model1.lineDirection.x * model1.lineDirection.x * (model1.lineDirection.z * model1.lineDirection.z))
+                if ((thisBallModel.lineDirection.x * thisBallModel.lineDirection.x + thisBallModel.lineDirection.z * thisBallModel.lineDirection.z) >= model1.lineDirection.x * model1.lineDirection.x + model1.lineDirection.z * model1.lineDirection.z)
                 {
                     ballCollision(targetObj, obj, "ballTrigger");
                     loop = 0;

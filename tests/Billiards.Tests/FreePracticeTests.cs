@@ -45,4 +45,34 @@ public class FreePracticeTests : ServerTest
         host.Run("OnClick.UIActive Quit_Button");
         Assert.True(Until(() => f.homePageUI.activeInHierarchy));
     }
+
+    [Fact]
+    public void RollingBallsMeetWhateverTheirNumbersAndHeadings()
+    {
+        server.StartQy();
+        Start("carol");
+        host.Wait(4);
+        server.FindUser("carol").GuidanceDone = true;
+        LogIn("carol");
+        Assert.True(Until(() => Game.homePageUI.activeInHierarchy));
+        host.pace = 0;
+        host.Run("OnClick.UIActive FreeGame_Button");
+        host.Wait(1);
+        GameFactory f = GameFactory.GetInstance();
+        Vector3 ball = Camera.main.WorldToScreenPoint(f.ballDic[0].transform.position);
+        host.Run(string.Format(CultureInfo.InvariantCulture, "drag {0} {1} {0} {1}", ball.x, ball.y));
+        void Roll(int n, float x, float z, float vx, float vz)
+        {
+            f.ballDic[n].transform.position = new Vector3(x, Config.ballHigh, z);
+            f.ballDic[n].GetComponent<Ball>().ballModel.lineDirection = new Vector3(vx, 0, vz);
+        }
+        // ball 5 rolls at ball 3, a lower number, at rest; the cue ball and ball 6 meet rolling diagonally at one speed
+        Roll(3, 0, 0.3f, 0, 0);
+        Roll(5, -0.13f, 0.3f, 3, 0);
+        Roll(0, -0.15f, -0.55f, 2, 2);
+        Roll(6, 0.15f, -0.55f, -2, 2);
+        host.Wait(0.2f);
+        Assert.True(f.ballDic[5].transform.position.x < f.ballDic[3].transform.position.x);   // not through each other
+        Assert.True(f.ballDic[0].transform.position.x < f.ballDic[6].transform.position.x);
+    }
 }
