@@ -89,6 +89,7 @@ public class BallTrigger : MonoBehaviour
                 if (Formula.lineSpeed(model0.lineDirection) > 0)
                 {
                     float t = 2;
+                    bool inStep = false;
                     GameObject gameObjs = null;
                     Vector3 relativePos = Vector3.zero;
 
@@ -159,10 +160,11 @@ public class BallTrigger : MonoBehaviour
                             // seconds.
                             timeMin = (float)((-m - Math.Sqrt((m * m - 4 * mSpeed * n))) / (2 * mSpeed));
                             // A root inside (0, 1) means contact within the current step; that
-                            // pair replaces any earlier pick, and both balls get move = false for
-                            // this step.
-                            if (timeMin > 0 && timeMin < 1)
+                            // pair replaces a pick for a later step or a later root in this one,
+                            // and both balls get move = false for this step.
+                            if (timeMin > 0 && timeMin < 1 && (timeMin < t || !inStep))
                             {
+                                inStep = true;
                                 gameObjs = ball;
                                 t = timeMin;
                                 relativePos = relativeSpeed;
