@@ -37,8 +37,8 @@ public class BallTrigger : MonoBehaviour
     public int middle = 0;
 
     /// <summary>
-    /// Recursion depth for stayBallTrigger chain reactions; the recursion stops once it passes 3,
-    /// and the count resets to 0 after ballTrigger resolves a hit.
+    /// Recursion depth for stayBallTrigger chain reactions: each call counts itself in and out
+    /// again, and the recursion stops once it passes 3; ballTrigger also sets it to 0 after a hit.
     /// </summary>
     private int loop = 0;
 
@@ -990,6 +990,7 @@ public class BallTrigger : MonoBehaviour
                 }
             }
         }
+        loop--;
     }
 
 
