@@ -117,13 +117,12 @@ public class PotAnother
 				//进洞了
 				//本轮开始是否进过母球（开球除外）
 				bool startCueBallIn = false;
-				// The loop stops at the black eight, so any cue ball listed after it in potBall is
-				// not seen and startCueBallIn stays false for that shot.
+				// The loop goes on past the black eight, so a cue ball listed after it in potBall is
+				// seen too.
 				for (int i = 0; i < gamePlayModel.potBall.Count; i++) {
 					if (gamePlayModel.potBall[i].GetComponent<Ball> ().ballModel.ballType == PoolEightBallSort.BlackEight) {
-						//打进黑八(直接结束)
+						//打进黑八
 						intoBlackEight = true;
-						break;
 					} else if (gamePlayModel.potBall [i].GetComponent<Ball> ().ballModel.ballType == PoolEightBallSort.CueBall) {
 						//进母球
 						startCueBallIn = true;

@@ -45,7 +45,6 @@ public class PotStrike
                     if (type == PoolEightBallSort.BlackEight)
                     {
                         intoBlackEight = true;
-                        break;
                     }
                     else if (type == PoolEightBallSort.CueBall)
                     {

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The judge of one's own 8-ball shot (PotStrike), on the racked table of the game offline.</summary>
+/// <summary>The judge of one's own 8-ball shot (PotStrike; the other's, PotAnother, on the break), on the racked table of the game offline.</summary>
 public class PotStrikeTests : OfflineJudge
 {
     bool Judge(int? first, params int[] gone) { return Judge(game.potStrike.EndStrike, first, gone); }
@@ -47,6 +47,14 @@ public class PotStrikeTests : OfflineJudge
         Assert.True(model.putBlackBall);
         Assert.Equal(new Vector3(0.7f, Config.ballHigh, 0), game.ballDic[8].transform.position);
         Assert.Equal("", model.winnerUsercode);
+
+        foreach (System.Action endStrike in new System.Action[] { game.potStrike.EndStrike, game.potAnother.EndStrike })
+        {
+            model.serveCueBall = false;
+            model.potBall.Add(game.ballDic[8]);      // the cue ball went in after it: ball in hand behind the line
+            Assert.False(Judge(endStrike, 1, 0));
+            Assert.Equal(Change.LineFreeBall, game.change);
+        }
     }
 
     [Fact]
