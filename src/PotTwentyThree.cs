@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -26,7 +27,7 @@ public class PotTwentyThree
         {
             // A pocketed cue ball means a free ball for the opponent and no continued turn, even
             // if object balls also dropped on the same shot.
-            foreach (var item in gamePlayModel.potBall)
+            foreach (var item in gamePlayModel.potBall.Distinct())
             {
                 if (item.transform.GetComponent<Ball>().ballModel.ballType == PoolEightBallSort.CueBall)
                 {
@@ -36,8 +37,8 @@ public class PotTwentyThree
                 else
                 {
                     rulePocketSum += item.transform.GetComponent<Ball>().ballModel.ballNum;
-                    // Every pocketed object ball is recorded, because on the last round the ball
-                    // count and highest ball number break ties on score.
+                    // Every pocketed object ball is recorded once, because on the last round the
+                    // ball count and highest ball number break ties on score.
                     GameFactory.GetInstance().playerModel.twentyThreeList.Add(item.transform.GetComponent<Ball>().ballModel.ballNum);
                 }
             }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -24,7 +25,7 @@ public class PotTwentyThreeAnother
         //判断当前击球玩家是否进球
         if (gamePlayModel.potBall.Count > 0)//进球
         {
-            foreach (var item in gamePlayModel.potBall)
+            foreach (var item in gamePlayModel.potBall.Distinct())
             {
                 if (item.transform.GetComponent<Ball>().ballModel.ballType == PoolEightBallSort.CueBall)
                 {
@@ -35,7 +36,7 @@ public class PotTwentyThreeAnother
                 {
                     rulePocketSum += item.transform.GetComponent<Ball>().ballModel.ballNum;
                     // Pocketed numbers go into playerModelAnother's list for the last-round tie
-                    // break.
+                    // break, each once.
                     GameFactory.GetInstance().playerModelAnother.twentyThreeList.Add(item.transform.GetComponent<Ball>().ballModel.ballNum);
                 }
             }

@@ -25,6 +25,16 @@ public class PotTwentyThreeTests : OfflineJudge
         Scores(20, new[] { 9, 11 }, 0, new int[0]);
         Assert.False(Judge(5, 5));
         Assert.Equal("other", model.winnerUsercode);
+
+        Scores(21, new[] { 9, 12 }, 17, new[] { 7, 10 });   // a ball reported twice counts once
+        model.potBall.Add(game.ballDic[2]);
+        Assert.False(Judge(2, 2));
+        Assert.Equal("me", model.winnerUsercode);
+        Assert.Equal(new List<int> { 9, 12, 2 }, game.playerModel.twentyThreeList);
+        Scores(21, new[] { 9, 12 }, 17, new[] { 7, 10 });
+        model.potBall.Add(game.ballDic[6]);
+        Assert.False(Judge(game.potTwentyThreeAnother.EndStrike, 6, 6));
+        Assert.Equal("other", model.winnerUsercode);
     }
 
     [Fact]
