@@ -356,7 +356,7 @@ public class Ball : MonoBehaviour
                                 // The spin magnitude falls by table friction each step while its
                                 // sign is kept. It is set to exactly zero once the check finds no
                                 // magnitude left.
-                                if (Mathf.Abs(tempIBallModel.angularHorizontal) - Config.slideTableFriction * Config.fixTime <= 0)
+                                if (Mathf.Abs(tempIBallModel.angularHorizontal) - Config.slideTableFriction * 2 * Config.fixTime <= 0)
                                 {
                                     tempIBallModel.angularHorizontal = 0;
                                 }
@@ -398,7 +398,7 @@ public class Ball : MonoBehaviour
                                         // at the speed its travel implies, so it is treated like
                                         // plain rolling. Any other value goes through the
                                         // spin-drag path until the two agree.
-                                        if (ballModel.angularVerticalTotal.Equals(lineSpeed / (Config.ballDiameter / 2) * 180f / 3.1415926f * Config.fixTime))
+                                        if (tempIBallModel.angularVerticalTotal.Equals(lineSpeed / (Config.ballDiameter / 2) * 180f / 3.1415926f * Config.fixTime))
                                         {
                                             float x = tempIBallModel.lineDirection.x - (Config.rollFriction * Config.fixTime + Config.airFriction * lineSpeed * lineSpeed) * tempIBallModel.lineDirection.x / lineSpeed;
                                             float z = tempIBallModel.lineDirection.z - (Config.rollFriction * Config.fixTime + Config.airFriction * lineSpeed * lineSpeed) * tempIBallModel.lineDirection.z / lineSpeed;
