@@ -104,6 +104,7 @@ public class Line : MonoBehaviour {
         }
         else {
             GameFactory.GetInstance().selectBallNum = -1;
+            GameFactory.GetInstance().gameUI.transform.Find("GameUI").Find("Choose_Ball").gameObject.SetActive(false);
         }
         // With nReflections at 1 the solid line starts with one vertex and gains a second only
         // after a hit, so a miss draws no solid segment.
