@@ -33,7 +33,7 @@ public class FollowTarget : MonoBehaviour
 			if (GameFactory.GetInstance().playMode == PlayMode.ChooseBall)
 			{
 				follow.transform.localPosition = new Vector3(-1.8f, follow.transform.localPosition.y * 1, 0f);
-				iTween.MoveUpdate(gameObject, follow.transform.position, 1.0f);
+				iTween.MoveUpdate(gameObject, follow.transform.position, posTime);
 				transform.LookAt(GameFactory.GetInstance().ballDic[0].transform);
 			}
 			else if (GameFactory.GetInstance().playMode == PlayMode.StrikeBall)
@@ -60,8 +60,8 @@ public class FollowTarget : MonoBehaviour
 					angle = Mathf.Abs(angle + 5);
 				}
 				var move = y + angle * 0.01f;
-				iTween.MoveUpdate(gameObject, new Vector3(follow.position.x, move, follow.position.z), 1.0f);
-				iTween.RotateUpdate(gameObject, new Vector3(16f, follow.parent.localEulerAngles.y - 270, 0), 1.0f);
+				iTween.MoveUpdate(gameObject, new Vector3(follow.position.x, move, follow.position.z), posTime);
+				iTween.RotateUpdate(gameObject, new Vector3(16f, follow.parent.localEulerAngles.y - 270, 0), rotTime);
 			}
 		}
 	}
