@@ -37,8 +37,8 @@ public class BallTrigger : MonoBehaviour
     public int middle = 0;
 
     /// <summary>
-    /// Recursion depth for stayBallTrigger chain reactions; the recursion stops once it passes 3,
-    /// and the count resets to 0 after ballTrigger resolves a hit.
+    /// Recursion depth for stayBallTrigger chain reactions: each call counts itself in and out
+    /// again, and the recursion stops once it passes 3; ballTrigger also sets it to 0 after a hit.
     /// </summary>
     private int loop = 0;
 
@@ -89,6 +89,7 @@ public class BallTrigger : MonoBehaviour
                 if (Formula.lineSpeed(model0.lineDirection) > 0)
                 {
                     float t = 2;
+                    bool inStep = false;
                     GameObject gameObjs = null;
                     Vector3 relativePos = Vector3.zero;
 
@@ -99,8 +100,8 @@ public class BallTrigger : MonoBehaviour
                     foreach (GameObject ball in GameFactory.GetInstance().ballDic.Values)
                     {
                         // Speed of model0 taken before each candidate is processed; a call to
-                        // stayBallTrigger can change it, and the comparisons below check whether
-                        // it has dropped.
+                        // stayBallTrigger can change it, the check below tells whether it has
+                        // dropped, and the tie-break compares it with the other ball's speed.
                         float a = Formula.lineSpeed(model0.lineDirection);
                         // Pairs that are already in contact go through stayBallTrigger and skip
                         // the prediction below.
@@ -117,7 +118,7 @@ public class BallTrigger : MonoBehaviour
 
                         // Ties are broken by ball number so that only the lower-numbered ball of
                         // an equal-speed pair handles it.
-                        if (a == Formula.lineSpeed(model0.lineDirection))
+                        if (a == Formula.lineSpeed(ballModel.lineDirection))
                         {
                             if (model0.ballNum > ballModel.ballNum)
                             {
@@ -159,10 +160,11 @@ public class BallTrigger : MonoBehaviour
                             // seconds.
                             timeMin = (float)((-m - Math.Sqrt((m * m - 4 * mSpeed * n))) / (2 * mSpeed));
                             // A root inside (0, 1) means contact within the current step; that
-                            // pair replaces any earlier pick, and both balls get move = false for
-                            // this step.
-                            if (timeMin > 0 && timeMin < 1)
+                            // pair replaces a pick for a later step or a later root in this one,
+                            // and both balls get move = false for this step.
+                            if (timeMin > 0 && timeMin < 1 && (timeMin < t || !inStep))
                             {
+                                inStep = true;
                                 gameObjs = ball;
                                 t = timeMin;
                                 relativePos = relativeSpeed;
@@ -542,9 +544,9 @@ public class BallTrigger : MonoBehaviour
         // resting ball is not recorded here.
         if (Formula.lineSpeed(targetObj.transform.GetComponent<Ball>().ballModel.lineDirection) > 0)
         {
-            // This compares squared speed with the product (vx²·vz²) of the other ball's
-            // components, not their sum, so the test is usually true when the other ball is slow.
-            if ((thisBallModel.lineDirection.x * thisBallModel.lineDirection.x + thisBallModel.lineDirection.z * thisBallModel.lineDirection.z) >= model1.lineDirection.x * model1.lineDirection.x * (model1.lineDirection.z * model1.lineDirection.z))
+            // Only the faster ball of the pair (either one, at equal speeds) records the contact:
+            // its squared speed is compared with the other ball's.
+            if ((thisBallModel.lineDirection.x * thisBallModel.lineDirection.x + thisBallModel.lineDirection.z * thisBallModel.lineDirection.z) >= model1.lineDirection.x * model1.lineDirection.x + model1.lineDirection.z * model1.lineDirection.z)
             {
                 enterTrigger.Add(obj.GetComponent<Ball>().ballModel.ballNum);
                 ballTigger.Add(obj);
@@ -561,7 +563,7 @@ public class BallTrigger : MonoBehaviour
 
             if (Formula.lineSpeed(targetObj.transform.GetComponent<Ball>().ballModel.lineDirection) > 0)
             {
-                if ((thisBallModel.lineDirection.x * thisBallModel.lineDirection.x + thisBallModel.lineDirection.z * thisBallModel.lineDirection.z) >= model1.lineDirection.x * model1.lineDirection.x * (model1.lineDirection.z * model1.lineDirection.z))
+                if ((thisBallModel.lineDirection.x * thisBallModel.lineDirection.x + thisBallModel.lineDirection.z * thisBallModel.lineDirection.z) >= model1.lineDirection.x * model1.lineDirection.x + model1.lineDirection.z * model1.lineDirection.z)
                 {
                     ballCollision(targetObj, obj, "ballTrigger");
                     loop = 0;
@@ -988,6 +990,7 @@ public class BallTrigger : MonoBehaviour
                 }
             }
         }
+        loop--;
     }
 
 
