@@ -52,13 +52,10 @@ public class FreePracticeTests : ServerTest
     [Fact]
     public void RollingBallsMeetWhateverTheirNumbersAndHeadings()
     {
-        server.StartQy();
+        server.Stop();   // offline practice
+        host.pace = 0;
         Start("carol");
         host.Wait(4);
-        server.FindUser("carol").GuidanceDone = true;
-        LogIn("carol");
-        Assert.True(Until(() => Game.homePageUI.activeInHierarchy));
-        host.pace = 0;
         host.Run("OnClick.UIActive FreeGame_Button");
         host.Wait(1);
         GameFactory f = GameFactory.GetInstance();
