@@ -2,6 +2,13 @@ using UnityEngine;
 
 public class FailUI : MonoBehaviour
 {
+    // The label's own tip, put back after a loss by disconnect has replaced it.
+    string tips;
+
+    void Awake()
+    {
+        tips = gameObject.transform.Find("Tips_Label").GetComponent<UILabel>().text;
+    }
 
 
     /// <summary>
@@ -28,11 +35,15 @@ public class FailUI : MonoBehaviour
         gameObject.transform.Find("MyHead").Find("Label").GetComponent<UILabel>().text = GameFactory.GetInstance().playerModel.playerName;
         GameFactory.GetInstance().initGameObj.GetComponent<InitGame>().loadHead(GameFactory.GetInstance().playerModelAnother, gameObject.transform.Find("OtherHead"));
         gameObject.transform.Find("OtherHead").Find("Label").GetComponent<UILabel>().text = GameFactory.GetInstance().playerModelAnother.playerName;
-        // Status "1" or "2" replaces the tip with a disconnect warning. Any other value keeps the
-        // label's current text.
+        // Status "1" or "2" replaces the tip with a disconnect warning. Any other value shows the
+        // label's own tip.
         if (GameFactory.GetInstance().playerModel.whether_online_status.Equals("1") || GameFactory.GetInstance().playerModel.whether_online_status.Equals("2"))
         {
             gameObject.transform.Find("Tips_Label").GetComponent<UILabel>().text = "锁屏、后台、打电话、网络异常等行为会被认为是断线操作，会被系统判定输掉比赛.";
+        }
+        else
+        {
+            gameObject.transform.Find("Tips_Label").GetComponent<UILabel>().text = tips;
         }
 
         // Only these room types change the cost panels. lastHistory selects the history view,

@@ -2,6 +2,13 @@ using UnityEngine;
 
 public class HBFailUI : MonoBehaviour
 {
+    // The label's own tip, put back after a loss by disconnect has replaced it.
+    string tips;
+
+    void Awake()
+    {
+        tips = gameObject.transform.Find("Tips_Label").GetComponent<UILabel>().text;
+    }
  
 
 	 public HBFailUI()
@@ -34,6 +41,10 @@ public class HBFailUI : MonoBehaviour
         if (GameFactory.GetInstance().playerModel.whether_online_status.Equals("1") || GameFactory.GetInstance().playerModel.whether_online_status.Equals("2"))
         {
             gameObject.transform.Find("Tips_Label").GetComponent<UILabel>().text = "锁屏、后台、打电话、网络异常等行为会被认为是断线操作，会被系统判定输掉比赛.";
+        }
+        else
+        {
+            gameObject.transform.Find("Tips_Label").GetComponent<UILabel>().text = tips;
         }
         // The share reward text comes from the "1" entry of gameTypeModelDic, which must exist.
         gameObject.transform.Find("Share_Label").GetComponent<UILabel>().text = StringConfig.share_gift_yb + GameFactory.GetInstance().gameTypeModelDic["1"].share_award_yb + StringConfig.silver;

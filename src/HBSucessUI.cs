@@ -2,6 +2,13 @@ using UnityEngine;
 
 public class HBSucessUI : MonoBehaviour
 {
+    // The label's own tip, put back after a win by disconnect has replaced it.
+    string tips;
+
+    void Awake()
+    {
+        tips = gameObject.transform.Find("Tips_Label").GetComponent<UILabel>().text;
+    }
 
     // Use this for initialization
     void Start()
@@ -30,6 +37,10 @@ public class HBSucessUI : MonoBehaviour
         {
             // Status "1" or "2" presents the result as a win by opponent disconnect.
             gameObject.transform.Find("Tips_Label").GetComponent<UILabel>().text = "对手已断线，系统判定你获得胜利.";
+        }
+        else
+        {
+            gameObject.transform.Find("Tips_Label").GetComponent<UILabel>().text = tips;
         }
 
         // The champion panel is shown only when this player is champion_user. Otherwise it is

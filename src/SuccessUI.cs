@@ -8,6 +8,13 @@ using UnityEngine;
 /// the reward rows for the match type each time it is enabled.
 /// </summary>
 public class SuccessUI : MonoBehaviour {
+	// The label's own tip, put back after a win by disconnect has replaced it.
+	string tips;
+
+	void Awake() {
+		tips = gameObject.transform.Find("Tips_Label").GetComponent<UILabel>().text;
+	}
+
 	// Use this for initialization
 	void OnEnable() {
 		// Server calls are only made while the network is up and the player is logged in;
@@ -29,6 +36,8 @@ public class SuccessUI : MonoBehaviour {
 		// Status "1" or "2" means the opponent dropped, so the tip explains the win was awarded.
 		if(GameFactory.GetInstance().playerModel.whether_online_status.Equals("1") || GameFactory.GetInstance().playerModel.whether_online_status.Equals("2")){
 			gameObject.transform.Find("Tips_Label").GetComponent<UILabel>().text = "对手已断线,系统判定你获得胜利.";
+		} else {
+			gameObject.transform.Find("Tips_Label").GetComponent<UILabel>().text = tips;
 		}
 
 
