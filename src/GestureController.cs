@@ -67,7 +67,7 @@ public class GestureController : MonoBehaviour
             if (hit.transform.parent != null)
             {
                 // A cushion, pocket or table hit chooses by distance: under 0.15 gives pose 3,
-                // 0.15 to 0.55 pose 2, farther pose 0.
+                // 0.15 to 0.55 pose 2, farther pose 0; any other object under a parent shows no hand.
                 if (hit.transform.parent.name == "EdgeTrigger" || hit.transform.name == "Pocket" || hit.transform.parent.name == "EightTable")
                 {
                     if (Vector3.Distance(hit.point, cueBall.transform.position) < 0.55f)
@@ -90,6 +90,10 @@ public class GestureController : MonoBehaviour
                         gestureType = Gesture.Gesture_0;
                     }
                 }
+                else
+                {
+                    return;
+                }
 
             }
             else if (Vector3.Distance(hit.point, cueBall.transform.position) < 0.45f)
@@ -107,6 +111,10 @@ public class GestureController : MonoBehaviour
                     }
                     gestureList[1].SetActive(true);
                     gestureType = Gesture.Gesture_1;
+                }
+                else
+                {
+                    return;
                 }
             }
             else
