@@ -159,8 +159,8 @@ namespace Server
 			Match m = FirstReport(s);
 			if (m == null) return;
 			JsonNode envelope = JsonNode.Parse(a[3]);
-			User told = m.Player(a[4]) ?? s.User;
-			string next = a[6] == "Common" || a[6] == "GoOn" ? m.Other(told).Name : told.Name;
+			User changeUser = m.Player(a[4]) ?? s.User;
+			string next = a[6] == "Common" || a[6] == "GoOn" ? m.Other(changeUser).Name : changeUser.Name;
 			JsonNode change = JsonNode.Parse((string)envelope["json_object"]);
 			change["userCode"] = next;
 			envelope["json_object"] = change.ToJsonString(options);

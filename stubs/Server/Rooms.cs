@@ -11,7 +11,7 @@ namespace Server
 		void AddRooms()
 		{
 			calls["smartCreateMemoryRoom"] = CreateRoom;
-			calls["smartJoinOrDelMemoryRoom"] = (s, a) => { if (a[0] == "del_cache_room_events") CloseRoom(s); else if (a[0] == "join_room_control_events") JoinRoom(s, a[1], a[3]); };
+			calls["smartJoinOrDelMemoryRoom"] = (s, a) => { if (a[0] == "del_cache_room_events") CloseRoom(s); else if (a[0] == "join_room_control_events") JoinMemoryRoom(s, a[1], a[3]); };
 			variables["operation"] = Receive;
 			extensions["get_whether_online_events"] = (s, k, uid) => { if (FindUser(uid)?.Session != null) s.Send("SmartFoxCallBackWhetherOnlineStatus", "1"); };
 		}
@@ -35,7 +35,7 @@ namespace Server
 
 		// join_room_control_events: both are told who is in the room (the owner's entry marked
 		// create_user); an unknown, own or full room is an error.
-		void JoinRoom(Session s, string number, string expend)
+		void JoinMemoryRoom(Session s, string number, string expend)
 		{
 			Room room = rooms.FirstOrDefault(r => r.Number == number);
 			if (room == null || room.Creator == s.User || room.Players.Count > 1) { s.Send("smartCallbackjoinRoomError", "0"); return; }
