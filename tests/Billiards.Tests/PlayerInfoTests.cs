@@ -1,5 +1,4 @@
 using System.Linq;
-using Server;
 using Xunit;
 
 public class PlayerInfoTests : TwoPhones

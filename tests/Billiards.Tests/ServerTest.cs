@@ -3,7 +3,6 @@ using System;
 using System.IO;
 using com.example.smart_android;
 using Server;
-using UnityEngine;
 using Xunit;
 
 public abstract class ServerTest : IDisposable
