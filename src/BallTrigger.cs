@@ -83,15 +83,15 @@ public class BallTrigger : MonoBehaviour
         if (thisBallModel.ballType == PoolEightBallSort.CueBall)
         {
 
-            foreach (GameObject obj0 in GameFactory.GetInstance().ballDic.Values)
+            foreach (GameObject movingBall in GameFactory.GetInstance().ballDic.Values)
             {
-                BallModel model0 = obj0.transform.GetComponent<Ball>().ballModel;
-                if (Formula.lineSpeed(model0.lineDirection) > 0)
+                BallModel movingModel = movingBall.transform.GetComponent<Ball>().ballModel;
+                if (Formula.lineSpeed(movingModel.lineDirection) > 0)
                 {
                     float t = 2;
                     bool inStep = false;
-                    GameObject gameObjs = null;
-                    Vector3 relativePos = Vector3.zero;
+                    GameObject metBall = null;
+                    Vector3 metRelativeSpeed = Vector3.zero;
 
                     // Re-sorts ballDic by ball number so the balls are visited in a fixed order on
                     // every run; the dictionary is rebuilt before the inner loop, while the outer
@@ -99,53 +99,53 @@ public class BallTrigger : MonoBehaviour
                     GameFactory.GetInstance().ballDic = (from o in GameFactory.GetInstance().ballDic orderby o.Key select o).ToDictionary(p => p.Key, o => o.Value);
                     foreach (GameObject ball in GameFactory.GetInstance().ballDic.Values)
                     {
-                        // Speed of model0 taken before each candidate is processed; a call to
-                        // stayBallTrigger can change it, the check below tells whether it has
+                        // Speed of the moving ball taken before each candidate is processed; a call
+                        // to stayBallTrigger can change it, the check below tells whether it has
                         // dropped, and the tie-break compares it with the other ball's speed.
-                        float a = Formula.lineSpeed(model0.lineDirection);
+                        float speedBefore = Formula.lineSpeed(movingModel.lineDirection);
                         // Pairs that are already in contact go through stayBallTrigger and skip
                         // the prediction below.
-                        if (obj0.GetComponent<BallTrigger>().ballTigger.Contains(ball))
+                        if (movingBall.GetComponent<BallTrigger>().ballTigger.Contains(ball))
                         {
-                            stayBallTrigger(obj0, ball, "e");
+                            stayBallTrigger(movingBall, ball, "e");
                             continue;
                         }
                         BallModel ballModel = ball.transform.GetComponent<Ball>().ballModel;
-                        if (ball == obj0 || !ball.activeSelf || Formula.lineSpeed(model0.lineDirection) < a)
+                        if (ball == movingBall || !ball.activeSelf || Formula.lineSpeed(movingModel.lineDirection) < speedBefore)
                         {
                             continue;
                         }
 
                         // Ties are broken by ball number so that only the lower-numbered ball of
                         // an equal-speed pair handles it.
-                        if (a == Formula.lineSpeed(ballModel.lineDirection))
+                        if (speedBefore == Formula.lineSpeed(ballModel.lineDirection))
                         {
-                            if (model0.ballNum > ballModel.ballNum)
+                            if (movingModel.ballNum > ballModel.ballNum)
                             {
                                 continue;
                             }
                         }
 
-                        // The y component is copied from model0 and is not a difference, but only
-                        // x and z are used afterwards.
-                        Vector3 relativeSpeed = new Vector3(Formula.doubleSub((model0.lineDirection.x * Config.fixTime), (ballModel.lineDirection.x * Config.fixTime)),
-                                                            model0.lineDirection.y,
-                                                            Formula.doubleSub((model0.lineDirection.z * Config.fixTime), (ballModel.lineDirection.z * Config.fixTime)));
+                        // The y component is copied from movingModel and is not a difference, but
+                        // only x and z are used afterwards.
+                        Vector3 relativeSpeed = new Vector3(Formula.doubleSub((movingModel.lineDirection.x * Config.fixTime), (ballModel.lineDirection.x * Config.fixTime)),
+                                                            movingModel.lineDirection.y,
+                                                            Formula.doubleSub((movingModel.lineDirection.z * Config.fixTime), (ballModel.lineDirection.z * Config.fixTime)));
                         // Squared relative distance travelled per fixed step in the xz plane; its
                         // square root is the closing distance per step.
                         double mSpeed = relativeSpeed.x * relativeSpeed.x + relativeSpeed.z * relativeSpeed.z;
 
                         // Distance to a touching position, divided by distance per step, gives the
                         // steps until contact; pairs more than two steps away are skipped.
-                        if (((obj0.transform.position - ball.transform.position).magnitude - Config.ballDiameter) / Math.Sqrt(mSpeed) > 2)
+                        if (((movingBall.transform.position - ball.transform.position).magnitude - Config.ballDiameter) / Math.Sqrt(mSpeed) > 2)
                         {
                             continue;
                         }
 
-                        float x0 = (float)obj0.transform.position.x;
-                        float z0 = (float)obj0.transform.position.z;
-                        float x1 = (float)ball.transform.position.x;
-                        float z1 = (float)ball.transform.position.z;
+                        float x0 = movingBall.transform.position.x;
+                        float z0 = movingBall.transform.position.z;
+                        float x1 = ball.transform.position.x;
+                        float z1 = ball.transform.position.z;
                         double m = (2 * Formula.doubleAdd(Formula.doubleSub(x0, x1) * relativeSpeed.x, Formula.doubleSub(z0, z1) * relativeSpeed.z));
                         double n = (Formula.doubleSub(Formula.doubleAdd(Formula.doubleSub(x0, x1) * Formula.doubleSub(x0, x1), (Formula.doubleSub(z0, z1) * Formula.doubleSub(z0, z1))), (Config.ballDiameter * Config.ballDiameter)));
                         float timeMin = 0;
@@ -165,12 +165,12 @@ public class BallTrigger : MonoBehaviour
                             if (timeMin > 0 && timeMin < 1 && (timeMin < t || !inStep))
                             {
                                 inStep = true;
-                                gameObjs = ball;
+                                metBall = ball;
                                 t = timeMin;
-                                relativePos = relativeSpeed;
+                                metRelativeSpeed = relativeSpeed;
 
-                                obj0.GetComponent<Ball>().move = false;
-                                gameObjs.GetComponent<Ball>().move = false;
+                                movingBall.GetComponent<Ball>().move = false;
+                                metBall.GetComponent<Ball>().move = false;
                             }
                             else if (timeMin >= 1)
                             {
@@ -180,9 +180,9 @@ public class BallTrigger : MonoBehaviour
                                 timeMin -= 1;
                                 if (timeMin > 0 && timeMin < 1 && timeMin < t)
                                 {
-                                    gameObjs = ball;
+                                    metBall = ball;
                                     t = timeMin;
-                                    relativePos = relativeSpeed;
+                                    metRelativeSpeed = relativeSpeed;
                                 }
                             }
 
@@ -192,18 +192,18 @@ public class BallTrigger : MonoBehaviour
                             t = (int)((t + Config.addCorrectFloat) * 10000) / 10000.0f;
                         }
                     }
-                    if (gameObjs != null)
+                    if (metBall != null)
                     {
-                        float xx = 0;
-                        float zz = 0;
+                        float newX = 0;
+                        float newZ = 0;
 
-                        float speedxx = Formula.lineSpeed(relativePos);
+                        float metSpeed = Formula.lineSpeed(metRelativeSpeed);
                         // With zero relative speed there is no direction to push along, so the
-                        // ball is moved only by relativePos·t.
-                        if (speedxx == 0)
+                        // ball is moved only by metRelativeSpeed·t.
+                        if (metSpeed == 0)
                         {
-                            xx = Formula.decimalAdd(Formula.decimalAdd(obj0.transform.position.x, relativePos.x * t), 0);
-                            zz = Formula.decimalAdd(Formula.decimalAdd(obj0.transform.position.z, relativePos.z * t), 0.0f);
+                            newX = Formula.decimalAdd(Formula.decimalAdd(movingBall.transform.position.x, metRelativeSpeed.x * t), 0);
+                            newZ = Formula.decimalAdd(Formula.decimalAdd(movingBall.transform.position.z, metRelativeSpeed.z * t), 0.0f);
 
                         }
                         else
@@ -211,18 +211,18 @@ public class BallTrigger : MonoBehaviour
                             // Moves the ball to the predicted contact point and then 0.001 further
                             // along the unit relative direction, so the trigger overlap fires on
                             // the next physics step.
-                            xx = Formula.decimalAdd(Formula.decimalAdd(obj0.transform.position.x, relativePos.x * t), Formula.decimalDivide(relativePos.x, speedxx) * 0.001f);
-                            zz = Formula.decimalAdd(Formula.decimalAdd(obj0.transform.position.z, relativePos.z * t), Formula.decimalDivide(relativePos.z, speedxx) * 0.001f);
+                            newX = Formula.decimalAdd(Formula.decimalAdd(movingBall.transform.position.x, metRelativeSpeed.x * t), Formula.decimalDivide(metRelativeSpeed.x, metSpeed) * 0.001f);
+                            newZ = Formula.decimalAdd(Formula.decimalAdd(movingBall.transform.position.z, metRelativeSpeed.z * t), Formula.decimalDivide(metRelativeSpeed.z, metSpeed) * 0.001f);
                         }
 
-                        InitGame.instance.SaveFileTongBu(Application.persistentDataPath, "GameBug.txt", "name=" + obj0.name + "x=" + obj0.transform.position.x + "z=" + obj0.transform.position.z + "xa-"+ xx + "za-" + zz + "relativePosMin x=" + relativePos.x + "z=" + relativePos.z + "timeMin=" + t);
+                        InitGame.instance.SaveFileTongBu(Application.persistentDataPath, "GameBug.txt", "name=" + movingBall.name + "x=" + movingBall.transform.position.x + "z=" + movingBall.transform.position.z + "xa-"+ newX + "za-" + newZ + "relativePosMin x=" + metRelativeSpeed.x + "z=" + metRelativeSpeed.z + "timeMin=" + t);
 
                         // Forces the height to Config.ballHigh, so any vertical drift is dropped
                         // at this point.
-                        obj0.transform.position = new Vector3(xx, Config.ballHigh, zz);
+                        movingBall.transform.position = new Vector3(newX, Config.ballHigh, newZ);
 
-                        obj0.GetComponent<Ball>().noFriction = false;
-                        gameObjs.GetComponent<Ball>().noFriction = false;
+                        movingBall.GetComponent<Ball>().noFriction = false;
+                        metBall.GetComponent<Ball>().noFriction = false;
 
                     }
                 }
@@ -468,7 +468,7 @@ public class BallTrigger : MonoBehaviour
                         m = 1;
                         break;
                 }
-                // cos1 is computed but never used in the shown code.
+                // cos1 is computed but never used.
                 float cos1 = (thisBallModel.lineDirection.x * xX + thisBallModel.lineDirection.z * xZ) /
                             (Formula.lineSpeed(thisBallModel.lineDirection) * Mathf.Sqrt(xX * xX + xZ * xZ));
 
@@ -574,9 +574,9 @@ public class BallTrigger : MonoBehaviour
 
     }
 
-    private void ballRebound(GameObject obj, string sss)
+    private void ballRebound(GameObject obj, string method)
     {
-        InitGame.instance.SaveFileTongBu(Application.persistentDataPath, "GameBug.txt", "type=" + sss + "   ===ballReboundStart" + obj.name + "_" + this.gameObject.name + "speed=" + thisBallModel.lineDirection.x + "_" + thisBallModel.lineDirection.z + "pos=" + this.gameObject.transform.position.x + "_" + this.gameObject.transform.position.z);
+        InitGame.instance.SaveFileTongBu(Application.persistentDataPath, "GameBug.txt", "type=" + method + "   ===ballReboundStart" + obj.name + "_" + this.gameObject.name + "speed=" + thisBallModel.lineDirection.x + "_" + thisBallModel.lineDirection.z + "pos=" + this.gameObject.transform.position.x + "_" + this.gameObject.transform.position.z);
 
         // Skips a second cushion bounce within the same fixed step; the value is cleared at the
         // start of the next FixedUpdate.
@@ -939,7 +939,7 @@ public class BallTrigger : MonoBehaviour
         // from both sides.
         if (Formula.lineSpeed(model1.lineDirection) >= Formula.lineSpeed(model2.lineDirection))
         {
-            bool ss = false;
+            bool hitNow = false;
             var relativeSpeed = model1.lineDirection * Config.fixTime - model2.lineDirection * Config.fixTime;
 
 
@@ -949,7 +949,6 @@ public class BallTrigger : MonoBehaviour
             var z1 = obj.transform.position.z;
             var m = relativeSpeed.x * relativeSpeed.x + relativeSpeed.z * relativeSpeed.z;
             var n = 2 * ((x0 - x1) * relativeSpeed.x + (z0 - z1) * relativeSpeed.z);
-            var l = (targetObj.transform.position - obj.transform.position).magnitude;
             var k = (x0 - x1) * (x0 - x1) + (z0 - z1) * (z0 - z1) - Config.ballDiameter * Config.ballDiameter;
             float s = 0;
             // s is the earlier contact root of the same quadratic used in FixedUpdate; when the
@@ -960,11 +959,11 @@ public class BallTrigger : MonoBehaviour
                 s = (-n - Mathf.Sqrt(n * n - 4 * m * k)) / (2 * m);
                 if (s <= 0)
                 {
-                    ss = true;
+                    hitNow = true;
                 }
             }
 
-            if (ss)
+            if (hitNow)
             {
                 ballCollision(targetObj, obj, "stayBallTrigger");
                 // Passes the new velocities on to the balls touching either one, up to three
@@ -1027,22 +1026,22 @@ public class BallTrigger : MonoBehaviour
             else if (model1.angularHorizontal == 0 && model2.angularHorizontal == 0
                 && model1.angularVertical == 0 && model2.angularVertical == 0)
         {
-            float model1LineDirection = 0.0f;
-            float model1LineDirection1 = 0.0f;
-            float model2LineDirection = 0.0f;
-            float model2LineDirection1 = 0.0f;
+            float model1SpeedX = 0.0f;
+            float model1SpeedZ = 0.0f;
+            float model2SpeedX = 0.0f;
+            float model2SpeedZ = 0.0f;
 
-            model1LineDirection = Formula.v1xxMethod(model1.lineDirection.x, model1.lineDirection.z, model2.lineDirection.x, model2.lineDirection.z,
+            model1SpeedX = Formula.v1xxMethod(model1.lineDirection.x, model1.lineDirection.z, model2.lineDirection.x, model2.lineDirection.z,
                 targetObj.transform.position.x, obj.transform.position.x, targetObj.transform.position.z, obj.transform.position.z);
-            model1LineDirection1 = Formula.v1zzMethod(model1.lineDirection.x, model1.lineDirection.z, model2.lineDirection.x, model2.lineDirection.z,
+            model1SpeedZ = Formula.v1zzMethod(model1.lineDirection.x, model1.lineDirection.z, model2.lineDirection.x, model2.lineDirection.z,
                 targetObj.transform.position.x, obj.transform.position.x, targetObj.transform.position.z, obj.transform.position.z);
-            model2LineDirection = Formula.v2xxMethod(model1.lineDirection.x, model1.lineDirection.z, model2.lineDirection.x, model2.lineDirection.z,
+            model2SpeedX = Formula.v2xxMethod(model1.lineDirection.x, model1.lineDirection.z, model2.lineDirection.x, model2.lineDirection.z,
                 targetObj.transform.position.x, obj.transform.position.x, targetObj.transform.position.z, obj.transform.position.z);
-            model2LineDirection1 = Formula.v2zzMethod(model1.lineDirection.x, model1.lineDirection.z, model2.lineDirection.x, model2.lineDirection.z,
+            model2SpeedZ = Formula.v2zzMethod(model1.lineDirection.x, model1.lineDirection.z, model2.lineDirection.x, model2.lineDirection.z,
                 targetObj.transform.position.x, obj.transform.position.x, targetObj.transform.position.z, obj.transform.position.z);
 
-            model1.lineDirection = new Vector3(model1LineDirection, model1.lineDirection.y, model1LineDirection1);
-            model2.lineDirection = new Vector3(model2LineDirection, model2.lineDirection.y, model2LineDirection1);
+            model1.lineDirection = new Vector3(model1SpeedX, model1.lineDirection.y, model1SpeedZ);
+            model2.lineDirection = new Vector3(model2SpeedX, model2.lineDirection.y, model2SpeedZ);
 
             targetObj.transform.GetComponent<Ball>().power(Power.Ball, obj);
             obj.transform.GetComponent<Ball>().power(Power.Ball, targetObj);
