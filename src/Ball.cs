@@ -116,7 +116,7 @@ public class Ball : MonoBehaviour
         else
         {
             _ray = GameFactory.GetInstance().UICameraobj.GetComponent<Camera>().ScreenPointToRay( Input.mousePosition );     
-            _ray3D = Camera.main.GetComponent<Camera>().ScreenPointToRay( Input.mousePosition );     
+            _ray3D = Camera.main.ScreenPointToRay( Input.mousePosition );     
             if (GameFactory.GetInstance().playerType == PlayerType.Batter && ballModel.ballType == PoolEightBallSort.CueBall)
             {
                 if (GameFactory.GetInstance().playMode == PlayMode.ChooseBall || GameFactory.GetInstance().playMode == PlayMode.Watch)
@@ -294,7 +294,7 @@ public class Ball : MonoBehaviour
             {
                 // A ball pushed above 0.829 is put back to table height so it cannot ride up off
                 // the cloth.
-                if (iBall.transform.position.y > 0.829f)
+                if (iBall.transform.position.y > Config.ballHigh)
                 {
                     {
                         iBall.transform.position = new Vector3(iBall.transform.position.x, Config.ballHigh, iBall.transform.position.z);
@@ -518,7 +518,7 @@ public class Ball : MonoBehaviour
         float x = lineDirection.z;
         float z = -lineDirection.x;
         ballModel.angularRotate = new Vector3(x / Mathf.Sqrt(z * z + x * x), 0, z / Mathf.Sqrt(z * z + x * x));
-        sinAngle = dis();
+        sinAngle = rollAngle();
     }
     public void rebound( Power power )
     {
@@ -527,14 +527,14 @@ public class Ball : MonoBehaviour
             float x = ballModel.lineDirection.z;
             float z = -ballModel.lineDirection.x;
             ballModel.angularRotate = new Vector3(x / Mathf.Sqrt(z * z + x * x), 0, z / Mathf.Sqrt(z * z + x * x));
-            sinAngle = dis();
+            sinAngle = rollAngle();
         }
     }
     /// <summary>
     /// Returns the degrees a ball turns while rolling one step at its current speed: distance
     /// travelled divided by radius, converted to degrees.
     /// </summary>
-    public float dis()
+    public float rollAngle()
     {
         float dis = Mathf.Sqrt(ballModel.lineDirection.x * Config.fixTime * ballModel.lineDirection.x * Config.fixTime + ballModel.lineDirection.z * Config.fixTime * ballModel.lineDirection.z * Config.fixTime);
         dis = dis / Config.ballDiameter * 2 * 180 / 3.1415926f;
@@ -549,11 +549,11 @@ public class Ball : MonoBehaviour
     {
         if (GameFactory.GetInstance().isARMode)//AR模式的时候
         {
-            Vector3 vec3 = Camera.main.WorldToScreenPoint(transform.position);
-            Vector3 vec33 = new Vector3(Screen.width / 2, Screen.height / 2, vec3.z);
-            Vector3 vec31 = Camera.main.ScreenToWorldPoint(vec33);
+            Vector3 ballOnScreen = Camera.main.WorldToScreenPoint(transform.position);
+            Vector3 targetOnScreen = new Vector3(Screen.width / 2, Screen.height / 2, ballOnScreen.z);
+            Vector3 targetInWorld = Camera.main.ScreenToWorldPoint(targetOnScreen);
             Vector3 localvec3 = Vector3.zero;
-            localvec3 = new Vector3(vec31.x, vec31.y, vec31.z);
+            localvec3 = new Vector3(targetInWorld.x, targetInWorld.y, targetInWorld.z);
 
             if (localvec3.z > Config.startLayCueBallLeft)
             {
@@ -577,19 +577,19 @@ public class Ball : MonoBehaviour
         }
         else
         {
-            Vector3 vec3 = Camera.main.WorldToScreenPoint(transform.position);
-            Vector3 vec33 = new Vector3(Input.mousePosition.x, Input.mousePosition.y, vec3.z);
-            Vector3 vec31 = Camera.main.ScreenToWorldPoint(vec33);
+            Vector3 ballOnScreen = Camera.main.WorldToScreenPoint(transform.position);
+            Vector3 targetOnScreen = new Vector3(Input.mousePosition.x, Input.mousePosition.y, ballOnScreen.z);
+            Vector3 targetInWorld = Camera.main.ScreenToWorldPoint(targetOnScreen);
             Vector3 localvec3 = Vector3.zero;
             if (InitGame.instance.tableDir == BallTableDirection.ZhengMian)
             {
                 // The pointer offset moves the ball away from under the finger. Its sign flips
                 // when the table is reversed so it points the same way on screen.
-                localvec3 = new Vector3(vec31.x + 0.15f, vec31.y + 0.1f, vec31.z);
+                localvec3 = new Vector3(targetInWorld.x + 0.15f, targetInWorld.y + 0.1f, targetInWorld.z);
             }
             else
             {
-                localvec3 = new Vector3(vec31.x - 0.15f, vec31.y - 0.1f,vec31.z);
+                localvec3 = new Vector3(targetInWorld.x - 0.15f, targetInWorld.y - 0.1f,targetInWorld.z);
             }
             if(localvec3.z > Config.startLayCueBallLeft)
             {
@@ -620,11 +620,11 @@ public class Ball : MonoBehaviour
     {
         if (GameFactory.GetInstance().isARMode)//AR模式的时候
         {
-            Vector3 vec3 = Camera.main.WorldToScreenPoint(transform.position);
-            Vector3 vec33 = new Vector3(Screen.width / 2, Screen.height / 2, vec3.z);
-            Vector3 vec31 = Camera.main.ScreenToWorldPoint(vec33);
+            Vector3 ballOnScreen = Camera.main.WorldToScreenPoint(transform.position);
+            Vector3 targetOnScreen = new Vector3(Screen.width / 2, Screen.height / 2, ballOnScreen.z);
+            Vector3 targetInWorld = Camera.main.ScreenToWorldPoint(targetOnScreen);
             Vector3 localvec3 = Vector3.zero;
-            localvec3 = new Vector3(vec31.x, vec31.y, vec31.z);
+            localvec3 = new Vector3(targetInWorld.x, targetInWorld.y, targetInWorld.z);
 
             if (localvec3.z > Config.anyLayCueBallLeft)
             {
@@ -651,17 +651,17 @@ public class Ball : MonoBehaviour
         }
         else
         {
-            Vector3 vec3 = Camera.main.WorldToScreenPoint(transform.position);
-            Vector3 vec33 = new Vector3(Input.mousePosition.x, Input.mousePosition.y, vec3.z);
-            Vector3 vec31 = Camera.main.ScreenToWorldPoint(vec33);
+            Vector3 ballOnScreen = Camera.main.WorldToScreenPoint(transform.position);
+            Vector3 targetOnScreen = new Vector3(Input.mousePosition.x, Input.mousePosition.y, ballOnScreen.z);
+            Vector3 targetInWorld = Camera.main.ScreenToWorldPoint(targetOnScreen);
             Vector3 localvec3 = Vector3.zero;
             if (InitGame.instance.tableDir == BallTableDirection.ZhengMian)
             {
-                localvec3 = new Vector3(vec31.x + 0.15f, vec31.y + 0.1f, vec31.z);
+                localvec3 = new Vector3(targetInWorld.x + 0.15f, targetInWorld.y + 0.1f, targetInWorld.z);
             }
             else
             {
-                localvec3 = new Vector3(vec31.x - 0.15f, vec31.y - 0.1f, vec31.z);
+                localvec3 = new Vector3(targetInWorld.x - 0.15f, targetInWorld.y - 0.1f, targetInWorld.z);
             }
             if (localvec3.z > Config.anyLayCueBallLeft)
             {
@@ -698,7 +698,7 @@ public class Ball : MonoBehaviour
         {
             if (ballModel.ballNum == 0)
             {
-                transform.position = new Vector3(-1.2f, 0.829f, 0);
+                transform.position = new Vector3(-1.2f, Config.ballHigh, 0);
                 GameFactory.GetInstance().cueObj.transform.position = transform.position;
                 gameObject.GetComponent<Ball>().ballModel.angularVertical = 0;
                 gameObject.GetComponent<Ball>().ballModel.angularHorizontal = 0;

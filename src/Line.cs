@@ -10,7 +10,7 @@ public class Line : MonoBehaviour {
     private Transform goTransform;
     //设置直线尺的实线样式 以及虚线样式
     private LineRenderer lineRenderer;
-    private LineRenderer lineRenderer1;
+    private LineRenderer dashLineRenderer;
     //直线尺射线以及碰撞对象
     private Ray ray;
     private RaycastHit hit;
@@ -40,10 +40,10 @@ public class Line : MonoBehaviour {
     private void Awake() {
         instance = this;
         lookObj = new GameObject("lookObj");
-        lookObj.transform.position = new Vector3(0.65f, 0.829f, 0.0f);
+        lookObj.transform.position = new Vector3(0.65f, Config.ballHigh, 0.0f);
         goTransform = GetComponent<Transform>();
         lineRenderer = transform.Find("Line").GetComponent<LineRenderer>();
-        lineRenderer1 = transform.Find("Line1").GetComponent<LineRenderer>();
+        dashLineRenderer = transform.Find("Line1").GetComponent<LineRenderer>();
     }
 
     void Start () {
@@ -59,7 +59,7 @@ public class Line : MonoBehaviour {
         if (GameFactory.GetInstance().playerType == PlayerType.Match || GameStatus.getLine() == 0)
         {
             lineRenderer.enabled = false;
-            lineRenderer1.enabled = false;
+            dashLineRenderer.enabled = false;
             GameFactory.GetInstance().gameUI.transform.Find("GameUI").Find("Choose_Ball").gameObject.SetActive(false);
             return;
         }
@@ -67,7 +67,7 @@ public class Line : MonoBehaviour {
          if (GameFactory.GetInstance().cueObj != null && !GameFactory.GetInstance().cueObj.activeSelf)
         {
             lineRenderer.enabled = false;
-            lineRenderer1.enabled = false;
+            dashLineRenderer.enabled = false;
             if (objEmpty.activeSelf)
             {
                 objEmpty.SetActive(false);
@@ -77,7 +77,7 @@ public class Line : MonoBehaviour {
             return;
         }
         lineRenderer.enabled = true;
-        lineRenderer1.enabled = true;
+        dashLineRenderer.enabled = true;
         //定义直线尺的射线
         ray = new Ray(goTransform.position, direction);
         // This first cast only updates lookObj and, in the TwentyThreeGame rule, the chosen ball
@@ -290,10 +290,8 @@ public class Line : MonoBehaviour {
                             float vsinfv = inDirection.z * msinfu - inDirection.x * mcosfu;
                             float vx1 = Config.e1 * vcosfv;
                             float vy1 = -Config.e1 * vsinfv;
-                            float vxx1 = vx1 * msinfu - vy1 * mcosfu;
-                            float vyy1 = vx1 * mcosfu + vy1 * msinfu;
-                            x = vxx1;
-                            z = vyy1;
+                            x = vx1 * msinfu - vy1 * mcosfu;
+                            z = vx1 * mcosfu + vy1 * msinfu;
                         }
 
                         // The bounce end point is 3 times the reflected vector past the hit point,
@@ -344,19 +342,19 @@ public class Line : MonoBehaviour {
                         // line never starts without a solid one.
                         if (nPoints > 1)
                         {
-                            lineRenderer1.enabled = true;
-                            lineRenderer1.SetVertexCount(1);
-                            lineRenderer1.SetPosition(0, hit.point);
-                            lineRenderer1.SetVertexCount(2);
-                            lineRenderer1.SetPosition(1, new Vector3(inDirection.x, Config.ballHigh, inDirection.z));
+                            dashLineRenderer.enabled = true;
+                            dashLineRenderer.SetVertexCount(1);
+                            dashLineRenderer.SetPosition(0, hit.point);
+                            dashLineRenderer.SetVertexCount(2);
+                            dashLineRenderer.SetPosition(1, new Vector3(inDirection.x, Config.ballHigh, inDirection.z));
                         }
                     }
                     else {
-                        lineRenderer1.enabled = false;
+                        dashLineRenderer.enabled = false;
                     }
                 }
                 else {
-                    lineRenderer1.enabled = false;
+                    dashLineRenderer.enabled = false;
                 }
             }
         }
