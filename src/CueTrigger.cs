@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class CueTrigger : MonoBehaviour
 {
-	private float move = 0.3F;
+	private float tiltStep = 0.3F;
 	private float stayTrigger = 0.5F;
 
 	void Update()
@@ -22,7 +22,7 @@ public class CueTrigger : MonoBehaviour
 		{
 			if(GameFactory.GetInstance().adjustCue)
 			{
-				gameObject.transform.parent.rotation = Quaternion.Euler(new Vector3(gameObject.transform.rotation.eulerAngles.x, gameObject.transform.rotation.eulerAngles.y, gameObject.transform.rotation.eulerAngles.z+move));
+				gameObject.transform.parent.rotation = Quaternion.Euler(new Vector3(gameObject.transform.rotation.eulerAngles.x, gameObject.transform.rotation.eulerAngles.y, gameObject.transform.rotation.eulerAngles.z+tiltStep));
 
 				// Exact float comparison; it matches only the 0.018 lift set on contact, which is
 				// then dropped back to zero.
@@ -46,12 +46,12 @@ public class CueTrigger : MonoBehaviour
 			// degrees or less below level.
 			if(gameObject.transform.parent.rotation.eulerAngles.z >= 345)
 			{
-				gameObject.transform.parent.rotation = Quaternion.Euler(new Vector3(gameObject.transform.rotation.eulerAngles.x, gameObject.transform.rotation.eulerAngles.y, gameObject.transform.rotation.eulerAngles.z-move));
+				gameObject.transform.parent.rotation = Quaternion.Euler(new Vector3(gameObject.transform.rotation.eulerAngles.x, gameObject.transform.rotation.eulerAngles.y, gameObject.transform.rotation.eulerAngles.z-tiltStep));
 			}
 			else
 			{
 				gameObject.transform.parent.localPosition = new Vector3(gameObject.transform.parent.localPosition.x, 0.018F, gameObject.transform.parent.localPosition.z);
-				gameObject.transform.parent.rotation = Quaternion.Euler(new Vector3(gameObject.transform.rotation.eulerAngles.x, gameObject.transform.rotation.eulerAngles.y, gameObject.transform.rotation.eulerAngles.z-move));
+				gameObject.transform.parent.rotation = Quaternion.Euler(new Vector3(gameObject.transform.rotation.eulerAngles.x, gameObject.transform.rotation.eulerAngles.y, gameObject.transform.rotation.eulerAngles.z-tiltStep));
 			}
 		}
 	}

@@ -11,8 +11,8 @@ public class FollowTarget : MonoBehaviour
 	private RaycastHit hit;
 	private float posTime = 1.0f;
 	private float rotTime = 1.0f;
-	private float x = -1.75f;
-	private float y = 1.45f;
+	private float strikeX = -1.75f;
+	private float strikeHeight = 1.45f;
 
 	void Start()
 	{
@@ -32,13 +32,13 @@ public class FollowTarget : MonoBehaviour
 
 			if (GameFactory.GetInstance().playMode == PlayMode.ChooseBall)
 			{
-				follow.transform.localPosition = new Vector3(-1.8f, follow.transform.localPosition.y * 1, 0f);
+				follow.transform.localPosition = new Vector3(-1.8f, follow.transform.localPosition.y, 0f);
 				iTween.MoveUpdate(gameObject, follow.transform.position, posTime);
 				transform.LookAt(GameFactory.GetInstance().ballDic[0].transform);
 			}
 			else if (GameFactory.GetInstance().playMode == PlayMode.StrikeBall)
 			{
-				follow.transform.localPosition = new Vector3(x, follow.transform.localPosition.y, follow.transform.localPosition.z);
+				follow.transform.localPosition = new Vector3(strikeX, follow.transform.localPosition.y, follow.transform.localPosition.z);
 				float angle = 0;
 				if (GameFactory.GetInstance().cueObj.transform.Find("QiuGan").rotation.eulerAngles.z <= 180)
 				{
@@ -56,11 +56,11 @@ public class FollowTarget : MonoBehaviour
 				else
 				{
 					// Past 5 degrees down the camera rises 0.01 per degree, for example -10 gives
-					// 5, so height is y + 0.05.
+					// 5, so height is strikeHeight + 0.05.
 					angle = Mathf.Abs(angle + 5);
 				}
-				var move = y + angle * 0.01f;
-				iTween.MoveUpdate(gameObject, new Vector3(follow.position.x, move, follow.position.z), posTime);
+				var height = strikeHeight + angle * 0.01f;
+				iTween.MoveUpdate(gameObject, new Vector3(follow.position.x, height, follow.position.z), posTime);
 				iTween.RotateUpdate(gameObject, new Vector3(16f, follow.parent.localEulerAngles.y - 270, 0), rotTime);
 			}
 		}
@@ -74,14 +74,14 @@ public class FollowTarget : MonoBehaviour
 		{
 			if (hit.distance <= 0.6f && hit.distance >= 0.1f)
 			{
-				x = -1.2f;
-				y = 1.28f;
+				strikeX = -1.2f;
+				strikeHeight = 1.28f;
 			}
 		}
 		else
 		{
-			x = -0.85f;
-			y = 1.05f;
+			strikeX = -0.85f;
+			strikeHeight = 1.05f;
 		}
 	}
 
