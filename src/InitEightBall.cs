@@ -144,16 +144,16 @@ public class InitEightBall : MonoBehaviour
     {
         // Always index 0, so each call takes the lowest remaining number in the list. The list
         // must be non-empty or list[0] throws.
-        int x1 = 0;
+        int first = 0;
         // The prefab path is built from the ball number ("Ball" + n), so a prefab must exist under
         // that name for every number 1-15.
-        obj = (GameObject)Instantiate(Resources.Load("Prefabs/Ball/PoolEight/Ball" + list[x1]));
+        obj = (GameObject)Instantiate(Resources.Load("Prefabs/Ball/PoolEight/Ball" + list[first]));
         obj.transform.position = new Vector3(x, Config.ballHigh, z);
         // A random orientation on each axis (0-360 degrees) stops every ball in the rack showing
         // the same face.
         obj.transform.rotation = Quaternion.Euler(new Vector3(UnityEngine.Random.Range(0, 360), UnityEngine.Random.Range(0, 360), UnityEngine.Random.Range(0, 360)));
         // Numbers 9 and up are stripes and 1-7 are solids; 8 never reaches here.
-        if (list[x1] >= 9)
+        if (list[first] >= 9)
         {
             obj.transform.GetComponent<Ball>().ballModel.ballType = PoolEightBallSort.StripeBall;
         }
@@ -162,16 +162,16 @@ public class InitEightBall : MonoBehaviour
             obj.transform.GetComponent<Ball>().ballModel.ballType = PoolEightBallSort.SolidBall;
         }
 
-        obj.transform.GetComponent<Ball>().ballModel.ballNum = list[x1];
+        obj.transform.GetComponent<Ball>().ballModel.ballNum = list[first];
         // The rack spot is recorded so initPoolEightBall can later restore this ball without
         // instantiating it again.
         obj.transform.GetComponent<Ball>().ballModel.initX = x;
         obj.transform.GetComponent<Ball>().ballModel.initY = Config.ballHigh;
         obj.transform.GetComponent<Ball>().ballModel.initZ = z;
-        GameFactory.GetInstance().ballDic.Add(list[x1], obj);
+        GameFactory.GetInstance().ballDic.Add(list[first], obj);
         // Removing the used number is what advances the next call to the following ball; the list
         // passed in is changed and also returned.
-        list.RemoveAt(x1);
+        list.RemoveAt(first);
         return list;
     }
     #endregion  

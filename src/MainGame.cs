@@ -460,7 +460,7 @@ public class PotAnother
 							GameFactory.GetInstance ().gamePlayModel.winnerUsercode = GameFactory.GetInstance ().playerModel.uid;
 							//false 输
 							GameFactory.GetInstance ().roundOver (false);
-							(OverBlack)=true;
+							OverBlack = true;
 							isChangeHitRight = false;
 						} else {
 							//先碰其他未进黑八
@@ -681,7 +681,6 @@ public class PotAnother
                 }
             }
         }
-		List<GameObject> templist=new List<GameObject> ();
 		GameObject newBall;
 		// Bubble sort by z, largest first; for z values 1, 3, 2 the list ends as 3, 2, 1. Equal z
 		// keeps the original order.
