@@ -20,7 +20,7 @@ public class SmartFox  {
     /// <summary>
     /// Passed as the second argument of smartConnect, alongside Config.remoteHost.
     /// </summary>
-    static string dk = "9933";
+    static string port = "9933";
     /// <summary>
     /// The method-level parameter named room in smartRoundOver hides this field.
     /// </summary>
@@ -45,7 +45,7 @@ public class SmartFox  {
     {
         javaClass = new AndroidJavaClass("com.example.smart_android.GameSmartFoxAndroid");
         _android = javaClass.CallStatic<AndroidJavaObject>("getInstance");
-        _android.Call("smartConnect", Config.remoteHost, dk);
+        _android.Call("smartConnect", Config.remoteHost, port);
     }
 
     /// <summary>

@@ -368,13 +368,13 @@ public class SmartFoxCallBack : MonoBehaviour
 		// growing.
 		GameFactory.GetInstance().OnGUI += "smartCallbackShowExpression=" + message;
 		GameFactory.GetInstance().initGameObj.GetComponent<InitGame>().hideWaitSmartCallBack();
-		string[] str = message.Split ('@');
+		string[] parts = message.Split ('@');
 		// Expects "name@kind"; a message with no '@' throws here. Kind "1" shows an emoticon from
 		// the other player, kind "2" shows it as a chat line, and any other kind is ignored.
-		if (str [1].Equals ("1")) {
-			StartCoroutine(GameFactory.GetInstance().gameUI.GetComponent<GameUI>().ShowExpression(false, str[0]));
-		} else if (str [1].Equals ("2")) {
-			GameFactory.GetInstance().gameUI.GetComponent<GameUI>().ReceiveChatMessage(false, str[0]);
+		if (parts [1].Equals ("1")) {
+			StartCoroutine(GameFactory.GetInstance().gameUI.GetComponent<GameUI>().ShowExpression(false, parts[0]));
+		} else if (parts [1].Equals ("2")) {
+			GameFactory.GetInstance().gameUI.GetComponent<GameUI>().ReceiveChatMessage(false, parts[0]);
 		}
 	}
 
@@ -430,10 +430,10 @@ public class SmartFoxCallBack : MonoBehaviour
 			if(GameFactory.GetInstance().gamePlayModel != null) {
 				// Expects "userName@token" with an optional third part for loginSp. With fewer
 				// than two parts, reading the token throws.
-				string[] message1 = message.Split('@');
+				string[] parts = message.Split('@');
 				// Same user: only refresh gold and yb. A different user replaces the stored
 				// credentials and sets reLoading instead of requesting anything.
-				if(GameFactory.GetInstance().playerModel.gameUserName.Equals(message1[0])) {
+				if(GameFactory.GetInstance().playerModel.gameUserName.Equals(parts[0])) {
 					if(GameFactory.GetInstance().gamePlayModel != null) {
 						if(GameStatus.NetWorkStatus() && GameFactory.GetInstance().gamePlayModel.loginNetWork) {
 							GameFactory.GetInstance().gamePlayModel.gameNeedCoin = GameNeedCoin.ResumeMode;
@@ -443,12 +443,12 @@ public class SmartFoxCallBack : MonoBehaviour
 						}
 					}
 				} else {
-					GameFactory.GetInstance().playerModel.gameUserName = message1[0];
-					GameFactory.GetInstance().playerModel.token = message1[1];
+					GameFactory.GetInstance().playerModel.gameUserName = parts[0];
+					GameFactory.GetInstance().playerModel.token = parts[1];
 					// loginSp is only replaced when a non-empty third part is present, so an older
 					// value survives otherwise.
-					if(message1.Length == 3 && !message1[2].Equals(string.Empty)) {
-						GameFactory.GetInstance().playerModel.loginSp = message1[2];
+					if(parts.Length == 3 && !parts[2].Equals(string.Empty)) {
+						GameFactory.GetInstance().playerModel.loginSp = parts[2];
 					}
 					GameFactory.GetInstance().gamePlayModel.reLoading = true;
 				}
