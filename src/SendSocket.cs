@@ -57,7 +57,7 @@ public class SendSocket
         JsonWriter jsonWriter = new JsonWriter(stringBuilder);
         jsonWriter.WriteObjectStart();
         jsonWriter.WritePropertyName("msgType");
-        jsonWriter.Write(1);
+        jsonWriter.Write((int)Protocolegram.LOGIN_ONE);
         jsonWriter.WritePropertyName("clintId");
         jsonWriter.Write(GameFactory.GetInstance().playerModel.playerCode);
         jsonWriter.WritePropertyName("mate_type");
@@ -104,7 +104,7 @@ public class SendSocket
         JsonWriter jsonWriter = new JsonWriter(stringBuilder);
         jsonWriter.WriteObjectStart();
         jsonWriter.WritePropertyName("msgType");
-        jsonWriter.Write(3);
+        jsonWriter.Write((int)Protocolegram.CHANGE);
         jsonWriter.WritePropertyName("clintId");
         jsonWriter.Write(GameFactory.GetInstance().playerModel.playerCode);
         jsonWriter.WritePropertyName("mate_type");
@@ -138,9 +138,9 @@ public class SendSocket
             jsonWriter2.Write(posToString(GameFactory.GetInstance().ballDic[ball].transform.position, true));
         }
         jsonWriter2.WritePropertyName("userCode");
-        // When change is 0 the local player's uid is sent as userCode; any other value sends the
-        // opponent's uid.
-        if (GameFactory.GetInstance().change == 0)
+        // When change is Common the local player's uid is sent as userCode; any other value sends
+        // the opponent's uid.
+        if (GameFactory.GetInstance().change == Change.Common)
         {
             jsonWriter2.Write(GameFactory.GetInstance().playerModel.uid.ToString());
         }
@@ -167,7 +167,7 @@ public class SendSocket
         JsonWriter jsonWriter = new JsonWriter(stringBuilder);
         jsonWriter.WriteObjectStart();
         jsonWriter.WritePropertyName("msgType");
-        jsonWriter.Write(3);
+        jsonWriter.Write((int)Protocolegram.CHANGE);
         jsonWriter.WritePropertyName("clintId");
         jsonWriter.Write(GameFactory.GetInstance().playerModel.playerCode);
         jsonWriter.WritePropertyName("mate_type");
@@ -194,9 +194,9 @@ public class SendSocket
             jsonWriter2.Write(posToString(GameFactory.GetInstance().ballDic[ball].transform.position, true));
         }
         jsonWriter2.WritePropertyName("userCode");
-        // The userCode choice is the mirror of changeMsg: change == 0 selects the opponent's uid
+        // The userCode choice is the mirror of changeMsg: Common selects the opponent's uid
         // here and the local player's uid there.
-        if (GameFactory.GetInstance().change == 0)
+        if (GameFactory.GetInstance().change == Change.Common)
         {
             jsonWriter2.Write(GameFactory.GetInstance().playerModelAnother.uid.ToString());
         }
@@ -227,7 +227,7 @@ public class SendSocket
         JsonWriter jsonWriter = new JsonWriter(stringBuilder);
         jsonWriter.WriteObjectStart();
         jsonWriter.WritePropertyName("msgType");
-        jsonWriter.Write(3);
+        jsonWriter.Write((int)Protocolegram.CHANGE);
         jsonWriter.WritePropertyName("clintId");
         jsonWriter.Write(GameFactory.GetInstance().playerModel.playerCode);
         jsonWriter.WritePropertyName("mate_type");
@@ -254,7 +254,7 @@ public class SendSocket
             jsonWriter2.Write(posToString(GameFactory.GetInstance().ballDic[ball].transform.position, true));
         }
         jsonWriter2.WritePropertyName("userCode");
-        if (GameFactory.GetInstance().change == 0)
+        if (GameFactory.GetInstance().change == Change.Common)
         {
             jsonWriter2.Write(GameFactory.GetInstance().playerModel.uid.ToString());
         }
@@ -289,7 +289,7 @@ public class SendSocket
         JsonWriter jsonWriter = new JsonWriter(stringBuilder);
         jsonWriter.WriteObjectStart();
         jsonWriter.WritePropertyName("msgType");
-        jsonWriter.Write(3);
+        jsonWriter.Write((int)Protocolegram.CHANGE);
         jsonWriter.WritePropertyName("clintId");
         jsonWriter.Write(GameFactory.GetInstance().playerModel.playerCode);
         jsonWriter.WritePropertyName("mate_type");
@@ -316,7 +316,7 @@ public class SendSocket
             jsonWriter2.Write(posToString(GameFactory.GetInstance().ballDic[ball].transform.position, true));
         }
         jsonWriter2.WritePropertyName("userCode");
-        if (GameFactory.GetInstance().change == 0)
+        if (GameFactory.GetInstance().change == Change.Common)
         {
             jsonWriter2.Write(GameFactory.GetInstance().playerModelAnother.uid.ToString());
         }
@@ -349,7 +349,7 @@ public class SendSocket
         JsonWriter jsonWriter = new JsonWriter(stringBuilder);
         jsonWriter.WriteObjectStart();
         jsonWriter.WritePropertyName("msgType");
-        jsonWriter.Write(2);
+        jsonWriter.Write((int)Protocolegram.STRIKE);
         jsonWriter.WritePropertyName("clintId");
         jsonWriter.Write(GameFactory.GetInstance().playerModel.playerCode);
         jsonWriter.WritePropertyName("mate_type");
@@ -408,7 +408,7 @@ public class SendSocket
         JsonWriter jsonWriter = new JsonWriter(stringBuilder);
         jsonWriter.WriteObjectStart();
         jsonWriter.WritePropertyName("msgType");
-        jsonWriter.Write(4);
+        jsonWriter.Write((int)Protocolegram.CHOOSECOLOR);
         jsonWriter.WritePropertyName("clintId");
         jsonWriter.Write(GameFactory.GetInstance().playerModel.playerCode);
         jsonWriter.WritePropertyName("mate_type");
@@ -441,8 +441,7 @@ public class SendSocket
         jsonWriter.Write(stringBuilder2.ToString());
         jsonWriter.WriteObjectEnd();
 
-        string loginString = stringBuilder.ToString();
-        return loginString;
+        return stringBuilder.ToString();
     }
     /// <summary>
     /// 选择球的颜色对方
@@ -458,7 +457,7 @@ public class SendSocket
         JsonWriter jsonWriter = new JsonWriter(stringBuilder);
         jsonWriter.WriteObjectStart();
         jsonWriter.WritePropertyName("msgType");
-        jsonWriter.Write(4);
+        jsonWriter.Write((int)Protocolegram.CHOOSECOLOR);
         jsonWriter.WritePropertyName("clintId");
         jsonWriter.Write(GameFactory.GetInstance().playerModel.playerCode);
         jsonWriter.WritePropertyName("mate_type");
@@ -490,8 +489,7 @@ public class SendSocket
         jsonWriter.Write(stringBuilder2.ToString());
         jsonWriter.WriteObjectEnd();
 
-        string loginString = stringBuilder.ToString();
-        return loginString;
+        return stringBuilder.ToString();
     }
     public static string roundOver()
     {
@@ -499,7 +497,7 @@ public class SendSocket
         JsonWriter jsonWriter = new JsonWriter(stringBuilder);
         jsonWriter.WriteObjectStart();
         jsonWriter.WritePropertyName("msgType");
-        jsonWriter.Write(5);
+        jsonWriter.Write((int)Protocolegram.DEFEAT);
         jsonWriter.WritePropertyName("clintId");
         jsonWriter.Write(GameFactory.GetInstance().playerModel.playerCode);
         jsonWriter.WritePropertyName("mate_type");
@@ -514,8 +512,7 @@ public class SendSocket
         jsonWriter.Write(stringBuilder2.ToString());
         jsonWriter.WriteObjectEnd();
 
-        string loginString = stringBuilder.ToString();
-        return loginString;
+        return stringBuilder.ToString();
     }
     /// <summary>
     /// 发送心跳包
@@ -527,7 +524,7 @@ public class SendSocket
         JsonWriter jsonWriter = new JsonWriter(stringBuilder);
         jsonWriter.WriteObjectStart();
         jsonWriter.WritePropertyName("msgType");
-        jsonWriter.Write(1000);
+        jsonWriter.Write((int)Protocolegram.HEART);
         jsonWriter.WritePropertyName("clintId");
         jsonWriter.Write(GameFactory.GetInstance().playerModel.playerCode);
         jsonWriter.WritePropertyName("mate_type");
@@ -538,8 +535,7 @@ public class SendSocket
         jsonWriter.Write(string.Empty);
         jsonWriter.WriteObjectEnd();
 
-        string strikeString = stringBuilder.ToString();
-        return strikeString;
+        return stringBuilder.ToString();
     }
     /// <summary>
     /// 给小球定义坐标
@@ -571,8 +567,7 @@ public class SendSocket
         jsonWriter.Write(stringBuilder2.ToString());
         jsonWriter.WriteObjectEnd();
 
-        string strikeString =stringBuilder.ToString();
-        return strikeString;
+        return stringBuilder.ToString();
     }
     /// <summary>
     /// 移动母球方法
@@ -585,7 +580,7 @@ public class SendSocket
         JsonWriter jsonWriter = new JsonWriter(stringBuilder);
         jsonWriter.WriteObjectStart();
         jsonWriter.WritePropertyName("msgType");
-        jsonWriter.Write(8);
+        jsonWriter.Write((int)Protocolegram.MOVECUEBALL);
         jsonWriter.WritePropertyName("clintId");
         jsonWriter.Write(GameFactory.GetInstance().playerModel.playerCode);
         jsonWriter.WritePropertyName("mate_type");
@@ -602,8 +597,7 @@ public class SendSocket
         jsonWriter.Write(stringBuilder2.ToString());
         jsonWriter.WriteObjectEnd();
 
-        string strikeString =stringBuilder.ToString();
-        return strikeString;
+        return stringBuilder.ToString();
     }
     /// <summary>
     /// Builds the "x@y@z" text used for every vector in these messages. For balls the real y is
