@@ -180,7 +180,7 @@ public class ReceiveSocket {
 
         if (reconnectBool)//断线重练时换人的情况下
         {
-            List<int> ballType = new List<int>();
+            List<int> removeKeys = new List<int>();
 
             // Balls 0 to 15. A ball whose number does not appear as a quoted key counts as gone; a
             // ball with an "<n>Pos" key is put back at that position. The test is a substring
@@ -189,7 +189,7 @@ public class ReceiveSocket {
             {
                 if (!json_object.Contains("\"" + i + "\""))
                 {
-                    ballType.Add(i);
+                    removeKeys.Add(i);
                 }
 
                 if (json_object.Contains("\"" + i + "Pos\""))
@@ -212,31 +212,31 @@ public class ReceiveSocket {
                 }
             }
 
-            for (int q = 0; q < ballType.Count; q++)
+            for (int q = 0; q < removeKeys.Count; q++)
             {
                 // Balls already in ballDicRemove are skipped, which keeps the Add from throwing on
                 // a duplicate key; ballDic must still hold the ball, or the lookup throws.
-                if (!GameFactory.GetInstance().ballDicRemove.ContainsKey(ballType[q]))
+                if (!GameFactory.GetInstance().ballDicRemove.ContainsKey(removeKeys[q]))
                 {
-                    GameFactory.GetInstance().ballDicRemove.Add(ballType[q], GameFactory.GetInstance().ballDic[ballType[q]]);
+                    GameFactory.GetInstance().ballDicRemove.Add(removeKeys[q], GameFactory.GetInstance().ballDic[removeKeys[q]]);
 
-                    GameFactory.GetInstance().ballDic.Remove(ballType[q]);
+                    GameFactory.GetInstance().ballDic.Remove(removeKeys[q]);
 
-                    if (ValueD.Keys.Contains(ballType[q] + "Pos"))
+                    if (ValueD.Keys.Contains(removeKeys[q] + "Pos"))
                     {
-                        GameFactory.GetInstance().ballDicRemove[ballType[q]].transform.position = stringToVect3((string)ValueD[ballType[q] + "Pos"]);
+                        GameFactory.GetInstance().ballDicRemove[removeKeys[q]].transform.position = stringToVect3((string)ValueD[removeKeys[q] + "Pos"]);
 
-                        GameFactory.GetInstance().ballDicRemove[ballType[q]].GetComponent<Rigidbody>().isKinematic = false;
-                        GameFactory.GetInstance().ballDicRemove[ballType[q]].GetComponent<SphereCollider>().isTrigger = false;
+                        GameFactory.GetInstance().ballDicRemove[removeKeys[q]].GetComponent<Rigidbody>().isKinematic = false;
+                        GameFactory.GetInstance().ballDicRemove[removeKeys[q]].GetComponent<SphereCollider>().isTrigger = false;
                     }
                     else
                     {
 
                         // With no position given, a removed ball is parked at this fixed point
                         // with physics turned back on.
-                        GameFactory.GetInstance().ballDicRemove[ballType[q]].transform.position = new Vector3(-1.2f, 0.6f, 0.65f);
-                        GameFactory.GetInstance().ballDicRemove[ballType[q]].GetComponent<Rigidbody>().isKinematic = false;
-                        GameFactory.GetInstance().ballDicRemove[ballType[q]].GetComponent<SphereCollider>().isTrigger = false;
+                        GameFactory.GetInstance().ballDicRemove[removeKeys[q]].transform.position = new Vector3(-1.2f, 0.6f, 0.65f);
+                        GameFactory.GetInstance().ballDicRemove[removeKeys[q]].GetComponent<Rigidbody>().isKinematic = false;
+                        GameFactory.GetInstance().ballDicRemove[removeKeys[q]].GetComponent<SphereCollider>().isTrigger = false;
                     }
                 }
             }
@@ -344,7 +344,7 @@ public class ReceiveSocket {
             string uidString = (string)ValueD["uid"];
 
             PoolEightBallSort chooseColor = (PoolEightBallSort)Enum.Parse(typeof(PoolEightBallSort), (string)ValueD["chooseColor"]);
-            if ((int)chooseColor != (int)PoolEightBallSort.None)
+            if (chooseColor != PoolEightBallSort.None)
             {
                 if (uidString.Equals(GameFactory.GetInstance().playerModel.uid))
                 {
@@ -405,9 +405,9 @@ public class ReceiveSocket {
     /// <summary>
     /// The message passed in is the full message, and the winner is read from its "date" object.
     /// </summary>
-    public static void gameOverReceive(string json_object)
+    public static void gameOverReceive(string json)
     {
-        JsonData ValueD = JsonMapper.ToObject(json_object);
+        JsonData ValueD = JsonMapper.ToObject(json);
         GameFactory.GetInstance().gamePlayModel.winnerUsercode = (string)ValueD["date"]["userCode"];
         GameFactory.GetInstance().gamePlayModel.gameover = true;
 
@@ -445,9 +445,9 @@ public class ReceiveSocket {
     /// Restores state after reconnection: the table from synchronous_data, then whose turn it is,
     /// then both player profiles.
     /// </summary>
-    public static void reconnect(string json_object)
+    public static void reconnect(string json)
     {
-        JsonData jd = JsonMapper.ToObject(json_object);
+        JsonData jd = JsonMapper.ToObject(json);
 
         //重新设置信息
         JsonData date = jd["date"];
@@ -457,12 +457,12 @@ public class ReceiveSocket {
         // as they are.
         if (synchronous_data.Length > 0)
         {
-            JsonData data = JsonMapper.ToObject(synchronous_data);
-            JsonData data1 = data["data"];
-            string strikeJsonObject = (string)data1["json_object"];
+            JsonData snapshot = JsonMapper.ToObject(synchronous_data);
+            JsonData snapshotData = snapshot["data"];
+            string strikeJsonObject = (string)snapshotData["json_object"];
             GameFactory.GetInstance().strikeModel.ballPos.Clear();
 
-            List<int> ballType2 = new List<int>();
+            List<int> removeKeys = new List<int>();
 
             JsonData ValueD = JsonMapper.ToObject(strikeJsonObject);
 
@@ -472,7 +472,7 @@ public class ReceiveSocket {
                 // positions read below.
                 if (!strikeJsonObject.Contains("\"" + i + "Pos\""))
                 {
-                    ballType2.Add(i);
+                    removeKeys.Add(i);
                 }
 
                 if (strikeJsonObject.Contains("\"" + i + "Pos\""))
@@ -495,21 +495,21 @@ public class ReceiveSocket {
                 }
             }
 
-            for (int q = 0; q < ballType2.Count; q++)
+            for (int q = 0; q < removeKeys.Count; q++)
             {
-                if (!GameFactory.GetInstance().ballDicRemove.ContainsKey(ballType2[q]))
+                if (!GameFactory.GetInstance().ballDicRemove.ContainsKey(removeKeys[q]))
                 {
-                    GameFactory.GetInstance().ballDicRemove.Add(ballType2[q], GameFactory.GetInstance().ballDic[ballType2[q]]);
+                    GameFactory.GetInstance().ballDicRemove.Add(removeKeys[q], GameFactory.GetInstance().ballDic[removeKeys[q]]);
 
-                    if (GameFactory.GetInstance().ballDic.ContainsKey(ballType2[q]))
+                    if (GameFactory.GetInstance().ballDic.ContainsKey(removeKeys[q]))
                     {
-                        GameFactory.GetInstance().ballDic.Remove(ballType2[q]);
+                        GameFactory.GetInstance().ballDic.Remove(removeKeys[q]);
                     }
 
-                    GameFactory.GetInstance().ballDicRemove[ballType2[q]].transform.position = new Vector3(-1.2f, 0.6f, 0.65f);
+                    GameFactory.GetInstance().ballDicRemove[removeKeys[q]].transform.position = new Vector3(-1.2f, 0.6f, 0.65f);
 
-                    GameFactory.GetInstance().ballDicRemove[ballType2[q]].GetComponent<Rigidbody>().isKinematic = false;
-                    GameFactory.GetInstance().ballDicRemove[ballType2[q]].GetComponent<SphereCollider>().isTrigger = false;
+                    GameFactory.GetInstance().ballDicRemove[removeKeys[q]].GetComponent<Rigidbody>().isKinematic = false;
+                    GameFactory.GetInstance().ballDicRemove[removeKeys[q]].GetComponent<SphereCollider>().isTrigger = false;
                 }
             }
 
@@ -579,10 +579,10 @@ public class ReceiveSocket {
     /// <summary>
     /// A round timeout passes the turn to userCode and raises strike_player.
     /// </summary>
-    public static void timeChange(string json_object)
+    public static void timeChange(string json)
     {
 
-        JsonData jd = JsonMapper.ToObject(json_object);
+        JsonData jd = JsonMapper.ToObject(json);
         JsonData valueD = jd["date"];
         GameFactory.GetInstance().gamePlayModel.changeUserCode = (string)valueD["userCode"];
         GameFactory.GetInstance().gamePlayModel.strike_player = true;

@@ -65,13 +65,13 @@ public class ReceiveSpectatorSocket  {
         GameFactory.GetInstance().change = (Change)Enum.Parse(typeof(Change), (string)ValueD["change"]);
 
         GameFactory.GetInstance().gamePlayModel.serveCueBall = bool.Parse((string)ValueD["serveCueBall"]);
-        List<int> ballType = new List<int>();
+        List<int> removeKeys = new List<int>();
 
         for (int i = 0; i < 16; i++)
         {
             if (!json_object.Contains("\"" + i + "\""))
             {
-                ballType.Add(i);
+                removeKeys.Add(i);
             }
 
             if (json_object.Contains("\"" + i + "Pos\""))
@@ -96,19 +96,19 @@ public class ReceiveSpectatorSocket  {
             }
         }
 
-        for (int q = 0; q < ballType.Count; q++)
+        for (int q = 0; q < removeKeys.Count; q++)
         {
-            if (!GameFactory.GetInstance().ballDicRemove.ContainsKey(ballType[q]))
+            if (!GameFactory.GetInstance().ballDicRemove.ContainsKey(removeKeys[q]))
             {
-                GameFactory.GetInstance().ballDicRemove.Add(ballType[q], GameFactory.GetInstance().ballDic[ballType[q]]);
+                GameFactory.GetInstance().ballDicRemove.Add(removeKeys[q], GameFactory.GetInstance().ballDic[removeKeys[q]]);
 
-                GameFactory.GetInstance().ballDic.Remove(ballType[q]);
+                GameFactory.GetInstance().ballDic.Remove(removeKeys[q]);
 
                 // As on the player path, a removed ball without its "<n>Pos" is parked at the fixed point.
-                GameFactory.GetInstance().ballDicRemove[ballType[q]].transform.position = ValueD.Keys.Contains(ballType[q] + "Pos") ? stringToVect3((string)ValueD[ballType[q] + "Pos"]) : new Vector3(-1.2f, 0.6f, 0.65f);
+                GameFactory.GetInstance().ballDicRemove[removeKeys[q]].transform.position = ValueD.Keys.Contains(removeKeys[q] + "Pos") ? stringToVect3((string)ValueD[removeKeys[q] + "Pos"]) : new Vector3(-1.2f, 0.6f, 0.65f);
 
-                GameFactory.GetInstance().ballDicRemove[ballType[q]].GetComponent<Rigidbody>().isKinematic = false;
-                GameFactory.GetInstance().ballDicRemove[ballType[q]].GetComponent<SphereCollider>().isTrigger = false;
+                GameFactory.GetInstance().ballDicRemove[removeKeys[q]].GetComponent<Rigidbody>().isKinematic = false;
+                GameFactory.GetInstance().ballDicRemove[removeKeys[q]].GetComponent<SphereCollider>().isTrigger = false;
             }
         }
         GameFactory.GetInstance().gamePlayModel.changeUserCode = (string)ValueD["userCode"];
@@ -125,7 +125,7 @@ public class ReceiveSpectatorSocket  {
         string uidString=  (string)ValueD["uid"];
         
         PoolEightBallSort chooseColor = (PoolEightBallSort)Enum.Parse(typeof(PoolEightBallSort), (string)ValueD["chooseColor"]);
-        if ((int)chooseColor != (int)PoolEightBallSort.None)
+        if (chooseColor != PoolEightBallSort.None)
         {
             if (uidString.Equals(GameFactory.GetInstance().spectatorPlayerModel.uid))
             {
