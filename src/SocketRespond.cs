@@ -53,7 +53,7 @@ public class SocketRespond : MonoBehaviour
         }
         if (GameFactory.GetInstance().gamePlayModel.change)
         {
-            bool change = true;
+            bool allStopped = true;
             // The turn change is applied only once every ball has stopped. While any ball still
             // has line speed, the flag stays set and this check runs again next frame.
             foreach (GameObject ballOne in GameFactory.GetInstance().ballDic.Values)
@@ -61,10 +61,10 @@ public class SocketRespond : MonoBehaviour
                 BallModel ballModel = ballOne.transform.GetComponent<Ball>().ballModel;
                 if (Formula.lineSpeed(ballModel.lineDirection) > 0)
                 {
-                    change = false;
+                    allStopped = false;
                 }
             }
-            if (change)
+            if (allStopped)
             {
                 GameFactory.GetInstance().gamePlayModel.change = false;
                 List<int> removeKeys = new List<int>();
@@ -539,8 +539,8 @@ public class SocketRespond : MonoBehaviour
                     break;
             }
             GameFactory.GetInstance().gamePlayModel.winnerUsercode = historys[1];
-            string other_winnerUname = (string)jd["winner_uname"];
-            string other_loserUname = (string)jd["loser_uname"];
+            string winnerUname = (string)jd["winner_uname"];
+            string loserUname = (string)jd["loser_uname"];
             int winnerSex = (int)jd["winner_sex"];
             int loserSex = (int)jd["loser_sex"];
             string winnerIcon = string.Empty;
@@ -580,7 +580,7 @@ public class SocketRespond : MonoBehaviour
             // is read from the local player's side of the record.
             if (!GameFactory.GetInstance().playerModel.uid.Equals(GameFactory.GetInstance().gamePlayModel.winnerUsercode))
             {
-                GameFactory.GetInstance().playerModelAnother.playerName = other_winnerUname;
+                GameFactory.GetInstance().playerModelAnother.playerName = winnerUname;
                 GameFactory.GetInstance().playerModelAnother.playerSex = winnerSex;
                 GameFactory.GetInstance().playerModelAnother.playerPhoto = winnerIcon;
                 if (jd.Keys.Contains("loser_result"))
@@ -590,7 +590,7 @@ public class SocketRespond : MonoBehaviour
             }
             else
             {
-                GameFactory.GetInstance().playerModelAnother.playerName = other_loserUname;
+                GameFactory.GetInstance().playerModelAnother.playerName = loserUname;
                 GameFactory.GetInstance().playerModelAnother.playerSex = loserSex;
                 GameFactory.GetInstance().playerModelAnother.playerPhoto = loserIcon;
                 if (jd.Keys.Contains("winner_result"))
@@ -694,9 +694,9 @@ public class SocketRespond : MonoBehaviour
     {
         GameFactory.GetInstance().cueObj.SetActive(true);
         yield return new WaitForSeconds(0.5f);
-        StartCoroutine(wait());
+        StartCoroutine(strikeAfterWait());
     }
-    IEnumerator wait()
+    IEnumerator strikeAfterWait()
     {
         yield return new WaitForSeconds(0.15f);
         GameFactory.GetInstance().gamePlayModel.canUseChange = true;
