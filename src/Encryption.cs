@@ -15,16 +15,16 @@ public class Encryption : MonoBehaviour
         // Appends to a shared debug text, which is never cleared here.
         GameFactory.GetInstance().OnGUI += "android=" + message;
 
-        // Messages take the form "command@param". Known commands read str[1], so one without '@'
-        // throws.
-        string[] str = message.Split('@');
-        switch (str[0])
+        // Messages take the form "command@param". Known commands read parts[1], so one without
+        // '@' throws.
+        string[] parts = message.Split('@');
+        switch (parts[0])
         {
             case "DownloadMac":
-                StartCoroutine(DownloadMac("https://" + Config.remoteHost + ":5025/QyServer/qy.json?pid=20051&token=" + GameFactory.GetInstance().playerModel.token + "&userCode=" + GameFactory.GetInstance().playerModel.userCode + "&param=" + str[1]));
+                StartCoroutine(DownloadMac("https://" + Config.remoteHost + ":5025/QyServer/qy.json?pid=20051&token=" + GameFactory.GetInstance().playerModel.token + "&userCode=" + GameFactory.GetInstance().playerModel.userCode + "&param=" + parts[1]));
                 break;
             case "DownloadRank":
-                StartCoroutine(DownloadRank("https://" + Config.remoteHost + ":5025/QyServer/qy.json?pid=20001&token=" + GameFactory.GetInstance().playerModel.token + "&userCode=" + GameFactory.GetInstance().playerModel.userCode + "&param=" + str[1]));
+                StartCoroutine(DownloadRank("https://" + Config.remoteHost + ":5025/QyServer/qy.json?pid=20001&token=" + GameFactory.GetInstance().playerModel.token + "&userCode=" + GameFactory.GetInstance().playerModel.userCode + "&param=" + parts[1]));
                 break;
             default:
                 break;
@@ -57,16 +57,16 @@ public class Encryption : MonoBehaviour
         data = data.Replace("[", string.Empty);
         data = data.Replace("]", string.Empty);
         JsonData jsonData = JsonMapper.ToObject(data);
-        JsonData jsonData2 = jsonData["data"];
-        string str = string.Empty;
-        if (jsonData2.Keys.Contains("macCode"))
+        JsonData payload = jsonData["data"];
+        string macCode = string.Empty;
+        if (payload.Keys.Contains("macCode"))
         {
-            str = (string)jsonData2["macCode"];
+            macCode = (string)payload["macCode"];
         }
         // Strips colons, so 12:34:56:78:9A:BC becomes 123456789ABC. A missing macCode stores an
         // empty address.
-        str = str.Replace(":", string.Empty);
-        GameFactory.GetInstance().playerModel.bleAddress = str;
+        macCode = macCode.Replace(":", string.Empty);
+        GameFactory.GetInstance().playerModel.bleAddress = macCode;
     }
 
     IEnumerator DownloadRank(string url)
@@ -84,22 +84,22 @@ public class Encryption : MonoBehaviour
     {
         data = data.Substring(1, data.Length - 2);
         JsonData jsonData = JsonMapper.ToObject(data);
-        JsonData jsonData2 = jsonData["data"];
-        JsonData json1 = jsonData2["user_fighting_capacity_rank"];
+        JsonData payload = jsonData["data"];
+        JsonData ranks = payload["user_fighting_capacity_rank"];
         // The list is replaced rather than appended to, and rankBool is set only after every entry
         // has parsed.
         GameFactory.GetInstance().rankingList.Clear();
-        for (int i = 0; i < json1.Count; i++)
+        for (int i = 0; i < ranks.Count; i++)
         {
             RankModel rankModel = new RankModel();
             // The rank arrives as a string and must hold an integer, or Int32.Parse throws.
-            rankModel.rank = Int32.Parse((string)json1[i]["rank"]);
-            rankModel.iconType = (string)json1[i]["iconType"];
-            rankModel.icon = (string)json1[i]["icon"];
-            rankModel.uname = (string)json1[i]["uname"];
-            rankModel.sex = (string)json1[i]["sex"];
-            rankModel.circleName = (string)json1[i]["circleName"];
-            rankModel.user_fighting_capacity = (string)json1[i]["user_fighting_capacity"];
+            rankModel.rank = Int32.Parse((string)ranks[i]["rank"]);
+            rankModel.iconType = (string)ranks[i]["iconType"];
+            rankModel.icon = (string)ranks[i]["icon"];
+            rankModel.uname = (string)ranks[i]["uname"];
+            rankModel.sex = (string)ranks[i]["sex"];
+            rankModel.circleName = (string)ranks[i]["circleName"];
+            rankModel.user_fighting_capacity = (string)ranks[i]["user_fighting_capacity"];
             GameFactory.GetInstance().rankingList.Add(rankModel);
         }
         GameFactory.GetInstance().gamePlayModel.rankBool = true;
