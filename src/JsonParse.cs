@@ -737,8 +737,7 @@ public class JsonParse
 			GameFactory.GetInstance ().roomModel.roomName = (string)myJson ["room_name"];
 		}
 		if (myJson.Keys.Contains ("room_type")) {
-			int room_type=0;
-			room_type=(int)myJson["room_type"];
+			int room_type=(int)myJson["room_type"];
 			switch (room_type) {
 			case 1:
 				GameFactory.GetInstance ().roomModel.roomType = MatchType.integral_room;
@@ -770,8 +769,7 @@ public class JsonParse
 			GameFactory.GetInstance ().roomModel.roomName = (string)myJson ["room_name"];
 		}
 		if (myJson.Keys.Contains ("room_type")) {
-			int room_type=0;
-			room_type=(int)myJson["room_type"];
+			int room_type=(int)myJson["room_type"];
 			switch (room_type) {
 			case 1:
 				GameFactory.GetInstance ().roomModel.roomType = MatchType.integral_room;
@@ -877,10 +875,9 @@ public class JsonParse
 			GameFactory.GetInstance().roomModel.roomNumber = (string)myJson ["roomName"];
 			// roomModel arrives as a JSON string inside the message and must be parsed a second
 			// time.
-			JsonData roomList=JsonMapper.ToObject( (string)myJson ["roomModel"]);
-			if (roomList.Keys.Contains ("room_type")) {
-				int room_type=0;
-				room_type=(int)roomList["room_type"];
+			JsonData roomJson=JsonMapper.ToObject( (string)myJson ["roomModel"]);
+			if (roomJson.Keys.Contains ("room_type")) {
+				int room_type=(int)roomJson["room_type"];
 				switch (room_type) {
 				case 1:
 					GameFactory.GetInstance().roomModel.roomType = MatchType.integral_room;
@@ -903,8 +900,8 @@ public class JsonParse
 				// random_order is a JSON int list giving the 23-point ball sequence.
 				GameFactory.GetInstance().gamePlayModel.twentyThreeBallList=JsonMapper.ToObject<List<int>>(randomBallList);
 			} 
-			if (roomList.Keys.Contains ("create_user_phone")) {
-				string uid = (string)roomList ["create_user_phone"];
+			if (roomJson.Keys.Contains ("create_user_phone")) {
+				string uid = (string)roomJson ["create_user_phone"];
 				if (uid.Equals (GameFactory.GetInstance ().playerModel.uid)) {
 					GameFactory.GetInstance().playerModel.ownerBool = true;
 					GameFactory.GetInstance().playerModelAnother.ownerBool = false;
