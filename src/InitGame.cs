@@ -299,8 +299,8 @@ public class InitGame : MonoBehaviour
                 // The dial angle is the share of the round time used by this player. For example,
                 // 15 of 30 seconds gives 15 * 360 / 30 = 180 degrees. A gamePlayModel.roundTime of
                 // zero would divide by zero.
-                float rotateWater = GameFactory.GetInstance().playerModel.roundTime * 360 / GameFactory.GetInstance().gamePlayModel.roundTime;
-                matchTitle.transform.Find("MyData").Find("XuanQiu").localEulerAngles = new Vector3(0, 0, rotateWater);
+                float dialAngle = GameFactory.GetInstance().playerModel.roundTime * 360 / GameFactory.GetInstance().gamePlayModel.roundTime;
+                matchTitle.transform.Find("MyData").Find("XuanQiu").localEulerAngles = new Vector3(0, 0, dialAngle);
                 matchTitle.transform.Find("OtherData").Find("XuanQiu").localEulerAngles = new Vector3(0, 0, 0);
             }
             else
@@ -353,8 +353,8 @@ public class InitGame : MonoBehaviour
                     GameObject matchTitle = GameFactory.GetInstance().gameUI.transform.Find("GameUI").Find("Match_Title").gameObject;
                     // This is the same ratio as for the batter, using the opponent's remaining
                     // time, so only the OtherData dial turns and MyData is held at zero.
-                    float rotateWater = GameFactory.GetInstance().playerModelAnother.roundTime * 360 / GameFactory.GetInstance().gamePlayModel.roundTime;
-                    matchTitle.transform.Find("OtherData").Find("XuanQiu").localEulerAngles = new Vector3(0, 0, rotateWater);
+                    float dialAngle = GameFactory.GetInstance().playerModelAnother.roundTime * 360 / GameFactory.GetInstance().gamePlayModel.roundTime;
+                    matchTitle.transform.Find("OtherData").Find("XuanQiu").localEulerAngles = new Vector3(0, 0, dialAngle);
                     matchTitle.transform.Find("MyData").Find("XuanQiu").localEulerAngles = new Vector3(0, 0, 0);
                 }
             }
@@ -517,7 +517,7 @@ public class InitGame : MonoBehaviour
                     {
                         return;
                     }
-                    bool judge = true;
+                    bool touchOffUI = true;
                     _ray = GameFactory.GetInstance().UICameraobj.GetComponent<Camera>().ScreenPointToRay(Input.mousePosition);
                     // A hit on layer 5, the UI layer in Unity by default, means the touch is on a
                     // UI widget, so dragging the cue is skipped for that frame.
@@ -525,11 +525,11 @@ public class InitGame : MonoBehaviour
                     {
                         if (objhit.collider.gameObject.layer == 5)
                         {
-                            judge = false;
+                            touchOffUI = false;
                         }
                     }                    
 
-                    if (judge)
+                    if (touchOffUI)
                     {
                         if (Input.GetMouseButtonDown(0))
                         {
@@ -635,7 +635,7 @@ public class InitGame : MonoBehaviour
         {
             if (!GameFactory.GetInstance().pickUp)
             {
-                bool tempJudge = true;//>>>>>>>>>>>>>>>>Ray检测
+                bool touchOffUI = true;//>>>>>>>>>>>>>>>>Ray检测
                 _ray = GameFactory.GetInstance().UICameraobj.GetComponent<Camera>().ScreenPointToRay(Input.mousePosition);
                 _ray3D = Camera.main.GetComponent<Camera>().ScreenPointToRay(Input.mousePosition);
                 if (Physics.Raycast(_ray, out objhit))
@@ -645,12 +645,12 @@ public class InitGame : MonoBehaviour
                         // downMouse is updated while over the UI as well, so a drag that starts on
                         // a widget does not jump the view once it leaves the widget.
                         downMouse = Input.mousePosition.x;
-                        tempJudge = false;
+                        touchOffUI = false;
                     }
 
                 }
 
-                if (tempJudge)
+                if (touchOffUI)
                 {
                     if (Input.GetMouseButtonDown(0))
                     {
@@ -706,10 +706,10 @@ public class InitGame : MonoBehaviour
     /// </summary>
     public void matchCamera()
     {
-        float tempAndriod = GameFactory.GetInstance().cueObj.transform.position.x - GameFactory.GetInstance().ballDic[0].transform.position.x;
+        float cueOffsetX = GameFactory.GetInstance().cueObj.transform.position.x - GameFactory.GetInstance().ballDic[0].transform.position.x;
         if (tableDir == BallTableDirection.ZhengMian)
         {            
-            if (tempAndriod <= 0)
+            if (cueOffsetX <= 0)
             {
                 if (!GameFactory.GetInstance().isARMode)
                 {
@@ -730,7 +730,7 @@ public class InitGame : MonoBehaviour
         }
         else
         {            
-            if (tempAndriod <= 0)
+            if (cueOffsetX <= 0)
             {
                 if (!GameFactory.GetInstance().isARMode)
                 {
@@ -1115,14 +1115,14 @@ public class InitGame : MonoBehaviour
         // by a blank line.
         info += "\n";
         StreamWriter sw;
-        FileInfo t = new FileInfo(path + "//" + "Rule.txt");
-        if (!t.Exists)
+        FileInfo file = new FileInfo(path + "//" + "Rule.txt");
+        if (!file.Exists)
         {
-            sw = t.CreateText();
+            sw = file.CreateText();
         }
         else
         {
-            sw = t.AppendText();
+            sw = file.AppendText();
         }
         sw.WriteLine(info);
         sw.Close(); sw.Dispose();
@@ -1141,14 +1141,14 @@ public class InitGame : MonoBehaviour
             return;
         }
         StreamWriter sw;
-        FileInfo t = new FileInfo(path + "//" + name);
-        if (!t.Exists)
+        FileInfo file = new FileInfo(path + "//" + name);
+        if (!file.Exists)
         {
-            sw = t.CreateText();
+            sw = file.CreateText();
         }
         else
         {
-            sw = t.AppendText();
+            sw = file.AppendText();
         }
         sw.WriteLine(info);
         sw.Close(); sw.Dispose();
@@ -1156,10 +1156,10 @@ public class InitGame : MonoBehaviour
 
     public void RemoveFile(string path, string name)
     {
-        FileInfo t = new FileInfo(path + "//" + name);
-        if (t.Exists)
+        FileInfo file = new FileInfo(path + "//" + name);
+        if (file.Exists)
         {
-            t.Delete();
+            file.Delete();
         }
         return;
     }

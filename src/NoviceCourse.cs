@@ -11,7 +11,7 @@ public class NoviceCourse : MonoBehaviour
     private List<GameObject> planList = new List<GameObject>();
     private GameObject startBtn;
     
-    private OnClick onChick;
+    private OnClick onClick;
 
     private float downMouse;
     private Vector2 downMouseVector2;
@@ -90,16 +90,16 @@ public class NoviceCourse : MonoBehaviour
                     return;
                 }
 
-                bool mouseButton = true;
+                bool touchOffUI = true;
                 _ray = GameFactory.GetInstance().UICameraobj.GetComponent<Camera>().ScreenPointToRay(Input.mousePosition);
                 // Layer 5 is Unity's built-in UI layer; touches that land on UI widgets are not
                 // treated as aiming drags.
                 if (Physics.Raycast(_ray, out objhit) && objhit.collider.gameObject.layer == 5)
                 {
-                    mouseButton = false;
+                    touchOffUI = false;
                 }
 
-                if (mouseButton)
+                if (touchOffUI)
                 {
                     if (Input.GetMouseButtonDown(0))
                     {
@@ -339,9 +339,9 @@ public class NoviceCourse : MonoBehaviour
                 OperationCourse();
                 break;
         }
-        // onChick is first assigned here, so StrikeBall relies on InitCourse having run before the
+        // onClick is first assigned here, so StrikeBall relies on InitCourse having run before the
         // Third step is reached.
-        onChick = GameObject.Find("OnClick").GetComponent<OnClick>();
+        onClick = GameObject.Find("OnClick").GetComponent<OnClick>();
         
     }
 
@@ -418,16 +418,16 @@ public class NoviceCourse : MonoBehaviour
                     {
                         if (dic.Key == 0)
                         {
-                            dic.Value.transform.position = new Vector3(-0.312f,0.829f,-0.256f);
+                            dic.Value.transform.position = new Vector3(-0.312f,Config.ballHigh,-0.256f);
                             line = GameFactory.GetInstance().ballDic[0].transform.Find("Line_Novice").GetComponent<LineRenderer>();
                             line.enabled = true;
                             line.SetPosition(0,dic.Value.transform.position);
-                            line.SetPosition(1,new Vector3(0.02f,0.829f,0.523f));
+                            line.SetPosition(1,new Vector3(0.02f,Config.ballHigh,0.523f));
                         }
 
                         if (dic.Key == 8)
                         {
-                            dic.Value.transform.position = new Vector3(0,0.829f,0.523f);
+                            dic.Value.transform.position = new Vector3(0,Config.ballHigh,0.523f);
                         }
                         
                         if (dic.Key!=0 && dic.Key != 8)
@@ -443,8 +443,8 @@ public class NoviceCourse : MonoBehaviour
                     // on the 8 ball having been moved into ballDicRemove.
                     GameFactory.GetInstance().ballDic.Add(8,GameFactory.GetInstance().ballDicRemove[8]);
                     GameFactory.GetInstance().ballDicRemove.Clear();
-                    GameFactory.GetInstance().ballDic[0].transform.position = new Vector3(-0.312f,0.829f,-0.256f);
-                    GameFactory.GetInstance().ballDic[8].transform.position = new Vector3(0,0.829f,0.523f);
+                    GameFactory.GetInstance().ballDic[0].transform.position = new Vector3(-0.312f,Config.ballHigh,-0.256f);
+                    GameFactory.GetInstance().ballDic[8].transform.position = new Vector3(0,Config.ballHigh,0.523f);
                     GameFactory.GetInstance().ballDic[8].GetComponent<Rigidbody>().isKinematic = true;
                     GameFactory.GetInstance().ballDic[8].GetComponent<SphereCollider>().isTrigger = true;
                     GameFactory.GetInstance().ballDic[8].GetComponent<Ball>().sinAngle = 0;
@@ -452,7 +452,7 @@ public class NoviceCourse : MonoBehaviour
                     line = GameFactory.GetInstance().ballDic[0].transform.Find("Line_Novice").GetComponent<LineRenderer>();
                     line.enabled = true;
                     line.SetPosition(0,GameFactory.GetInstance().ballDic[0].transform.position);
-                    line.SetPosition(1,new Vector3(0.02f,0.829f,0.523f));
+                    line.SetPosition(1,new Vector3(0.02f,Config.ballHigh,0.523f));
                 }
                
                 GameFactory.GetInstance().cueObj.SetActive(true);
@@ -523,11 +523,11 @@ public class NoviceCourse : MonoBehaviour
                 }
                 GameFactory.GetInstance().cueObj.SetActive(true);
                 GameFactory.GetInstance().ballDicRemove.Clear();
-                GameFactory.GetInstance().ballDic[0].transform.position = new Vector3(-0.312f,0.829f,-0.256f);
+                GameFactory.GetInstance().ballDic[0].transform.position = new Vector3(-0.312f,Config.ballHigh,-0.256f);
                 GameFactory.GetInstance().ballDic[0].GetComponent<Rigidbody>().isKinematic = true;
                 GameFactory.GetInstance().ballDic[0].GetComponent<SphereCollider>().isTrigger = true;
                 GameFactory.GetInstance().ballDic[0].GetComponent<Ball>().sinAngle = 0;
-                GameFactory.GetInstance().ballDic[8].transform.position = new Vector3(0,0.829f,0.523f);
+                GameFactory.GetInstance().ballDic[8].transform.position = new Vector3(0,Config.ballHigh,0.523f);
                 GameFactory.GetInstance().ballDic[8].GetComponent<Rigidbody>().isKinematic = true;
                 GameFactory.GetInstance().ballDic[8].GetComponent<SphereCollider>().isTrigger = true;
                 GameFactory.GetInstance().ballDic[8].GetComponent<Ball>().sinAngle = 0;
@@ -748,11 +748,11 @@ public class NoviceCourse : MonoBehaviour
                 break;
             case "Sure_Button":
                 
-                bool checkState = planList[5].transform.Find("Texture").Find("SetUp_Sprite").Find("Toggle_3").Find(
+                bool amateurChosen = planList[5].transform.Find("Texture").Find("SetUp_Sprite").Find("Toggle_3").Find(
                     "Toggle_Amateur").GetComponent<UIToggle>().value;
 
                 // Sure_Button does nothing unless the amateur toggle is on.
-                if (checkState)
+                if (amateurChosen)
                 {
                     planList[5].transform.Find("Texture").gameObject.SetActive(false);
                     planList[0].transform.Find("ReadHit_Button").gameObject.SetActive(true);
@@ -821,7 +821,7 @@ public class NoviceCourse : MonoBehaviour
             return;
         }
 
-        if (onChick.isStriking)
+        if (onClick.isStriking)
         {
             return;
         }
@@ -885,14 +885,14 @@ public class NoviceCourse : MonoBehaviour
             {
                 // Power maps 0..1 to 0..120 and is capped at 120, e.g. a 600 px pull gives 1.5 *
                 // 120 = 180, clamped to 120; there is no lower clamp.
-                float water = hit_vale * (120);
+                float force = hit_vale * 120;
 
-                if (water > 120)
+                if (force > 120)
                 {
-                    water = 120;
+                    force = 120;
                 }
 
-                onChick.strike(water);
+                onClick.strike(force);
                 isStrike = false;
             }
             GameFactory.GetInstance().isReadHit = false;
@@ -906,8 +906,8 @@ public class NoviceCourse : MonoBehaviour
     /// </summary>
     public void NotInShow()
     {
-        GameFactory.GetInstance().ballDic[0].transform.position = new Vector3(-0.312f,0.829f,-0.256f);
-        GameFactory.GetInstance().ballDic[8].transform.position = new Vector3(0,0.829f,0.523f);
+        GameFactory.GetInstance().ballDic[0].transform.position = new Vector3(-0.312f,Config.ballHigh,-0.256f);
+        GameFactory.GetInstance().ballDic[8].transform.position = new Vector3(0,Config.ballHigh,0.523f);
         GameFactory.GetInstance().ballDic[0].GetComponent<Rigidbody>().isKinematic = true;
         GameFactory.GetInstance().ballDic[0].GetComponent<SphereCollider>().isTrigger = true;
         GameFactory.GetInstance().ballDic[0].GetComponent<Ball>().sinAngle = 0;
