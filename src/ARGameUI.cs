@@ -521,14 +521,14 @@ public class ARGameUI : MonoBehaviour
                     else
                     {
                         GameFactory.GetInstance().isReadHit = true;
-                        // Shot size is power times 120, capped at 120. Example: a 200-pixel drag
-                        // gives 0.5 and a size of 60; an 800-pixel drag gives 2.0, capped to 120.
-                        float size =hit_vale*120;
-                        if (size > 120)
+                        // Shot force is power times 120, capped at 120. Example: a 200-pixel drag
+                        // gives 0.5 and a force of 60; an 800-pixel drag gives 2.0, capped to 120.
+                        float force =hit_vale*120;
+                        if (force > 120)
                         {
-                            size = 120;
+                            force = 120;
                         }
-                        GameFactory.GetInstance().onClickObj.GetComponent<OnClick>().strike(size);
+                        GameFactory.GetInstance().onClickObj.GetComponent<OnClick>().strike(force);
                     }
                     liDu_Sprite.SetActive(false);
                 }

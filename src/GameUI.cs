@@ -859,13 +859,13 @@ public class GameUI : MonoBehaviour
 										} else {
 												// The force scale is 70 when serveCueBall is set,
 												// and 120 otherwise. A 0.5 drag gives 35 or 60.
-												int _random = 70;
+												int forceScale = 70;
 												if (!GameFactory.GetInstance().gamePlayModel.serveCueBall) {
-														_random = 120;
+														forceScale = 120;
 												}
-												float _strikeForce = hit_vale * _random;
-												if (_strikeForce > _random) {
-														_strikeForce = _random;
+												float _strikeForce = hit_vale * forceScale;
+												if (_strikeForce > forceScale) {
+														_strikeForce = forceScale;
 												}
 												GameFactory.GetInstance().onClickObj.GetComponent<OnClick>().strike (_strikeForce);
 										}

@@ -51,7 +51,7 @@ public class OnClick : MonoBehaviour {
     /// <summary>
     /// 连击控制
     /// </summary>
-    float time;
+    float strikeLockTime;
 
     /// <summary>
     /// 聊天控制
@@ -78,7 +78,7 @@ public class OnClick : MonoBehaviour {
     /// <summary>
     /// 旋转控制
     /// </summary>
-    private string flag = string.Empty;
+    private string strikeDirection = string.Empty;
 
     /// <summary>
     /// 运算Log
@@ -102,27 +102,27 @@ public class OnClick : MonoBehaviour {
     {
         // Fills setToggle in child order of SetUp_Sprite. SetAction reads index 0 as hand, 1 as
         // cue type, 2 as stroke mode and 3 as view mode, so that child order must stay the same.
-        foreach (Transform _t in GameFactory.GetInstance().gameUI.transform.Find("Menu").Find("Menu").Find("SetUp_Sprite"))
+        foreach (Transform toggleRow in GameFactory.GetInstance().gameUI.transform.Find("Menu").Find("Menu").Find("SetUp_Sprite"))
         {
-            setToggle.Add(_t);
+            setToggle.Add(toggleRow);
         }
     }
 
     // Update is called once per frame
     void Update ()
     {
-        // A non-empty flag means a cue animation phase is active. cueStrike is called every frame
-        // for as long as the flag is set.
-        if (!flag.Equals(string.Empty)) //旋转标志
+        // A non-empty strikeDirection means a cue animation phase is active. cueStrike is called
+        // every frame for as long as it is set.
+        if (!strikeDirection.Equals(string.Empty)) //旋转标志
         {
-            GameFactory.GetInstance().initGameObj.GetComponent<InitGame>().cueStrike(flag);
+            GameFactory.GetInstance().initGameObj.GetComponent<InitGame>().cueStrike(strikeDirection);
         }
 
         // Counts down the one-second strike lockout set by Strike_Button. Repeated presses inside
         // that window do nothing.
-        if (time > 0) //连击限制
+        if (strikeLockTime > 0) //连击限制
         {
-            time -= Time.deltaTime;
+            strikeLockTime -= Time.deltaTime;
         }
 
         // Counts down the three-second chat cooldown set by Send_Button.
@@ -264,9 +264,9 @@ public class OnClick : MonoBehaviour {
                     {
                         // The one-second lockout keeps a double tap from starting two strike
                         // sequences.
-                        if (time <= 0)
+                        if (strikeLockTime <= 0)
                         {
-                            time = 1f;
+                            strikeLockTime = 1f;
                             strike(80f);
                         }
                     }
@@ -369,8 +369,8 @@ public class OnClick : MonoBehaviour {
                             if (GameFactory.GetInstance().playMode == PlayMode.StrikeBall)
                             {
                                 GameFactory.GetInstance().blueTouthLEObj.GetComponent<BluetoothLE>().flag = string.Empty;
-                                Transform _t = GameFactory.GetInstance().cueObj.transform.Find("QiuGan").Find("QiuGan").Find("Model");
-                                _t.transform.localPosition = new Vector3(0f, _t.transform.localPosition.y, _t.transform.localPosition.z);
+                                Transform cueModel = GameFactory.GetInstance().cueObj.transform.Find("QiuGan").Find("QiuGan").Find("Model");
+                                cueModel.transform.localPosition = new Vector3(0f, cueModel.transform.localPosition.y, cueModel.transform.localPosition.z);
                             }
                             GameFactory.GetInstance().playMode = PlayMode.ChooseBall;
                             backHomePage_Button.SetActive(false);
@@ -418,62 +418,62 @@ public class OnClick : MonoBehaviour {
                 break;
             case "Menu_Button":
                 GameFactory.GetInstance().gameUI.transform.Find("Menu").gameObject.SetActive(true);
-                Transform _g = GameFactory.GetInstance().gameUI.transform.Find("Menu").Find("Menu").Find("SetUp_Sprite");
+                Transform setUpSprite = GameFactory.GetInstance().gameUI.transform.Find("Menu").Find("Menu").Find("SetUp_Sprite");
 
                 // 设置菜单左右手选项
                 if (GameStatus.getHand() == "left")
                 {
-                    _g.Find("Toggle_1").Find("Toggle_Left").GetComponent<UIToggle>().value = true;
-                    _g.Find("Toggle_1").Find("Toggle_Right").GetComponent<UIToggle>().value = false;
+                    setUpSprite.Find("Toggle_1").Find("Toggle_Left").GetComponent<UIToggle>().value = true;
+                    setUpSprite.Find("Toggle_1").Find("Toggle_Right").GetComponent<UIToggle>().value = false;
                 }
                 else
                 {
-                    _g.Find("Toggle_1").Find("Toggle_Left").GetComponent<UIToggle>().value = false;
-                    _g.Find("Toggle_1").Find("Toggle_Right").GetComponent<UIToggle>().value = true;
+                    setUpSprite.Find("Toggle_1").Find("Toggle_Left").GetComponent<UIToggle>().value = false;
+                    setUpSprite.Find("Toggle_1").Find("Toggle_Right").GetComponent<UIToggle>().value = true;
                 }
 
                 // 设置球杆类型
                 if (GameStatus.getUseClub() == 0)
                 {
-                    _g.Find("Toggle_2").Find("Toggle_Nine").GetComponent<UIToggle>().value = true;
-                    _g.Find("Toggle_2").Find("Toggle_Snooker").GetComponent<UIToggle>().value = false;
+                    setUpSprite.Find("Toggle_2").Find("Toggle_Nine").GetComponent<UIToggle>().value = true;
+                    setUpSprite.Find("Toggle_2").Find("Toggle_Snooker").GetComponent<UIToggle>().value = false;
                 }
                 else
                 {
-                    _g.Find("Toggle_2").Find("Toggle_Nine").GetComponent<UIToggle>().value = false;
-                    _g.Find("Toggle_2").Find("Toggle_Snooker").GetComponent<UIToggle>().value = true;
+                    setUpSprite.Find("Toggle_2").Find("Toggle_Nine").GetComponent<UIToggle>().value = false;
+                    setUpSprite.Find("Toggle_2").Find("Toggle_Snooker").GetComponent<UIToggle>().value = true;
                 }
 
                 // 设置执杆方式
                 if (GameStatus.getUseCue() == 0)
                 {
-                    _g.Find("Toggle_3").Find("Toggle_Amateur").GetComponent<UIToggle>().value = true;
-                    _g.Find("Toggle_3").Find("Toggle_Major").GetComponent<UIToggle>().value = false;
-                    _g.Find("Toggle_3").Find("Toggle_Slide").GetComponent<UIToggle>().value = false;
+                    setUpSprite.Find("Toggle_3").Find("Toggle_Amateur").GetComponent<UIToggle>().value = true;
+                    setUpSprite.Find("Toggle_3").Find("Toggle_Major").GetComponent<UIToggle>().value = false;
+                    setUpSprite.Find("Toggle_3").Find("Toggle_Slide").GetComponent<UIToggle>().value = false;
                 }
                 else if (GameStatus.getUseCue() == 1)
                 {
-                    _g.Find("Toggle_3").Find("Toggle_Amateur").GetComponent<UIToggle>().value = false;
-                    _g.Find("Toggle_3").Find("Toggle_Major").GetComponent<UIToggle>().value = true;
-                    _g.Find("Toggle_3").Find("Toggle_Slide").GetComponent<UIToggle>().value = false;
+                    setUpSprite.Find("Toggle_3").Find("Toggle_Amateur").GetComponent<UIToggle>().value = false;
+                    setUpSprite.Find("Toggle_3").Find("Toggle_Major").GetComponent<UIToggle>().value = true;
+                    setUpSprite.Find("Toggle_3").Find("Toggle_Slide").GetComponent<UIToggle>().value = false;
                 }
                 else if (GameStatus.getUseCue() == 2)
                 {
-                    _g.Find("Toggle_3").Find("Toggle_Amateur").GetComponent<UIToggle>().value = false;
-                    _g.Find("Toggle_3").Find("Toggle_Major").GetComponent<UIToggle>().value = false;
-                    _g.Find("Toggle_3").Find("Toggle_Slide").GetComponent<UIToggle>().value = true;
+                    setUpSprite.Find("Toggle_3").Find("Toggle_Amateur").GetComponent<UIToggle>().value = false;
+                    setUpSprite.Find("Toggle_3").Find("Toggle_Major").GetComponent<UIToggle>().value = false;
+                    setUpSprite.Find("Toggle_3").Find("Toggle_Slide").GetComponent<UIToggle>().value = true;
                 }
 
                 // 设置模式
                 if (GameFactory.GetInstance().isARMode)
                 {
-                    _g.Find("Toggle_4").Find("Toggle_AR").GetComponent<UIToggle>().value = true;
-                    _g.Find("Toggle_4").Find("Toggle_3D").GetComponent<UIToggle>().value = false;
+                    setUpSprite.Find("Toggle_4").Find("Toggle_AR").GetComponent<UIToggle>().value = true;
+                    setUpSprite.Find("Toggle_4").Find("Toggle_3D").GetComponent<UIToggle>().value = false;
                 }
                 else
                 {
-                    _g.Find("Toggle_4").Find("Toggle_AR").GetComponent<UIToggle>().value = false;
-                    _g.Find("Toggle_4").Find("Toggle_3D").GetComponent<UIToggle>().value = true;
+                    setUpSprite.Find("Toggle_4").Find("Toggle_AR").GetComponent<UIToggle>().value = false;
+                    setUpSprite.Find("Toggle_4").Find("Toggle_3D").GetComponent<UIToggle>().value = true;
                 }
                 break;
             case "Quit_Button":
@@ -646,14 +646,14 @@ public class OnClick : MonoBehaviour {
                 StartCoroutine(CloseMenu());
                 break;
             case "Send_Button":
-                string _s;
+                string uiName;
                 if (GameFactory.GetInstance().isARMode)
                 {
-                    _s = "ARGameUI";
+                    uiName = "ARGameUI";
                 }
                 else
                 {
-                    _s = "GameUI";
+                    uiName = "GameUI";
                 }
 
                 // Chat is limited to one message every 3 seconds. Messages must be 1 to 9
@@ -664,14 +664,14 @@ public class OnClick : MonoBehaviour {
                     return;
                 }
                 // Gets the input value.
-                string words = GameFactory.GetInstance().gameUI.transform.Find(_s).Find("Expression").Find("Send_Button").Find("Input").GetComponent<UIInput>().value;
+                string words = GameFactory.GetInstance().gameUI.transform.Find(uiName).Find("Expression").Find("Send_Button").Find("Input").GetComponent<UIInput>().value;
 
                 if (words.Length > 0 && words.Length < 10) 
                 {
                     // The message is echoed locally, the input is cleared and the panels are
                     // closed before the message goes out through SmartFox to the opponent's uid.
                     GameFactory.GetInstance().gameUI.GetComponent<GameUI>().ReceiveChatMessage(true, words);
-                    GameFactory.GetInstance().gameUI.transform.Find(_s).Find("Expression").Find("Send_Button").Find("Input").GetComponent<UIInput>().value = string.Empty;
+                    GameFactory.GetInstance().gameUI.transform.Find(uiName).Find("Expression").Find("Send_Button").Find("Input").GetComponent<UIInput>().value = string.Empty;
                     sendTime = 3f;
 
                     GameFactory.GetInstance().gameUI.GetComponent<GameUI>().expression.SetActive(false);
@@ -755,8 +755,8 @@ public class OnClick : MonoBehaviour {
         if (GameFactory.GetInstance().playMode == PlayMode.StrikeBall)
         {
             GameFactory.GetInstance().blueTouthLEObj.GetComponent<BluetoothLE>().flag = string.Empty;
-            Transform _t = GameFactory.GetInstance().cueObj.transform.Find("QiuGan").Find("QiuGan").Find("Model");
-            _t.transform.localPosition = new Vector3(0f, _t.transform.localPosition.y, _t.transform.localPosition.z);
+            Transform cueModel = GameFactory.GetInstance().cueObj.transform.Find("QiuGan").Find("QiuGan").Find("Model");
+            cueModel.transform.localPosition = new Vector3(0f, cueModel.transform.localPosition.y, cueModel.transform.localPosition.z);
         }
         if (GameFactory.GetInstance().useCue == 2)
         {
@@ -869,7 +869,7 @@ public class OnClick : MonoBehaviour {
     /// </summary>
     IEnumerator cueMoveWait()
     {
-        flag = "afterward";
+        strikeDirection = "afterward";
         yield return new WaitForSeconds(0.3f);
         if (!GameFactory.GetInstance().gameTest)
         {
@@ -908,7 +908,7 @@ public class OnClick : MonoBehaviour {
     {
         // Stops Update from calling cueStrike each frame. From here on, the forward motion is
         // driven through the BluetoothLE flag instead.
-        flag = string.Empty;
+        strikeDirection = string.Empty;
         float cueMoveTime = 0f;
         if (GameFactory.GetInstance().strikeModel.cueForce >= 80)
         {
