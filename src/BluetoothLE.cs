@@ -28,8 +28,8 @@ public class BluetoothLE : MonoBehaviour
     //找到目标设备
     private string response;
     //返回数据长度
-    private string length;
-    private string length1;
+    private string playModeName;
+    private string notificationError;
     private string eString;
     //发送目标物体
     private GameObject onClick;
@@ -199,7 +199,7 @@ public class BluetoothLE : MonoBehaviour
 
     public string read(string Address)
     {
-        string reatValue = string.Empty;
+        string readValue = string.Empty;
         try
         {
             int temp = 0;
@@ -243,7 +243,7 @@ public class BluetoothLE : MonoBehaviour
                 }
                 catch (System.Exception e3)
                 {
-                    length1 = e3.ToString();
+                    notificationError = e3.ToString();
                 }
             });
 
@@ -252,7 +252,7 @@ public class BluetoothLE : MonoBehaviour
         {
             eString = e.ToString();
         }
-        return reatValue;
+        return readValue;
     }
 
     public void Pause(bool pause)
@@ -278,11 +278,11 @@ public class BluetoothLE : MonoBehaviour
         int temp = 0;
         if (b >= 0x80)
         {
-            temp = (int)(b - 0x100);
+            temp = b - 0x100;
         }
         else
         {
-            temp = (int)b;
+            temp = b;
         }
         return temp;
     }
@@ -297,7 +297,7 @@ public class BluetoothLE : MonoBehaviour
         // visible.
         if (GameFactory.GetInstance().playerType == PlayerType.Batter || GameFactory.GetInstance().playerType == PlayerType.Free)
         {
-            length = GameFactory.GetInstance().playMode.ToString();
+            playModeName = GameFactory.GetInstance().playMode.ToString();
             if (GameFactory.GetInstance().playMode == PlayMode.StrikeBall && GameFactory.GetInstance().cueObj.activeSelf)
             {
                 switch (o)
@@ -311,20 +311,20 @@ public class BluetoothLE : MonoBehaviour
                             // that. A strike fires when hit is a local peak at or above the
                             // threshold.
                             afterHit = Mathf.Sqrt(x * x + y * y + z * z);
-                            float strikeValue_1 = GameFactory.GetInstance().strikeTemp_0;
-                            float strikeValue_0 = GameFactory.GetInstance().strikeValue_0;
+                            float threshold = GameFactory.GetInstance().strikeTemp_0;
+                            float strikeValue = GameFactory.GetInstance().strikeValue_0;
                             if (GameFactory.GetInstance().clubType == 1) {
-                                strikeValue_1 = GameFactory.GetInstance().strikeTemp_1;
-                                strikeValue_0 = GameFactory.GetInstance().strikeValue_1;
+                                threshold = GameFactory.GetInstance().strikeTemp_1;
+                                strikeValue = GameFactory.GetInstance().strikeValue_1;
                             }
                             float power = 60;
                             if (GameFactory.GetInstance().isNovice)
                             {
                                 // Novices get a fixed low threshold of 1.6 so gentle swings still
                                 // register.
-                                strikeValue_1 = 1.6f;
+                                threshold = 1.6f;
                             }
-                            if (hit >= strikeValue_1 && hit > beforeHit && hit > afterHit && averageNum >= 0)
+                            if (hit >= threshold && hit > beforeHit && hit > afterHit && averageNum >= 0)
                             {
                                 // The peak is capped at 16 so the force never exceeds
                                 // Config.cueMaxForce times (16 minus the base value).
@@ -336,12 +336,12 @@ public class BluetoothLE : MonoBehaviour
                                 if (GameFactory.GetInstance().isNovice)
                                 {
                                     if (NoviceCourse.instance.noviceType == NoviceCourseType.Seventh) {
-                                        onClick.GetComponent<OnClick>().strike(Config.cueMaxForce * (hit - strikeValue_0));
+                                        onClick.GetComponent<OnClick>().strike(Config.cueMaxForce * (hit - strikeValue));
                                     }
                                 }
                                 else 
                                 {
-                                    onClick.GetComponent<OnClick>().strike(Config.cueMaxForce * (hit - strikeValue_0));
+                                    onClick.GetComponent<OnClick>().strike(Config.cueMaxForce * (hit - strikeValue));
                                 }
                                 // After a strike the window is zeroed, but the shift below still
                                 // runs, so the next window starts from zeros.
@@ -423,14 +423,14 @@ public class BluetoothLE : MonoBehaviour
     private void CreateFile(string path, string name, string info)
     {
         StreamWriter sw;
-        FileInfo t = new FileInfo(path + "//" + name);
-        if (!t.Exists)
+        FileInfo file = new FileInfo(path + "//" + name);
+        if (!file.Exists)
         {
-            sw = t.CreateText();
+            sw = file.CreateText();
         }
         else
         {
-            sw = t.AppendText();
+            sw = file.AppendText();
         }
         sw.WriteLine(info);
         sw.Close();

@@ -5,7 +5,7 @@ using UnityEngine;
 /*小球打击*/
 public class PhoneStrike : MonoBehaviour
 {
-    private string length;
+    private string playModeName;
 
     private float beforeHit;
     private float hit;
@@ -45,26 +45,26 @@ public class PhoneStrike : MonoBehaviour
         if (GameFactory.GetInstance().playerType == PlayerType.Batter ||
                 GameFactory.GetInstance().playerType == PlayerType.Free)
         {
-            length = GameFactory.GetInstance().playMode.ToString();
+            playModeName = GameFactory.GetInstance().playMode.ToString();
             if (GameFactory.GetInstance().playMode == PlayMode.StrikeBall && GameFactory.GetInstance().cueObj.activeSelf && GameFactory.GetInstance().beforeHitTime >= 1)
             {
                 // Removes gravity, so a reading of 13.8 gives 4.0.
                 afterHit = float.Parse(phoneHit, CultureInfo.InvariantCulture) - 9.8f;
-                float gamePlayModelStrikeTemp_0 = GameFactory.GetInstance().strikeTemp_0;
-                float gamePlayModelStrikeValue_0 = GameFactory.GetInstance().strikeValue_0;
+                float threshold = GameFactory.GetInstance().strikeTemp_0;
+                float strikeValue = GameFactory.GetInstance().strikeValue_0;
                 if (GameFactory.GetInstance().clubType == 1)
                 {
-                    gamePlayModelStrikeTemp_0 = GameFactory.GetInstance().strikeTemp_1;
-                    gamePlayModelStrikeValue_0 = GameFactory.GetInstance().strikeValue_1;
+                    threshold = GameFactory.GetInstance().strikeTemp_1;
+                    strikeValue = GameFactory.GetInstance().strikeValue_1;
                 }
                 // Novices get a lower threshold but keep the strike value of the chosen club.
                 if (GameFactory.GetInstance().isNovice)
                 {
-                    gamePlayModelStrikeTemp_0 = 1.6f;
+                    threshold = 1.6f;
                 }
                 // With samples 1.0, 4.0 and 2.0, the third call sees beforeHit 1.0, hit 4.0 and
                 // afterHit 2.0, so 4.0 is the peak that gets tested.
-                if (hit >= gamePlayModelStrikeTemp_0 &&
+                if (hit >= threshold &&
                         hit > beforeHit && hit > afterHit &&
                         averageNum >= 0)
                 {
@@ -86,11 +86,11 @@ public class PhoneStrike : MonoBehaviour
                     // consumed and the window is reset.
                     if (GameFactory.GetInstance().isNovice && NoviceCourse.instance.noviceType == NoviceCourseType.Seventh)
                     {
-                        GameFactory.GetInstance().onClickObj.GetComponent<OnClick>().strike(Config.cueMaxForce * (hit - gamePlayModelStrikeValue_0));
+                        GameFactory.GetInstance().onClickObj.GetComponent<OnClick>().strike(Config.cueMaxForce * (hit - strikeValue));
                     }
                     else if (!GameFactory.GetInstance().isNovice)
                     {
-                        GameFactory.GetInstance().onClickObj.GetComponent<OnClick>().strike(Config.cueMaxForce * (hit - gamePlayModelStrikeValue_0));
+                        GameFactory.GetInstance().onClickObj.GetComponent<OnClick>().strike(Config.cueMaxForce * (hit - strikeValue));
                     }
                     //hit == 0后重置碰撞计算
                     beforeHit = 0;
