@@ -344,8 +344,7 @@ public class GameFactory
 
     public Vector3 ballBeeline(Vector3 cueball, Vector3 targetBall)
     {
-        Vector3 a = new Vector3(0, 0, 0);
-        return a;
+        return new Vector3(0, 0, 0);
 
     }
 

@@ -156,11 +156,11 @@ public class GestureController : MonoBehaviour
     IEnumerator showHand(RaycastHit _hit)
     {
         Transform cuePos = transform.parent.Find("Cue");
-        float temp = 0;
+        float stopDistance = 0;
         // Poses 2 and 3 stop 0.1 short of an edge hit but reach a pocket hit exactly.
         if (_hit.transform.name != "Pocket") 
         {
-            temp = 0.1f;
+            stopDistance = 0.1f;
         }
         switch (gestureType)
         {
@@ -181,14 +181,14 @@ public class GestureController : MonoBehaviour
                 }
                 break;
             case Gesture.Gesture_2:
-                while (Vector3.Distance(this.transform.position, hit.point) > temp)
+                while (Vector3.Distance(this.transform.position, hit.point) > stopDistance)
                 {
                     transform.position = Vector3.MoveTowards(this.transform.position, hit.point, 1 * Time.deltaTime);
                     yield return 0;
                 }
                 break;
             case Gesture.Gesture_3:
-                while (Vector3.Distance(this.transform.position, hit.point) > temp)
+                while (Vector3.Distance(this.transform.position, hit.point) > stopDistance)
                 {
                     transform.position = Vector3.MoveTowards(this.transform.position, hit.point, 1 * Time.deltaTime);
                     yield return 0;

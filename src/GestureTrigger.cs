@@ -8,7 +8,7 @@ public class GestureTrigger : MonoBehaviour
 		gestureController = GestureController.instance;
 	}
 	/// <summary>
-	/// Only while the gesture is not Normal does touching a ball or the table edge close the hand.
+	/// Only while the gesture is underway does touching a ball or the table edge close the hand.
 	/// </summary>
 	void OnTriggerEnter(Collider other)
 	{

@@ -37,22 +37,22 @@ public class LoadingUI : MonoBehaviour
     {
         if (async == null) { return; }
 
-        int temp;
+        int targetProcess;
 
         // Unity reports progress 0.9 when the load is done and only activation is held. That value
         // maps to 100.
         if (async.progress < 0.9f)
         {
-            temp = (int)(async.progress * 100);
+            targetProcess = (int)(async.progress * 100);
         }
         else
         {
-            temp = 100;
+            targetProcess = 100;
         }
 
         // The bar advances at most 1% per frame. It only moves toward the target and never jumps
         // straight to it.
-        if (nowProcess < temp) { nowProcess++; }
+        if (nowProcess < targetProcess) { nowProcess++; }
 
         gameObject.transform.Find("ProgressBar").GetComponent<UIProgressBar>().value = nowProcess / 100f;
 

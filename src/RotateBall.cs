@@ -105,22 +105,22 @@ public class RotateBall : MonoBehaviour
                         else
                         {
 							// Both terms are divided by the same squared length, which cancels
-							// out, so num_k is just mousePosY / mousePosX.
-							float num_k = (mousePosY/((mousePosX * mousePosX)+(mousePosY * mousePosY)))/(mousePosX/((mousePosX * mousePosX)+(mousePosY * mousePosY)));
-							// This places the point on the circle along slope num_k: x = r /
+							// out, so slope is just mousePosY / mousePosX.
+							float slope = (mousePosY/((mousePosX * mousePosX)+(mousePosY * mousePosY)))/(mousePosX/((mousePosX * mousePosX)+(mousePosY * mousePosY)));
+							// This places the point on the circle along that slope: x = r /
 							// sqrt(1 + k²). For example, with r = 10 and k = 1, x = 7.07 and y =
 							// 7.07.
-							float num_x = Mathf.Sqrt((Config.radius * Config.radius)/(1+(num_k * num_k)));
-							float num_y = num_k * num_x;
+							float rimX = Mathf.Sqrt((Config.radius * Config.radius)/(1+(slope * slope)));
+							float rimY = slope * rimX;
 							// Sqrt always returns a positive x, so the signs are restored from the
 							// drag so the point lands in the same quadrant as the finger.
-							if (mousePosX * num_x < 0) {
-								num_x = -num_x;
+							if (mousePosX * rimX < 0) {
+								rimX = -rimX;
 							}
-							if (mousePosY * num_y < 0) {
-								num_y = -num_y;
+							if (mousePosY * rimY < 0) {
+								rimY = -rimY;
 							}
-							rotateBall=new Vector3(num_x * Config.radiusMultiple, num_y * Config.radiusMultiple, 0);
+							rotateBall=new Vector3(rimX * Config.radiusMultiple, rimY * Config.radiusMultiple, 0);
 							rotateObj.transform.Find("Sprite").localPosition = rotateBall;
                         }
 
