@@ -32,11 +32,11 @@ public class ExpressionUI : MonoBehaviour {
        
         for (int i = 0; i < num; i++)
         {
-            GameObject gameObject = GameObject.Instantiate(prefabHui) as GameObject;
-            gameObject.transform.parent = point;
-            gameObject.transform.localPosition = new Vector3(start + i * 16, 0, 0);
-            gameObject.transform.localScale = new Vector3(1, 1, 1);
-            gameObject.GetComponent<UISprite>().depth = 4;
+            GameObject dot = GameObject.Instantiate(prefabHui);
+            dot.transform.parent = point;
+            dot.transform.localPosition = new Vector3(start + i * 16, 0, 0);
+            dot.transform.localScale = new Vector3(1, 1, 1);
+            dot.GetComponent<UISprite>().depth = 4;
         }
         // listCount holds the highest page index, not the page count, so paging stays within
         // 0..count-1.
@@ -44,7 +44,7 @@ public class ExpressionUI : MonoBehaviour {
         Globe.listOffset = 760;
         Globe.listCurrentIndex = 0;
 
-        bai = GameObject.Instantiate(prefabBai) as GameObject;
+        bai = GameObject.Instantiate(prefabBai);
         // Depth 5 draws the highlight above the depth-4 dots.
         bai.GetComponent<UISprite>().depth = 5;
         SetBaiPos();

@@ -3,7 +3,7 @@ using UnityEngine;
 public class MoveExpression : MonoBehaviour
 {
 
-    private bool isToush;
+    private bool isSwiped;
     private bool isRight = false;
     private bool isLeft = false;
     private Vector3 lastMousePos = Vector3.zero;
@@ -11,9 +11,9 @@ public class MoveExpression : MonoBehaviour
 
     void OnPress()
     {
-        // isToush is set only by a swipe longer than 20 pixels, so a tap in the band leaves the
+        // isSwiped is set only by a swipe longer than 20 pixels, so a tap in the band leaves the
         // page unchanged.
-        if (isToush)
+        if (isSwiped)
         {
             if (Globe.listCurrentIndex < Globe.listCount)
             {
@@ -31,7 +31,7 @@ public class MoveExpression : MonoBehaviour
                     Globe.listCurrentIndex--;
                 }
             }
-            this.isToush = false;
+            this.isSwiped = false;
             this.isLeft = false;
             this.isRight = false;
         }
@@ -53,12 +53,12 @@ public class MoveExpression : MonoBehaviour
                 if ((nowMousePos.x - lastMousePos.x) > 20)
                 {
                     isRight = true;
-                    isToush = true;
+                    isSwiped = true;
                 }
                 else if ((nowMousePos.x - lastMousePos.x) < -20)
                 {
                     isLeft = true;
-                    isToush = true;
+                    isSwiped = true;
                 }
                 this.OnPress();
             }
