@@ -61,9 +61,9 @@ public class Follow_ScrollView : MonoBehaviour
             removedata = false;
             if (GameFactory.GetInstance().followObjList.Count > 0)
             {
-                for (int ii = 0; ii < GameFactory.GetInstance().followObjList.Count; ii++)
+                for (int i = 0; i < GameFactory.GetInstance().followObjList.Count; i++)
                 {
-                    Destroy(GameFactory.GetInstance().followObjList[ii]);
+                    Destroy(GameFactory.GetInstance().followObjList[i]);
                 }
                 GameFactory.GetInstance().followObjList.Clear();
             }

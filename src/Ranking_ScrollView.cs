@@ -83,76 +83,76 @@ public class Ranking_ScrollView : MonoBehaviour
             if (pageNow.Equals(0) && GameFactory.GetInstance().rankingList.Count > 0)
             {
                 RankModel rank = GameFactory.GetInstance().rankingList[0];
-                Transform mylist = GameFactory.GetInstance().otherUI.transform.Find("Ranking").Find("My_Rank");
+                Transform myRank = GameFactory.GetInstance().otherUI.transform.Find("Ranking").Find("My_Rank");
                 // Ranks 1 to 3 show a medal sprite; any other rank shows its number as text.
                 if (rank.rank.Equals(1))
                 {
-                    mylist.Find("Rank_Num").gameObject.SetActive(true);
-                    mylist.Find("Rank_Num").GetComponent<UISprite>().spriteName = "rank_1_bg";
-                    mylist.Find("Label").gameObject.SetActive(false);
+                    myRank.Find("Rank_Num").gameObject.SetActive(true);
+                    myRank.Find("Rank_Num").GetComponent<UISprite>().spriteName = "rank_1_bg";
+                    myRank.Find("Label").gameObject.SetActive(false);
                 }
                 else if (rank.rank.Equals(2))
                 {
-                    mylist.Find("Rank_Num").gameObject.SetActive(true);
-                    mylist.Find("Rank_Num").GetComponent<UISprite>().spriteName = "rank_2_bg";
-                    mylist.Find("Label").gameObject.SetActive(false);
+                    myRank.Find("Rank_Num").gameObject.SetActive(true);
+                    myRank.Find("Rank_Num").GetComponent<UISprite>().spriteName = "rank_2_bg";
+                    myRank.Find("Label").gameObject.SetActive(false);
                 }
                 else if (rank.rank.Equals(3))
                 {
-                    mylist.Find("Rank_Num").gameObject.SetActive(true);
-                    mylist.Find("Rank_Num").GetComponent<UISprite>().spriteName = "rank_3_bg";
-                    mylist.Find("Label").gameObject.SetActive(false);
+                    myRank.Find("Rank_Num").gameObject.SetActive(true);
+                    myRank.Find("Rank_Num").GetComponent<UISprite>().spriteName = "rank_3_bg";
+                    myRank.Find("Label").gameObject.SetActive(false);
                 }
                 else
                 {
-                    mylist.Find("Rank_Num").gameObject.SetActive(false);
-                    mylist.Find("Label").gameObject.SetActive(true);
-                    mylist.Find("Label").GetComponent<UILabel>().text = rank.rank + "";
+                    myRank.Find("Rank_Num").gameObject.SetActive(false);
+                    myRank.Find("Label").gameObject.SetActive(true);
+                    myRank.Find("Label").GetComponent<UILabel>().text = rank.rank + "";
                 }
 
                 // sex is compared as the strings "0" and "1" here, unlike the history model.
                 if (rank.sex.Equals("0"))
                 {
-                    mylist.Find("Head").GetComponent<UITexture>().mainTexture
+                    myRank.Find("Head").GetComponent<UITexture>().mainTexture
                         = Resources.Load<Texture>("Textures/woman");
                 }
                 else if (rank.sex.Equals("1"))
                 {
-                    mylist.Find("Head").GetComponent<UITexture>().mainTexture
+                    myRank.Find("Head").GetComponent<UITexture>().mainTexture
                         = Resources.Load<Texture>("Textures/man");
                 }
 
-                AsyncImageDownload.Instance.SetAsyncImage(rank.icon, mylist.Find("Head").GetComponent<UITexture>());
-                mylist.Find("Player_Name").GetComponent<UILabel>().text = rank.uname;
-                mylist.Find("Player_Name").GetComponent<UILabel>().keepCrispWhenShrunk = UILabel.Crispness.OnDesktop;
+                AsyncImageDownload.Instance.SetAsyncImage(rank.icon, myRank.Find("Head").GetComponent<UITexture>());
+                myRank.Find("Player_Name").GetComponent<UILabel>().text = rank.uname;
+                myRank.Find("Player_Name").GetComponent<UILabel>().keepCrispWhenShrunk = UILabel.Crispness.OnDesktop;
                 // The sex flag is placed 30 units to the right of the name label's current width,
                 // so it must be set after the name text.
-                mylist.Find("Player_Name").Find("Sex_Bg").localPosition
-                    = new Vector3(mylist.Find("Player_Name").GetComponent<UILabel>().width + 30, 2, 0);
+                myRank.Find("Player_Name").Find("Sex_Bg").localPosition
+                    = new Vector3(myRank.Find("Player_Name").GetComponent<UILabel>().width + 30, 2, 0);
 
                 if (rank.sex.Equals("0"))
                 {
-                    mylist.Find("Player_Name").Find("Sex_Bg").GetComponent<UISprite>().spriteName
+                    myRank.Find("Player_Name").Find("Sex_Bg").GetComponent<UISprite>().spriteName
                         = "women_flag";
                 }
                 else if (rank.sex.Equals("1"))
                 {
-                    mylist.Find("Player_Name").Find("Sex_Bg").GetComponent<UISprite>().spriteName
+                    myRank.Find("Player_Name").Find("Sex_Bg").GetComponent<UISprite>().spriteName
                         = "man_flag";
                 }
 
                 // An empty circle name hides the whole group sprite, not just its label.
                 if (!rank.circleName.Equals(string.Empty))
                 {
-                    mylist.Find("Group_Sprite").gameObject.SetActive(true);
-                    mylist.Find("Group_Sprite").Find("Group_Name").gameObject.SetActive(true);
-                    mylist.Find("Group_Sprite").Find("Group_Name").GetComponent<UILabel>().text = rank.circleName;
+                    myRank.Find("Group_Sprite").gameObject.SetActive(true);
+                    myRank.Find("Group_Sprite").Find("Group_Name").gameObject.SetActive(true);
+                    myRank.Find("Group_Sprite").Find("Group_Name").GetComponent<UILabel>().text = rank.circleName;
                 }
                 else
                 {
-                    mylist.Find("Group_Sprite").gameObject.SetActive(false);
+                    myRank.Find("Group_Sprite").gameObject.SetActive(false);
                 }
-                mylist.Find("PlayerNum_Label").GetComponent<UILabel>().text = rank.user_fighting_capacity;
+                myRank.Find("PlayerNum_Label").GetComponent<UILabel>().text = rank.user_fighting_capacity;
                 GameFactory.GetInstance().rankingList.RemoveAt(0);
             }
             pageNow++;

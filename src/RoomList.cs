@@ -18,7 +18,7 @@ public class RoomList : MonoBehaviour
     /// Rooms whose number equals the player's own user code. delMemory uses them to drop the
     /// player's cached room from the shared list.
     /// </summary>
-    private List<RoomModel> myRoomIndex = new List<RoomModel>();
+    private List<RoomModel> myRooms = new List<RoomModel>();
 
     /// <summary>
     /// Running y offset for the next row. It starts at 0 and drops 185 per row.
@@ -95,7 +95,7 @@ public class RoomList : MonoBehaviour
             GameFactory.GetInstance().scrollView.transform.Find("Room").GetComponent<UIScrollView>().ResetPosition();
             GameFactory.GetInstance().scrollView.transform.Find("Room").Find("Grid").GetComponent<UIGrid>().keepWithinPanel = true;
 
-            myRoomIndex.Clear();
+            myRooms.Clear();
             high_y = 0;
 
             // A type outside "1" to "4" leaves roomList on whatever list it held before.
@@ -119,7 +119,7 @@ public class RoomList : MonoBehaviour
             {
                 // Every room owned by the player is recorded, including the one that will be
                 // shown.
-                if (GameFactory.GetInstance().roomList[i].roomNumber.Equals(GameFactory.GetInstance().playerModel.userCode)) { myRoomIndex.Add(GameFactory.GetInstance().roomList[i]); }
+                if (GameFactory.GetInstance().roomList[i].roomNumber.Equals(GameFactory.GetInstance().playerModel.userCode)) { myRooms.Add(GameFactory.GetInstance().roomList[i]); }
                 
                 // An own room is shown only at index 0. At any other index it is skipped, so it
                 // never appears as a normal row.
@@ -463,8 +463,8 @@ public class RoomList : MonoBehaviour
     /// </summary>
     public void delMemory()
     {
-        for (int i = 0; i < myRoomIndex.Count; i++) { GameFactory.GetInstance().roomList.Remove(myRoomIndex[i]); }
-        myRoomIndex.Clear();
+        for (int i = 0; i < myRooms.Count; i++) { GameFactory.GetInstance().roomList.Remove(myRooms[i]); }
+        myRooms.Clear();
         GameFactory.GetInstance().gamePlayModel.homePageRoomList = true;
         GameFactory.GetInstance().homePageUI.transform.Find("Room").Find("CreateRoom_Button").GetComponent<UIButton>().normalSprite = "button_establish";
     }
