@@ -99,7 +99,7 @@ public class SuccessUI : MonoBehaviour {
 			case "Flaunt_Button":
 				// Full-screen rectangle: multipliers 0 and 1 give origin (0,0) and size
 				// Screen.width x Screen.height.
-				CaptureScreenshot2(new Rect(Screen.width * 0, Screen.height * 0 , Screen.width * 1, Screen.height * 1));
+				CaptureScreenshot(new Rect(Screen.width * 0, Screen.height * 0 , Screen.width * 1, Screen.height * 1));
 				break;
 			case "Follow_Button":
 				if(GameStatus.NetWorkStatus() && GameFactory.GetInstance().gamePlayModel.loginNetWork){
@@ -115,7 +115,7 @@ public class SuccessUI : MonoBehaviour {
 		}
 	}
 
-	void CaptureScreenshot2(Rect rect){
+	void CaptureScreenshot(Rect rect){
 		Texture2D screenShot = new Texture2D((int)rect.width, (int)rect.height, TextureFormat.RGB24, false);
 		StartCoroutine(SaveImage(screenShot, rect));
 	}
