@@ -157,8 +157,8 @@ public class Line : MonoBehaviour {
                         float md = Formula.v1xxMethod(inDirection.x, inDirection.z, 0, 0, objEmpty.transform.position.x, hit.transform.position.x, objEmpty.transform.position.z, hit.transform.position.z);
                         float mk = Formula.v1zzMethod(inDirection.x, inDirection.z, 0, 0, objEmpty.transform.position.x, hit.transform.position.x, objEmpty.transform.position.z, hit.transform.position.z);
 
-                        // md and mk give the direction the struck ball leaves in; scaling by 5
-                        // extends the dashed line well past the ball.
+                        // md and mk give the direction the cue ball leaves in after the contact;
+                        // scaling by 5 extends the dashed line well past the ball.
                         inDirection = new Vector3(hit.point.x + md * 5, Config.ballHigh, hit.point.z + mk * 5);
                         if (GameFactory.GetInstance().ballLight != null &&
                             !GameFactory.GetInstance().ballLight.transform.Find("Halo").gameObject.activeSelf)
